@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Assets.Scripts.UI
+{
+    /// <summary>
+    /// Clips a particle renderer to the world rectangle of the nearest parent ScrollRect by feeding
+    /// _ClipRect to its material. It does nothing outside a scroll view.
+    /// </summary>
+    public class ParticleMask : MonoBehaviour
+    {
+        RectTransform _mask;
+        Material _material;
+
+        void Start()
+        {
+            var scroll = GetComponentInParent<ScrollRect>();
+            if (scroll)
+            {
+                // Renderer.material creates an instance per renderer, so each particle system gets
+                // its own clip rectangle.
+                _material = GetComponent<Renderer>().material;
+                _mask = scroll.GetComponent<RectTransform>();
+                // Refreshed on every scroll so the rectangle follows the viewport.
+                scroll.onValueChanged.AddListener(e => SetClip());
+                SetClip();
+            }
+        }
+
+        void SetClip()
+        {
+            if (_mask != null)
+            {
+                var conners = new Vector3[4];
+                _mask.GetWorldCorners(conners);
+                // Corners 0 and 2 are bottom-left and top-right, giving (minX, minY, maxX, maxY).
+                Vector4 v = new Vector4(conners[0].x, conners[0].y, conners[2].x, conners[2].y);
+                _material.SetVector("_ClipRect", v);
+                _material.SetFloat("_UseClipRect", 1);
+            }
+        }
+    }
+}

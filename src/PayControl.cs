@@ -2,7 +2,6 @@ using LitJson;
 using System;
 using System.IO;
 using UnityEngine;
-using Assets.Scripts.Sound;
 using System.Collections.Generic;
 using Assets.Scripts.Core.Manager;
 using System.Security.Cryptography;
@@ -10,7 +9,6 @@ using System.Text;
 using System.Net;
 using Assets.Scripts.UI.PopUp.Set;
 using Assets.Scripts.Channel;
-using Assets.Scripts.UI.Others.BetaPlayerConfirm;
 
 /// <summary>
 /// Bridge to the Android activity. The Java side calls back by method name on the object

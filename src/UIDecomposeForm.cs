@@ -241,7 +241,7 @@ public class UIDecomposeForm : Assets.Scripts.UI.Base.BaseForm {
 
     public override void OnFormHide() {
         base.OnFormHide();
-        _itemListBar.RecycleItems(recycleAll:true);
+        _itemListBar.RecycleItems(recycleBaseItem:true);
         _effectPanel.SetActive(false);
     }
 }

@@ -5,8 +5,6 @@ using LitJson;
 using Assets.Scripts.Core.Settings;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Assets.Scripts.Effect;
-using Assets.Scripts.Sound;
 
 /// <summary>
 /// Holds only stored notice data in the code here.

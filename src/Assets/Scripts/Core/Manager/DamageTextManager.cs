@@ -78,7 +78,7 @@ namespace Assets.Scripts.Core.Manager
         /// </summary>
         public void BindingMainFormEvent()
         {
-            UIFormBase uIForm = UIManager.Instance.GetForm(UIFormId.UIMainForm);
+            Assets.Scripts.UI.Base.BaseForm uIForm = UIManager.Instance.GetForm(UIFormId.UIMainForm);
             // The cast yields null if the form is not a UIMainForm, and the next line then throws.
             UIMainForm uiMainForm = uIForm as UIMainForm;
 

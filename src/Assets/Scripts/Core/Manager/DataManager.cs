@@ -10,7 +10,6 @@ using Assets.Scripts.UI.PopUp.Recharge;
 using CodeStage.AntiCheat.ObscuredTypes;
 using LitJson;
 using Assets.Scripts.UI.Tips;
-using SevenZip;
 using UnityEngine.SceneManagement;
 using Debug = UnityEngine.Debug;
 

@@ -1,6 +1,5 @@
 using Assets.Scripts.Core.Combat;
 using Assets.Scripts.UI;
-using Assets.Scripts.UI.PopUp.BattleUI;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

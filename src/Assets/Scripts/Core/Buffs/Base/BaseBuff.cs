@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Core.Buffs.Base
+{
+    /// <summary>
+    /// A buff that a fighter's BuffContainer holds.
+    /// </summary>
+    public class BaseBuff
+    {
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using Assets.Scripts.Core.Combat;
+using Assets.Scripts.Core.Data;
+
+namespace Assets.Scripts.Core.Buffs
+{
+    /// <summary>
+    /// The king weapon's bonus on a role's base attribute.
+    /// </summary>
+    public class KingWeaponBuff
+    {
+        public void Init(RoleData roleData)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void DotBuff(ref CombatAttribute attribute)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

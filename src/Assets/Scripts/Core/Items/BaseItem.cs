@@ -1,0 +1,63 @@
+using System;
+using Assets.Scripts.Core.Manager;
+using Assets.Scripts.Core.Player;
+using Assets.Scripts.General;
+using UnityEngine;
+
+namespace Assets.Scripts.Core.Items
+{
+    /// <summary>
+    /// An item as icons, drops and reward lists show it.
+    /// </summary>
+    public class BaseItem
+    {
+        public ItemQuality Quality;
+        public int ItemIconId;
+        public string ItemName;
+
+        public string GetItemName()
+        {
+            return ItemName;
+        }
+
+        public Color GetColor()
+        {
+            throw new NotImplementedException();
+        }
+
+        public string GetAmountText()
+        {
+            throw new NotImplementedException();
+        }
+
+        public Sprite GetQualitySprite()
+        {
+            return MonoBehaviourSingleton<SpriteManager>.Instance.GetQualitySprite(Quality);
+        }
+
+        public Occupation GetOccupation()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void ShowOnForm(ShowType showType, bool hideEquipAttribute)
+        {
+            throw new NotImplementedException();
+        }
+
+        public virtual void Recycle()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void TryRecycle()
+        {
+            throw new NotImplementedException();
+        }
+
+        public bool IsRedDotActive()
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Assets.Scripts.Core.Manager
+{
+    /// <summary>
+    /// The kind of battle being played.
+    /// </summary>
+    public enum GameMode
+    {
+        LevelNormal
+    }
+}

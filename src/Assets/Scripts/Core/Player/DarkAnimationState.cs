@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Core.Player
+{
+    /// <summary>
+    /// An animation state that a player's model plays.
+    /// </summary>
+    public enum DarkAnimationState
+    {
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A consume activity row.
+/// </summary>
+public class ActvConsumeConfig : ConfigTable<ActvConsumeConfig>
+{
+    public string Name;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A limited-time activity row.
+/// </summary>
+public class ActvLimStandConfig : ConfigTable<ActvLimStandConfig>
+{
+    public string Name;
+}

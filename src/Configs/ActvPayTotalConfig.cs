@@ -1,0 +1,7 @@
+/// <summary>
+/// A total-pay activity row.
+/// </summary>
+public class ActvPayTotalConfig : ConfigTable<ActvPayTotalConfig>
+{
+    public string Name;
+}

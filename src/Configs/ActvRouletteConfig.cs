@@ -1,0 +1,7 @@
+/// <summary>
+/// A roulette activity row.
+/// </summary>
+public class ActvRouletteConfig : ConfigTable<ActvRouletteConfig>
+{
+    public string Name;
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// An escort car row.
+/// </summary>
+public class EscortConfig : ConfigTable<EscortConfig>
+{
+    public string CarName;
+    public int CarLv;
+}

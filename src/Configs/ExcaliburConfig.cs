@@ -1,0 +1,7 @@
+/// <summary>
+/// An Excalibur row.
+/// </summary>
+public class ExcaliburConfig : ConfigTable<ExcaliburConfig>
+{
+    public string[] Name;
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// A wing row.
+/// </summary>
+public class ForgeWingConfig : ConfigTable<ForgeWingConfig>
+{
+    public long Hp;
+    public int Atk;
+    public int Def;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A game setting row.
+/// </summary>
+public class GameConfigConfig : ConfigTable<GameConfigConfig>
+{
+    public int Value;
+}

@@ -1,0 +1,13 @@
+/// <summary>
+/// A god weapon row.
+/// </summary>
+public class GodWeaponConfig : ConfigTable<GodWeaponConfig>
+{
+    public int TaskID1;
+    public int TaskID2;
+    public int TaskID3;
+    public int Class;
+    public int OneKeyID;
+    public int OneKeyNum;
+    public string Name;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A guild skill row.
+/// </summary>
+public class GuildSkillConfig : ConfigTable<GuildSkillConfig>
+{
+}

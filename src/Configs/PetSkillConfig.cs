@@ -1,0 +1,7 @@
+/// <summary>
+/// A pet skill row.
+/// </summary>
+public class PetSkillConfig : ConfigTable<PetSkillConfig>
+{
+    public string Desc;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// An avatar row.
+/// </summary>
+public class SetHeadConfig : ConfigTable<SetHeadConfig>
+{
+    public int Icon;
+}

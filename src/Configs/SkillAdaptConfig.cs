@@ -1,0 +1,6 @@
+/// <summary>
+/// A skill evolution stage row.
+/// </summary>
+public class SkillAdaptConfig : ConfigTable<SkillAdaptConfig>
+{
+}

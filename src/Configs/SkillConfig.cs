@@ -1,0 +1,7 @@
+/// <summary>
+/// A skill row.
+/// </summary>
+public class SkillConfig : ConfigTable<SkillConfig>
+{
+    public string Adapt;
+}

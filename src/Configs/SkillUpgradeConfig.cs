@@ -1,0 +1,7 @@
+/// <summary>
+/// A skill level row.
+/// </summary>
+public class SkillUpgradeConfig : ConfigTable<SkillUpgradeConfig>
+{
+    public int Gold;
+}

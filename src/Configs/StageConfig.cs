@@ -1,0 +1,6 @@
+/// <summary>
+/// A stage row.
+/// </summary>
+public class StageConfig : ConfigTable<StageConfig>
+{
+}

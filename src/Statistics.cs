@@ -1,0 +1,12 @@
+using System;
+
+/// <summary>
+/// Reports game events for statistics.
+/// </summary>
+public static class Statistics
+{
+    public static void PaySDKEvent()
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Addresses of the game server.
+/// </summary>
+public static class UrlData
+{
+    public static string urlRoot;
+
+    public static string UrlWarrior;
+}

@@ -1,0 +1,97 @@
+// Stand-in for Unity's AssetBundle: a bundle is a folder of JSON assets, one NAME.json per asset.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text.Json;
+
+namespace UnityEngine;
+
+public sealed class AssetBundle : Object
+{
+    private static readonly JsonSerializerOptions _options = new JsonSerializerOptions { IncludeFields = true, PropertyNameCaseInsensitive = true };
+
+    private string _folder;
+
+    private AssetBundle() { }
+
+    /// <summary>The path may be a file:// URL; null when the folder does not exist.</summary>
+    public static AssetBundle LoadFromFile(string path)
+    {
+        string folder = path.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? path.Substring("file://".Length) : path;
+        if (!Directory.Exists(folder)) return null;
+        return new AssetBundle { _folder = folder, name = Path.GetFileName(folder.TrimEnd('/', '\\')) };
+    }
+
+    public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
+
+    /// <summary>Builds the asset from NAME.json (name case-insensitive), filling its public fields and properties; null if absent.</summary>
+    public Object LoadAsset(string name, Type type)
+    {
+        if (!typeof(Object).IsAssignableFrom(type)) return null;
+        string file = null;
+        foreach (string candidate in Directory.GetFiles(_folder, "*.json"))
+        {
+            if (string.Equals(Path.GetFileNameWithoutExtension(candidate), name, StringComparison.OrdinalIgnoreCase)) file = candidate;
+        }
+        if (file == null) return null;
+        Object asset = typeof(ScriptableObject).IsAssignableFrom(type)
+            ? ScriptableObject.CreateInstance(type)
+            : (Object)Activator.CreateInstance(type, true);
+        using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
+        {
+            if (asset is AssetBundleManifest manifest) manifest.Read(doc.RootElement);
+            else Fill(asset, doc.RootElement);
+        }
+        asset.name = name;
+        return asset;
+    }
+
+    private static void Fill(object target, JsonElement json)
+    {
+        foreach (JsonProperty p in json.EnumerateObject())
+        {
+            MemberInfo[] members = target.GetType().GetMember(p.Name, MemberTypes.Field | MemberTypes.Property, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+            foreach (MemberInfo m in members)
+            {
+                if (m is FieldInfo f)
+                {
+                    f.SetValue(target, p.Value.Deserialize(f.FieldType, _options));
+                }
+                else if (m is PropertyInfo prop && prop.CanWrite)
+                {
+                    prop.SetValue(target, p.Value.Deserialize(prop.PropertyType, _options));
+                }
+            }
+        }
+    }
+
+    public void Unload(bool unloadAllLoadedObjects) => Destroyed = true;
+}
+
+/// <summary>Read from JSON: "AssetBundles" (array of names) and "Dependencies" (name to array of names).</summary>
+public sealed class AssetBundleManifest : Object
+{
+    private string[] _bundles = new string[0];
+    private readonly Dictionary<string, string[]> _dependencies = new Dictionary<string, string[]>();
+
+    private AssetBundleManifest() { }
+
+    internal void Read(JsonElement json)
+    {
+        JsonElement value;
+        if (json.TryGetProperty("AssetBundles", out value)) _bundles = value.Deserialize<string[]>();
+        if (json.TryGetProperty("Dependencies", out value))
+        {
+            foreach (JsonProperty p in value.EnumerateObject()) _dependencies[p.Name] = p.Value.Deserialize<string[]>();
+        }
+    }
+
+    public string[] GetAllAssetBundles() => _bundles;
+
+    public string[] GetAllDependencies(string assetBundleName)
+    {
+        string[] result;
+        return _dependencies.TryGetValue(assetBundleName, out result) ? result : new string[0];
+    }
+}

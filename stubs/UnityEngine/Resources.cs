@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Resources, PlayerPrefs, Application, SystemInfo, Caching and SceneManager.
+// Stand-in for the Unity engine: Resources, PlayerPrefs, Application, SystemInfo and Caching.
 using System;
 using System.Collections.Generic;
 
@@ -35,7 +35,7 @@ public static class Resources
         if (_assets.TryGetValue(path, out asset) && asset)
         {
             if (systemTypeInstance.IsInstanceOfType(asset)) return asset;
-            if (asset is GameObject registered && typeof(Component).IsAssignableFrom(systemTypeInstance) && registered.GetComponent(systemTypeInstance) != null) return registered.GetComponent(systemTypeInstance);
+            if ((asset as GameObject)?.GetComponent(systemTypeInstance) is Component component) return component;
         }
         string key = path + "|" + systemTypeInstance.FullName;
         if (_assets.TryGetValue(key, out asset) && asset) return asset;

@@ -19,6 +19,9 @@ namespace Example
         public static readonly SortedDictionary<string, Job> All = new SortedDictionary<string, Job>
         {
             { "battle-log", new Job { Description = "battle damage log: hits recorded through DamageManager, the per-unit summary", Run = BattleLogJob.Run } },
+            { "player-data", new Job { Description = "player data load: level, roles, titles, guild, pets, treasures, month cards, VIP bonuses, max levels", Run = PlayerDataJob.Run } },
+            { "server-sync", new Job { Description = "server sync: server day and new day, board, artifact progress, tower, guild, shop gate, error replies", Run = ServerSyncJob.Run } },
+            { "settings", new Job { Description = "settings download: config tables and their rows, the download-error tip, the backup source", Run = SettingsJob.Run } },
         };
 
         /// <summary>

@@ -5,5 +5,11 @@ public static class UrlData
 {
     public static string urlRoot;
 
-    public static string UrlWarrior;
+    /// <summary>
+    /// The game server's address, read from the GAME_SERVER_URL environment variable.
+    /// </summary>
+    public static string UrlWarrior
+    {
+        get { return System.Environment.GetEnvironmentVariable("GAME_SERVER_URL"); }
+    }
 }

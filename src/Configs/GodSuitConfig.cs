@@ -10,4 +10,5 @@ public class GodSuitConfig : ConfigTable<GodSuitConfig>
     public int OneKeyID;
     public int OneKeyNum;
     public string Name;
+    public int[] Attr;
 }

@@ -10,4 +10,5 @@ public class GodWeaponConfig : ConfigTable<GodWeaponConfig>
     public int OneKeyID;
     public int OneKeyNum;
     public string Name;
+    public int[] Attr;
 }

@@ -11,4 +11,8 @@ public class PetConfig : ConfigTable<PetConfig>
     public string[] SkillName;
     public string Skill;
     public int[] SkillIcon;
+    /// <summary>
+    /// Pieces (held Item) to open the pet at [0], to raise it from level n at [n].
+    /// </summary>
+    public int[] Cost;
 }

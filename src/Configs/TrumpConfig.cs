@@ -7,4 +7,12 @@ public class TrumpConfig : ConfigTable<TrumpConfig>
     public string Name;
     public int Item;
     public string Decompose;
+    /// <summary>
+    /// Attribute per star: pairs of AttributeType and value.
+    /// </summary>
+    public int[] Attr;
+    /// <summary>
+    /// Pairs of AttachAbilityType and value.
+    /// </summary>
+    public int[] Skill;
 }

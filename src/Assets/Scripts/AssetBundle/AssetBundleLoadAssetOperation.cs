@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 using Object = UnityEngine.Object;
 
 namespace Assets.Scripts.AssetBundle
@@ -8,14 +9,32 @@ namespace Assets.Scripts.AssetBundle
     /// </summary>
     public class AssetBundleLoadAssetOperation : AssetBundleLoadOperation
     {
-        public override bool IsDone()
+        /// <summary>
+        /// A download takes a frame at least: the operation is done from the next frame on.
+        /// </summary>
+        private readonly int _doneFrame = Time.frameCount + 1;
+
+        private readonly Object _asset;
+
+        public AssetBundleLoadAssetOperation(LoadedAssetBundle bundle, string assetName, Type type)
         {
-            throw new NotImplementedException();
+            if (bundle != null)
+            {
+                _asset = bundle.AssetBundle.LoadAsset(assetName, type);
+            }
         }
 
+        public override bool IsDone()
+        {
+            return Time.frameCount >= _doneFrame;
+        }
+
+        /// <summary>
+        /// The asset, or null when the bundle or the asset is missing.
+        /// </summary>
         public T GetAsset<T>() where T : Object
         {
-            throw new NotImplementedException();
+            return _asset as T;
         }
     }
 }

@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 
 namespace Assets.Scripts.AssetBundle
 {
@@ -7,12 +7,17 @@ namespace Assets.Scripts.AssetBundle
     /// </summary>
     public class AssetBundleLoadManifestOperation : AssetBundleLoadAssetOperation
     {
+        public AssetBundleLoadManifestOperation(LoadedAssetBundle bundle)
+            : base(bundle, "AssetBundleManifest", typeof(AssetBundleManifest))
+        {
+        }
+
         /// <summary>
         /// The load error, or null when there is none.
         /// </summary>
         public string Error()
         {
-            throw new NotImplementedException();
+            return GetAsset<AssetBundleManifest>() == null ? "No AssetBundleManifest at " + AssetBundleManager.BaseDownloadingURL : null;
         }
     }
 }

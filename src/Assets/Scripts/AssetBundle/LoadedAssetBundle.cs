@@ -5,5 +5,11 @@ namespace Assets.Scripts.AssetBundle
     /// </summary>
     public class LoadedAssetBundle
     {
+        public readonly UnityEngine.AssetBundle AssetBundle;
+
+        public LoadedAssetBundle(UnityEngine.AssetBundle assetBundle)
+        {
+            AssetBundle = assetBundle;
+        }
     }
 }

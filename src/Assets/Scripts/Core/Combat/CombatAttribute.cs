@@ -1,4 +1,4 @@
-using System;
+using System.Text;
 using Assets.Scripts.Core.Pools;
 using Assets.Scripts.General;
 
@@ -9,6 +9,8 @@ namespace Assets.Scripts.Core.Combat
     /// </summary>
     public class CombatAttribute
     {
+        private static readonly string[] Names = { "生命", "攻击", "防御", "命中", "闪避", "暴击", "抗暴" };
+
         public long MaxHp;
         public float Atk;
         public float Def;
@@ -19,32 +21,91 @@ namespace Assets.Scripts.Core.Combat
 
         public void ResetValue(long hp, float atk, float def, float dexNum, float agiNum, float crtNum, float crtDefNum)
         {
-            throw new NotImplementedException();
+            MaxHp = hp;
+            Atk = atk;
+            Def = def;
+            DexNum = dexNum;
+            AgiNum = agiNum;
+            CrtNum = crtNum;
+            CrtDefNum = crtDefNum;
         }
 
         public void ResetValue(CombatAttribute other)
         {
-            throw new NotImplementedException();
+            ResetValue(other.MaxHp, other.Atk, other.Def, other.DexNum, other.AgiNum, other.CrtNum, other.CrtDefNum);
         }
 
+        /// <summary>
+        /// attr holds pairs of AttributeType and value, as config rows do.
+        /// </summary>
         public void ResetValue(int[] attr)
         {
-            throw new NotImplementedException();
+            ResetValue(0, 0, 0, 0, 0, 0, 0);
+            for (int i = 0; i + 1 < attr.Length; i += 2)
+            {
+                AddEquipAttribute((AttributeType)attr[i], attr[i + 1]);
+            }
         }
 
         public void CombineAttribute(CombatAttribute other)
         {
-            throw new NotImplementedException();
+            MaxHp += other.MaxHp;
+            Atk += other.Atk;
+            Def += other.Def;
+            DexNum += other.DexNum;
+            AgiNum += other.AgiNum;
+            CrtNum += other.CrtNum;
+            CrtDefNum += other.CrtDefNum;
         }
 
         public void AddEquipAttribute(AttributeType type, int value)
         {
-            throw new NotImplementedException();
+            switch (type)
+            {
+                case AttributeType.Attack:
+                    Atk += value;
+                    break;
+                case AttributeType.Defence:
+                    Def += value;
+                    break;
+                case AttributeType.Hp:
+                    MaxHp += value;
+                    break;
+                case AttributeType.CriticalDefence:
+                    CrtDefNum += value;
+                    break;
+                case AttributeType.Agi:
+                    AgiNum += value;
+                    break;
+                case AttributeType.Dex:
+                    DexNum += value;
+                    break;
+                case AttributeType.Critical:
+                    CrtNum += value;
+                    break;
+            }
         }
 
+        private long[] GetValues()
+        {
+            return new[] { MaxHp, (long)Atk, (long)Def, (long)DexNum, (long)AgiNum, (long)CrtNum, (long)CrtDefNum };
+        }
+
+        /// <summary>
+        /// The non-zero values with their sign, e.g. "攻击+20 防御-5".
+        /// </summary>
         public string GetChangeAttributeString()
         {
-            throw new NotImplementedException();
+            long[] values = GetValues();
+            StringBuilder text = new StringBuilder();
+            for (int i = 0; i < values.Length; i++)
+            {
+                if (values[i] != 0)
+                {
+                    text.Append(text.Length > 0 ? " " : string.Empty).Append(Names[i]).Append(values[i] > 0 ? "+" : string.Empty).Append(values[i]);
+                }
+            }
+            return text.ToString();
         }
 
         public void Recycle()
@@ -59,17 +120,33 @@ namespace Assets.Scripts.Core.Combat
 
         public override string ToString()
         {
-            throw new NotImplementedException();
+            long[] values = GetValues();
+            StringBuilder text = new StringBuilder();
+            for (int i = 0; i < values.Length; i++)
+            {
+                text.Append(i > 0 ? " " : string.Empty).Append(Names[i]).Append(':').Append(values[i]);
+            }
+            return text.ToString();
         }
 
+        /// <summary>
+        /// A new pooled attribute with every value times rate.
+        /// </summary>
         public static CombatAttribute operator *(CombatAttribute attribute, float rate)
         {
-            throw new NotImplementedException();
+            CombatAttribute result = SingletonObject<CombatAttributePool>.Instance.GetCombatAttribute();
+            result.ResetValue((long)(attribute.MaxHp * (double)rate), attribute.Atk * rate, attribute.Def * rate, attribute.DexNum * rate, attribute.AgiNum * rate, attribute.CrtNum * rate, attribute.CrtDefNum * rate);
+            return result;
         }
 
+        /// <summary>
+        /// A new pooled attribute holding left less right.
+        /// </summary>
         public static CombatAttribute operator -(CombatAttribute left, CombatAttribute right)
         {
-            throw new NotImplementedException();
+            CombatAttribute result = SingletonObject<CombatAttributePool>.Instance.GetCombatAttribute();
+            result.ResetValue(left.MaxHp - right.MaxHp, left.Atk - right.Atk, left.Def - right.Def, left.DexNum - right.DexNum, left.AgiNum - right.AgiNum, left.CrtNum - right.CrtNum, left.CrtDefNum - right.CrtDefNum);
+            return result;
         }
     }
 }

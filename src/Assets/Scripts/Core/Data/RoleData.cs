@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.Core.Combat;
 using Assets.Scripts.Core.Player;
+using Assets.Scripts.Core.Pools;
+using Assets.Scripts.General;
 using CodeStage.AntiCheat.ObscuredTypes;
 using LitJson;
 
@@ -28,6 +30,8 @@ namespace Assets.Scripts.Core.Data
         public int KingWeaponLevel;
 
         private readonly BasePlayerData _playerData;
+        private readonly int _wingId;
+        private readonly Dictionary<int, int> _treasureStars = new Dictionary<int, int>();
 
         public event Action OnArtifactAndSuitChanged;
         public event Action OnSuperTreasureChanged;
@@ -35,12 +39,49 @@ namespace Assets.Scripts.Core.Data
         public event Action OnKingWeaponLevelChanged;
 
         /// <summary>
-        /// roleJson is one entry of the player's role array.
+        /// roleJson is one entry of the player's role array (layout: PlayerServerData).
         /// </summary>
         public RoleData(JsonData roleJson, BasePlayerData playerData)
         {
             _playerData = playerData;
-            throw new NotImplementedException();
+            DataBaseId = (int)roleJson["i"];
+            RoleOccupation = (Occupation)(int)roleJson["o"];
+            JsonData skills = roleJson["y"];
+            SkillsLevel = new ObscuredShort[skills.Count];
+            SkillsEvolution = new ObscuredByte[skills.Count];
+            for (int i = 0; i < skills.Count; i++)
+            {
+                SkillsLevel[i] = (short)(int)skills[i];
+            }
+            _wingId = (int)roleJson["w"];
+            KingWeaponLevel = (int)roleJson["k"];
+
+            CombatAttributePool pool = SingletonObject<CombatAttributePool>.Instance;
+            ArtifactAndSuitCombatAttribute = pool.GetCombatAttribute();
+            ActiveArtifacts = new int[roleJson["a"].Count];
+            for (int i = 0; i < ActiveArtifacts.Length; i++)
+            {
+                ActiveArtifacts[i] = (int)roleJson["a"][i];
+                AddAttribute(ArtifactAndSuitCombatAttribute, GodWeaponConfig.Get(ActiveArtifacts[i]).Attr, 1);
+            }
+            ActiveSuits = new int[roleJson["s"].Count];
+            for (int i = 0; i < ActiveSuits.Length; i++)
+            {
+                ActiveSuits[i] = (int)roleJson["s"][i];
+                AddAttribute(ArtifactAndSuitCombatAttribute, GodSuitConfig.Get(ActiveSuits[i]).Attr, 1);
+            }
+            SuperTreasureAttribute = pool.GetCombatAttribute();
+            ActiveTreasureSkills = new Dictionary<int, int>();
+            InvisableLevel = new int[0];
+        }
+
+        private static void AddAttribute(CombatAttribute total, int[] attr, int times)
+        {
+            CombatAttribute attribute = SingletonObject<CombatAttributePool>.Instance.GetCombatAttribute(attr);
+            CombatAttribute product = attribute * times;
+            total.CombineAttribute(product);
+            attribute.Recycle();
+            product.Recycle();
         }
 
         public BasePlayerData GetBasePlayerData()
@@ -50,27 +91,63 @@ namespace Assets.Scripts.Core.Data
 
         public int GetWingId()
         {
-            throw new NotImplementedException();
+            return _wingId;
         }
 
+        /// <summary>
+        /// Each entry is [trumpId, star]; the player's list of all treasures gets them too.
+        /// </summary>
         public void InitTreasureLevel(List<JsonData> treasureData)
         {
-            throw new NotImplementedException();
+            _treasureStars.Clear();
+            for (int i = 0; i < treasureData.Count; i++)
+            {
+                _treasureStars[(int)treasureData[i][0]] = (int)treasureData[i][1];
+                _playerData.AddActiveTreasure((int)treasureData[i][0], (int)treasureData[i][1]);
+            }
         }
 
+        /// <summary>
+        /// Rebuilds what the role's treasures give together: the trump attribute times its star,
+        /// the sum of each trump skill, and the stars of the trumps that give invincibility.
+        /// </summary>
         public void RefreshResonance()
         {
-            throw new NotImplementedException();
+            SuperTreasureAttribute.ResetValue(0, 0, 0, 0, 0, 0, 0);
+            ActiveTreasureSkills.Clear();
+            List<int> invincible = new List<int>();
+            foreach (KeyValuePair<int, int> treasure in _treasureStars)
+            {
+                TrumpConfig config = TrumpConfig.Get(treasure.Key);
+                AddAttribute(SuperTreasureAttribute, config.Attr, treasure.Value);
+                for (int i = 0; i + 1 < config.Skill.Length; i += 2)
+                {
+                    ActiveTreasureSkills.TryGetValue(config.Skill[i], out int value);
+                    ActiveTreasureSkills[config.Skill[i]] = value + config.Skill[i + 1];
+                    if (config.Skill[i] == (int)AttachAbilityType.Invincible)
+                    {
+                        invincible.Add(treasure.Value);
+                    }
+                }
+            }
+            InvisableLevel = invincible.ToArray();
+            if (OnSuperTreasureChanged != null)
+            {
+                OnSuperTreasureChanged();
+            }
         }
 
         public void ResetEvolveSkill()
         {
-            throw new NotImplementedException();
+            for (int i = 0; i < SkillsEvolution.Length; i++)
+            {
+                SkillsEvolution[i] = 0;
+            }
         }
 
         public void EvolveSkill(int index, int value)
         {
-            throw new NotImplementedException();
+            SkillsEvolution[index] = (byte)(SkillsEvolution[index] + value);
         }
 
         public void SetPlayerSkillLevel(int index, short level)

@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 using LitJson;
 
 namespace Assets.Scripts.Core.Data
@@ -8,9 +8,18 @@ namespace Assets.Scripts.Core.Data
     /// </summary>
     public class ShopData
     {
+        /// <summary>
+        /// Equipment config ids on sale, in the server's order.
+        /// </summary>
+        public readonly List<int> EquipIds = new List<int>();
+
         public void RefreshShopData(JsonData jsonData)
         {
-            throw new NotImplementedException();
+            EquipIds.Clear();
+            for (int i = 0; i < jsonData.Count; i++)
+            {
+                EquipIds.Add((int)jsonData[i]);
+            }
         }
     }
 }

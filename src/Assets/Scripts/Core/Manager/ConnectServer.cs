@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.General;
 using LitJson;
 
 namespace Assets.Scripts.Core.Manager
@@ -7,71 +6,71 @@ namespace Assets.Scripts.Core.Manager
     /// <summary>
     /// Sends the game's requests to the server and hands each reply to its callback as (code, data).
     /// </summary>
-    public class ConnectServer : MonoBehaviourSingleton<ConnectServer>
+    public class ConnectServer : ServerConnection<ConnectServer>
     {
         public void GetServerBoard(Action<int, JsonData> callback)
         {
-            throw new NotImplementedException();
+            Post("board", callback);
         }
 
         public void GetServerDay(Action<int, JsonData> callback)
         {
-            throw new NotImplementedException();
+            Post("day", callback);
         }
 
         public void GetGodProgress(Action<int, JsonData> callback)
         {
-            throw new NotImplementedException();
+            Post("progress", callback);
         }
 
         public void GetTowerInfo(Action<int, JsonData> callback)
         {
-            throw new NotImplementedException();
+            Post("tower", callback);
         }
 
         public void GetGuildInFo(Action<int, JsonData> callback)
         {
-            throw new NotImplementedException();
+            Post("guild", callback);
         }
 
         public void GetGuildList(Action<int, JsonData> callback)
         {
-            throw new NotImplementedException();
+            Post("guilds", callback);
         }
 
         public void GetShopEquip(Action<int, JsonData> callback)
         {
-            throw new NotImplementedException();
+            Post("shop", callback);
         }
 
         public void GetOtherUsetData(int playerId, Action<int, JsonData> callback)
         {
-            throw new NotImplementedException();
+            Post("user", callback, "id", playerId.ToString());
         }
 
         public void GetRoleSkillUp(int roleId, int skillId, Action<int, JsonData> callback)
         {
-            throw new NotImplementedException();
+            Post("skillUp", callback, "role", roleId.ToString(), "skill", skillId.ToString());
         }
 
         public void GetRoleSkillUpAll(int roleId, Action<int, JsonData> callback)
         {
-            throw new NotImplementedException();
+            Post("skillUpAll", callback, "role", roleId.ToString());
         }
 
         public void GetPetDecompose(string ids, Action<int, JsonData> callback)
         {
-            throw new NotImplementedException();
+            Post("petDecompose", callback, "ids", ids);
         }
 
         public void GetTrumpDecompose(string ids, Action<int, JsonData> callback)
         {
-            throw new NotImplementedException();
+            Post("trumpDecompose", callback, "ids", ids);
         }
 
         public void GetPayPay(int payType, int payLevel, int betaPay, Action<int, JsonData> callback)
         {
-            throw new NotImplementedException();
+            Post("pay", callback, "type", payType.ToString(), "level", payLevel.ToString(), "beta", betaPay.ToString());
         }
     }
 }

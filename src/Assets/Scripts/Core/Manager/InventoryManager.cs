@@ -16,19 +16,34 @@ namespace Assets.Scripts.Core.Manager
         /// </summary>
         public event Action<int> OnTokenChange;
 
+        private readonly Dictionary<int, ulong> _tokens = new Dictionary<int, ulong>();
+
         public bool IsTokenEnough(int tokenId, ulong amount)
         {
-            throw new NotImplementedException();
+            return GetTokenAmount(tokenId) >= amount;
         }
 
+        /// <summary>
+        /// Takes the balances of a JSON object keyed by token id and raises OnTokenChange for each.
+        /// </summary>
         public void RefreshServerToken(JsonData tokenJson)
         {
-            throw new NotImplementedException();
+            foreach (string key in tokenJson.Keys)
+            {
+                int tokenId = int.Parse(key);
+                _tokens[tokenId] = ulong.Parse(tokenJson[key].ToJson());
+                if (OnTokenChange != null)
+                {
+                    OnTokenChange(tokenId);
+                }
+            }
         }
 
         public ulong GetTokenAmount(int tokenId)
         {
-            throw new NotImplementedException();
+            ulong amount;
+            _tokens.TryGetValue(tokenId, out amount);
+            return amount;
         }
 
         public BaseItem GetTokenItem(int tokenId)

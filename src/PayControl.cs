@@ -195,6 +195,7 @@ public class PayControl : Assets.Scripts.General.MonoBehaviourSingleton<PayContr
                 }
                 else
                 {
+                    phoneId = uid;
                     for (int i = 0; i < 15 - uid.Length; i++)
                     {
                         phoneId += UnityEngine.Random.Range(0, 9).ToString();
@@ -203,10 +204,9 @@ public class PayControl : Assets.Scripts.General.MonoBehaviourSingleton<PayContr
             }
             catch (Exception)
             {
-                // On exception each pass overwrites phoneId, so it ends up as one digit, not 15.
                 for (int i = 0; i < 15; i++)
                 {
-                    phoneId = UnityEngine.Random.Range(0, 9).ToString();
+                    phoneId += UnityEngine.Random.Range(0, 9).ToString();
                 }
             }
         }

@@ -1,8 +1,8 @@
-using System;
 using Assets.Scripts.Channel;
+using UnityEngine;
 
 /// <summary>
-/// The account and device this client logs in with.
+/// The account and device this client logs in with, kept in PlayerPrefs.
 /// </summary>
 public static class ServerData
 {
@@ -16,16 +16,25 @@ public static class ServerData
 
     public static void initAccountInfo()
     {
-        throw new NotImplementedException();
+        UseName = PlayerPrefs.GetString("UseName");
+        UsePassWord = PlayerPrefs.GetString("UsePassWord");
+        AccountHava = PlayerPrefs.GetInt("AccountHava") == 1;
     }
 
     public static void UpdateDeviceData(string deviceId, string deviceId2)
     {
-        throw new NotImplementedException();
+        PlayerPrefs.SetString("DeviceId", deviceId);
+        PlayerPrefs.SetString("DeviceId2", deviceId2);
     }
 
+    /// <summary>
+    /// Saves the account's name and password and whether it is kept.
+    /// </summary>
     public static void UpdateAccountHave(bool have)
     {
-        throw new NotImplementedException();
+        AccountHava = have;
+        PlayerPrefs.SetInt("AccountHava", have ? 1 : 0);
+        PlayerPrefs.SetString("UseName", UseName);
+        PlayerPrefs.SetString("UsePassWord", UsePassWord);
     }
 }

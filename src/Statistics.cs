@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 
 /// <summary>
 /// Reports game events for statistics.
@@ -7,6 +7,6 @@ public static class Statistics
 {
     public static void PaySDKEvent()
     {
-        throw new NotImplementedException();
+        Debug.Log("PaySDKEvent");
     }
 }

@@ -1,4 +1,6 @@
-using System;
+using Assets.Scripts.Core.Manager;
+using Assets.Scripts.General;
+using Assets.Scripts.UI.Tips;
 
 namespace Assets.Scripts.Channel
 {
@@ -8,11 +10,11 @@ namespace Assets.Scripts.Channel
     public static class ChannelControl
     {
         /// <summary>
-        /// Shows the tip for a channel login error state.
+        /// Shows the login failed tip with the channel's error state.
         /// </summary>
         public static void CheckLoginErrorTip(string state)
         {
-            throw new NotImplementedException();
+            MonoBehaviourSingleton<TipControl>.Instance.Tip_Login(ErrorCode.TIP_LOGINFRAIED + "(" + state + ")");
         }
     }
 }

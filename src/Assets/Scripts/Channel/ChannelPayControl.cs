@@ -1,4 +1,3 @@
-using System;
 using Assets.Scripts.General;
 using LitJson;
 
@@ -14,9 +13,13 @@ namespace Assets.Scripts.Channel
         /// </summary>
         public static bool IsBetaPay;
 
+        /// <summary>
+        /// Keeps the order's id as the current order and asks billing to pay it.
+        /// </summary>
         public void CheckChannelPay(JsonData payJsonData, string payName)
         {
-            throw new NotImplementedException();
+            PayControl.PayOrderID = (string)payJsonData["order"];
+            PayControl.jaro.Call("pay", PayControl.PayOrderID, payName);
         }
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Assets.Scripts.Core.Player;
 using Assets.Scripts.General;
 
 namespace Assets.Scripts.Tutorial
@@ -10,24 +12,46 @@ namespace Assets.Scripts.Tutorial
     {
         public bool IsTutorialing;
 
+        private readonly List<TutorialSection> _completedSections = new List<TutorialSection>();
+
         public bool HasTutorial(TutorialSection section)
         {
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Starts the section at the step given; the game has no guide to show for a step, so its
+        /// action runs at once.
+        /// </summary>
         public void LoadTutorial(TutorialSection section, int step, Action onComplete)
         {
-            throw new NotImplementedException();
+            IsTutorialing = true;
+            onComplete();
         }
 
+        /// <summary>
+        /// Marks the section done; the tutorial ends after the delay.
+        /// </summary>
         public void CompleteSection(TutorialSection section, float delay)
         {
-            throw new NotImplementedException();
+            _completedSections.Add(section);
+            Invoke("EndTutorial", delay);
         }
 
+        private void EndTutorial()
+        {
+            IsTutorialing = false;
+        }
+
+        /// <summary>
+        /// Once the mentor's leave is done, the mentor stops and hides.
+        /// </summary>
         public void RefreshMasterState()
         {
-            throw new NotImplementedException();
+            if (_completedSections.Contains(TutorialSection.MasterLeave))
+            {
+                MonoBehaviourSingleton<MasterPlayer>.Instance.Hide();
+            }
         }
     }
 }

@@ -1,22 +1,27 @@
 using System;
+using System.Collections.Generic;
 using Assets.Scripts.Core.Buffs.Base;
 using Assets.Scripts.Core.Combat;
+using Assets.Scripts.Core.Pools;
+using Assets.Scripts.General;
 
 namespace Assets.Scripts.Core.Buffs
 {
     /// <summary>
-    /// The buffs on one fighter and the bonuses they add up to.
+    /// The buffs on one fighter and the bonuses they add up to; buffs run out with the frames.
     /// </summary>
     public class BuffContainer
     {
+        private readonly List<BaseBuff> _buffs = new List<BaseBuff>();
+
         public float DamageBonus;
         public float DexAddition;
         public float AgiAddition;
         public float CrtAddition;
         public float CrtDefAddition;
-        public float DamageAddition;
-        public float ReductionAddition;
-        public CombatAttribute BuffAttribute;
+        public float DamageAddition = 1;
+        public float ReductionAddition = 1;
+        public CombatAttribute BuffAttribute = SingletonObject<CombatAttributePool>.Instance.GetCombatAttribute();
         public bool IsInvincible;
 
         public event Action OnAttributeBuffChange;
@@ -30,22 +35,48 @@ namespace Assets.Scripts.Core.Buffs
 
         public void Update()
         {
-            throw new NotImplementedException();
+            int count = _buffs.Count;
+            for (int i = count - 1; i >= 0; i--)
+            {
+                _buffs[i].Time -= UnityEngine.Time.deltaTime;
+                if (_buffs[i].Time <= 0)
+                {
+                    _buffs.RemoveAt(i);
+                }
+            }
+            if (_buffs.Count != count)
+            {
+                Refresh();
+            }
         }
 
         public void AddBuff(BaseBuff buff)
         {
-            throw new NotImplementedException();
+            _buffs.Add(buff);
+            Refresh();
         }
 
         public void ClearBuff()
         {
-            throw new NotImplementedException();
+            if (_buffs.Count > 0)
+            {
+                _buffs.Clear();
+                Refresh();
+            }
         }
 
         public bool HasBuff()
         {
-            throw new NotImplementedException();
+            return _buffs.Count > 0;
+        }
+
+        private void Refresh()
+        {
+            IsInvincible = _buffs.Exists(buff => buff.IsInvincible);
+            if (OnAttributeBuffChange != null)
+            {
+                OnAttributeBuffChange();
+            }
         }
     }
 }

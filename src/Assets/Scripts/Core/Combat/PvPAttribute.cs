@@ -1,5 +1,3 @@
-using System;
-
 namespace Assets.Scripts.Core.Combat
 {
     /// <summary>
@@ -7,9 +5,16 @@ namespace Assets.Scripts.Core.Combat
     /// </summary>
     public class PvPAttribute : CombatAttribute
     {
+        public long MaxShield;
+
+        /// <summary>
+        /// Shield left in this battle; hits take it before hp.
+        /// </summary>
+        public long Shield;
+
         public void ResetShield()
         {
-            throw new NotImplementedException();
+            Shield = MaxShield;
         }
     }
 }

@@ -11,6 +11,15 @@ namespace Assets.Scripts.Core.Items
     /// </summary>
     public class BaseItem
     {
+        /// <summary>
+        /// Colour of each quality, the same as QualityColor's.
+        /// </summary>
+        private static readonly Color[] _qualityColors =
+        {
+            new Color(0.5f, 0.5f, 0.5f), Color.white, Color.green, new Color(0f, 0.5f, 1f),
+            new Color(0.75f, 0f, 1f), new Color(1f, 0.5f, 0f), new Color(1f, 0f, 0f)
+        };
+
         public ItemQuality Quality;
         public int ItemIconId;
         public string ItemName;
@@ -22,7 +31,7 @@ namespace Assets.Scripts.Core.Items
 
         public Color GetColor()
         {
-            throw new NotImplementedException();
+            return _qualityColors[(int)Quality];
         }
 
         public string GetAmountText()

@@ -1,6 +1,6 @@
-using System;
 using Assets.Scripts.General;
 using Assets.Scripts.UI.Tips;
+using UnityEngine.SceneManagement;
 
 namespace Assets.Scripts.Core.Manager
 {
@@ -16,11 +16,11 @@ namespace Assets.Scripts.Core.Manager
         public const string TIP_LOGINFRAIED = "登录失败，请重试";
 
         /// <summary>
-        /// Leaves the game after the channel logs the player out.
+        /// Leaves the game for the first scene after the channel logs the player out.
         /// </summary>
         public static void OutOfGame()
         {
-            throw new NotImplementedException();
+            SceneManager.LoadSceneAsync(0);
         }
 
         /// <summary>

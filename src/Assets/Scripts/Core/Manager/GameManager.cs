@@ -1,4 +1,4 @@
-using System;
+using Assets.Scripts.Core.Data;
 using Assets.Scripts.General;
 
 namespace Assets.Scripts.Core.Manager
@@ -8,9 +8,14 @@ namespace Assets.Scripts.Core.Manager
     /// </summary>
     public class GameManager : MonoBehaviourSingleton<GameManager>
     {
+        private static readonly string[] ModeNames = { "普通关卡", "竞技场", "公会战" };
+
         public GameMode CurrentMode = GameMode.LevelNormal;
 
-        public bool IsIn5V5Mode;
+        public bool IsIn5V5Mode
+        {
+            get { return CurrentMode == GameMode.GuildBattle; }
+        }
 
         public bool IsInGameMode(GameMode mode)
         {
@@ -19,17 +24,26 @@ namespace Assets.Scripts.Core.Manager
 
         public bool IsInPvP()
         {
-            throw new NotImplementedException();
+            return CurrentMode != GameMode.LevelNormal;
         }
 
         public string GetModeName()
         {
-            throw new NotImplementedException();
+            return ModeNames[(int)CurrentMode];
         }
 
+        /// <summary>
+        /// In PvP the rival's level and name (the enemy captain in 5v5); none in a normal level.
+        /// </summary>
         public string GetRivalInfo()
         {
-            throw new NotImplementedException();
+            if (!IsInPvP())
+            {
+                return string.Empty;
+            }
+            PkManager pkManager = MonoBehaviourSingleton<PkManager>.Instance;
+            BasePlayerData rival = IsIn5V5Mode ? pkManager.GetEnemyCaptain() : pkManager.GetEnemyPlayerData();
+            return rival == null ? string.Empty : rival.GetLevelString() + " " + rival.PlayerName;
         }
     }
 }

@@ -5,6 +5,14 @@ namespace Assets.Scripts.Core.Manager
     /// </summary>
     public enum GameMode
     {
-        LevelNormal
+        LevelNormal,
+        /// <summary>
+        /// One player against another.
+        /// </summary>
+        Arena,
+        /// <summary>
+        /// Five against five in a guild battle.
+        /// </summary>
+        GuildBattle
     }
 }

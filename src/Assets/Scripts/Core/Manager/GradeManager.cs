@@ -1,4 +1,3 @@
-using System;
 using Assets.Scripts.Core.Combat;
 using Assets.Scripts.Core.Data;
 
@@ -9,14 +8,27 @@ namespace Assets.Scripts.Core.Manager
     /// </summary>
     public static class GradeManager
     {
+        private const int SkillLevelGrade = 20;
+
+        /// <summary>
+        /// A tenth of hp, twice attack and defence, five times each rating number.
+        /// </summary>
         public static long GradeCombatArritbute(CombatAttribute attribute)
         {
-            throw new NotImplementedException();
+            return (long)(attribute.MaxHp * 0.1 + (attribute.Atk + attribute.Def) * 2 + (attribute.DexNum + attribute.AgiNum + attribute.CrtNum + attribute.CrtDefNum) * 5);
         }
 
+        /// <summary>
+        /// SkillLevelGrade for each skill level of the role.
+        /// </summary>
         public static long GetSkillGrade(RoleData roleData)
         {
-            throw new NotImplementedException();
+            long levels = 0;
+            for (int i = 0; i < roleData.SkillsLevel.Length; i++)
+            {
+                levels += (short)roleData.SkillsLevel[i];
+            }
+            return levels * SkillLevelGrade;
         }
     }
 }

@@ -12,6 +12,7 @@ namespace Assets.Scripts.Core.Manager
         DropItem2,
         TransferOut,
         TransferIn,
-        PlayerReborn
+        PlayerReborn,
+        CollectItem
     }
 }

@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 using Assets.Scripts.Core.Data;
 using Assets.Scripts.Core.Player;
 using Assets.Scripts.General;
@@ -16,19 +16,27 @@ namespace Assets.Scripts.Core.Manager
         /// </summary>
         public BasePlayer JusticeMainPlayer;
 
+        /// <summary>
+        /// The enemy side's players, captain first.
+        /// </summary>
+        public readonly List<BasePlayerData> EnemyPlayers = new List<BasePlayerData>();
+
         public Vector3 GetGuildBattleMainPlayerPos()
         {
-            throw new NotImplementedException();
+            return JusticeMainPlayer.CacheTransform.position;
         }
 
         public BasePlayerData GetEnemyCaptain()
         {
-            throw new NotImplementedException();
+            return GetEnemyPlayerData();
         }
 
+        /// <summary>
+        /// The enemy player, or null when there is none.
+        /// </summary>
         public BasePlayerData GetEnemyPlayerData()
         {
-            throw new NotImplementedException();
+            return EnemyPlayers.Count > 0 ? EnemyPlayers[0] : null;
         }
     }
 }

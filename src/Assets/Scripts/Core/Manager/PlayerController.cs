@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Assets.Scripts.Core.Data;
+using Assets.Scripts.Core.Pet;
 using Assets.Scripts.Core.Player;
 using Assets.Scripts.General;
 using UnityEngine;
@@ -15,19 +17,67 @@ namespace Assets.Scripts.Core.Manager
 
         public long CombatPower;
 
+        private readonly List<BasePlayer> _players = new List<BasePlayer>();
+
+        /// <summary>
+        /// Where the first player still alive stands, or the first player when none is.
+        /// </summary>
         public Vector3 GetMainPlayerPos()
         {
-            throw new NotImplementedException();
+            List<BasePlayer> alive = GetAlivePlayers();
+            return (alive.Count > 0 ? alive[0] : _players[0]).CacheTransform.position;
         }
 
+        /// <summary>
+        /// The effect of a collected drop, where the main player stands.
+        /// </summary>
         public void ShowCollectParticle()
         {
-            throw new NotImplementedException();
+            MonoBehaviourSingleton<ParticleManager>.Instance.ShowParticle(ParticleType.CollectItem, GetMainPlayerPos());
         }
 
+        /// <summary>
+        /// The player's characters that are alive, captain first; made on first need.
+        /// </summary>
         public List<BasePlayer> GetAlivePlayers()
         {
-            throw new NotImplementedException();
+            CreatePlayers();
+            return _players.FindAll(player => player.IsAlive());
+        }
+
+        /// <summary>
+        /// One character per role of the player data, on the player's side, sharing the pets.
+        /// </summary>
+        private void CreatePlayers()
+        {
+            if (_players.Count > 0)
+            {
+                return;
+            }
+            PlayerServerData playerData = MonoBehaviourSingleton<DataManager>.Instance.PlayerData;
+            PetContainer pets = new PetContainer();
+            pets.Init(playerData);
+            foreach (RoleData roleData in playerData.RolesData)
+            {
+                BasePlayer player = PlayerFactory.CreatePlayer(roleData.RoleOccupation);
+                player.Init(playerData, roleData, FightingCamp.Justice, pets);
+                player.MainPlayerStatus.OnCombatPowerChanged += UpdateCombatPower;
+                _players.Add(player);
+            }
+            UpdateCombatPower();
+        }
+
+        private void UpdateCombatPower()
+        {
+            CombatPower = 0;
+            foreach (BasePlayer player in _players)
+            {
+                CombatPower += player.MainPlayerStatus.CombatPower;
+            }
+            if (OnCombatPowerChanged != null)
+            {
+                OnCombatPowerChanged();
+            }
         }
     }
 }

@@ -11,9 +11,12 @@ namespace Assets.Scripts.Core.Manager
     /// </summary>
     public class PoolHandler : MonoBehaviourSingleton<PoolHandler>
     {
+        /// <summary>
+        /// The scene's "TitleBar" pool, holding the player title bar "PTB".
+        /// </summary>
         public SpawnPool GetTitleBarPool()
         {
-            throw new NotImplementedException();
+            return PoolManager.Pools["TitleBar"];
         }
 
         public DisplayRewardItemIcon GetDisplayItemIcon(Transform parent)

@@ -12,9 +12,12 @@ namespace Assets.Scripts.Core.Manager
     /// </summary>
     public class SpriteManager : MonoBehaviourSingleton<SpriteManager>
     {
+        /// <summary>
+        /// The icon sprite of the id, from Resources "Icon/&lt;id&gt;".
+        /// </summary>
         public Sprite GetSprite(int iconId)
         {
-            throw new NotImplementedException();
+            return Resources.Load<Sprite>("Icon/" + iconId);
         }
 
         public Sprite GetArenaBgSprite(int rank)

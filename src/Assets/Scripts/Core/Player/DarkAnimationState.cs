@@ -5,5 +5,9 @@ namespace Assets.Scripts.Core.Player
     /// </summary>
     public enum DarkAnimationState
     {
+        Idle,
+        Attack,
+        Skill,
+        Death
     }
 }

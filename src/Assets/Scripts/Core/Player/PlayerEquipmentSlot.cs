@@ -1,11 +1,14 @@
 using System;
 using Assets.Scripts.Core.Combat;
 using Assets.Scripts.Core.Data;
+using Assets.Scripts.Core.Pools;
+using Assets.Scripts.General;
 
 namespace Assets.Scripts.Core.Player
 {
     /// <summary>
-    /// A role's worn equipment and the attribute it adds.
+    /// A role's worn equipment and the attribute it adds; the player data names no worn
+    /// equipment, so the attribute starts at zero.
     /// </summary>
     public class PlayerEquipmentSlot
     {
@@ -15,12 +18,20 @@ namespace Assets.Scripts.Core.Player
 
         public void Init(BasePlayerData playerData, RoleData roleData)
         {
-            throw new NotImplementedException();
+            if (EquipAttribute == null)
+            {
+                EquipAttribute = SingletonObject<CombatAttributePool>.Instance.GetCombatAttribute();
+            }
         }
 
+        /// <summary>
+        /// Gives the attribute back to its pool and drops the listeners, for the next Init.
+        /// </summary>
         public void Recycle()
         {
-            throw new NotImplementedException();
+            SingletonObject<CombatAttributePool>.Instance.RecycleCombateAttribute(EquipAttribute);
+            EquipAttribute = null;
+            OnAttributeChange = null;
         }
     }
 }

@@ -1,31 +1,51 @@
-using System;
 using UnityEngine;
 
 namespace Assets.Scripts.Core.Player
 {
     /// <summary>
-    /// The model a player shows, with its weapon and animations.
+    /// The model a player shows, with its weapon and the animation it plays.
     /// </summary>
     public class PlayerModel : MonoBehaviour
     {
+        private GameObject _weapon;
+
+        public DarkAnimationState AnimState { get; private set; }
+
+        public int AnimParam { get; private set; }
+
+        /// <summary>
+        /// False once StopAnim has frozen the animation.
+        /// </summary>
+        public bool IsPlaying { get; private set; }
+
+        /// <summary>
+        /// Swaps the weapon for a placeholder named after its path.
+        /// </summary>
         public void SetWeapon(Occupation occupation, int weaponId)
         {
-            throw new NotImplementedException();
+            if (_weapon != null)
+            {
+                Destroy(_weapon);
+            }
+            _weapon = new GameObject("Weapon/" + occupation + "/" + weaponId);
+            _weapon.transform.SetParent(transform, false);
         }
 
         public void ResetAnimState()
         {
-            throw new NotImplementedException();
+            SetAnimState(DarkAnimationState.Idle, 0);
         }
 
         public void SetAnimState(DarkAnimationState state, int param)
         {
-            throw new NotImplementedException();
+            AnimState = state;
+            AnimParam = param;
+            IsPlaying = true;
         }
 
         public void StopAnim()
         {
-            throw new NotImplementedException();
+            IsPlaying = false;
         }
     }
 }

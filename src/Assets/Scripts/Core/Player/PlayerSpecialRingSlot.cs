@@ -6,7 +6,8 @@ using Assets.Scripts.Core.Items;
 namespace Assets.Scripts.Core.Player
 {
     /// <summary>
-    /// A role's four special rings and the PvP attribute they add.
+    /// A role's four special rings and the PvP attribute they add; the player data names no
+    /// rings, so the slots start empty and the attribute at zero.
     /// </summary>
     public class PlayerSpecialRingSlot
     {
@@ -17,12 +18,19 @@ namespace Assets.Scripts.Core.Player
 
         public void Init(RoleData roleData)
         {
-            throw new NotImplementedException();
+            if (PvPAttribute == null)
+            {
+                PvPAttribute = new PvPAttribute();
+                Rings = new Equipment[4];
+            }
         }
 
+        /// <summary>
+        /// Drops the listeners, for the next Init.
+        /// </summary>
         public void Recycle()
         {
-            throw new NotImplementedException();
+            OnAttributeChange = null;
         }
     }
 }

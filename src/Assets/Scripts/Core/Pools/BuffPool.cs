@@ -1,16 +1,18 @@
-using System;
 using Assets.Scripts.Core.Buffs.Base;
 
 namespace Assets.Scripts.Core.Pools
 {
     /// <summary>
-    /// Hands out pooled buffs.
+    /// Hands out buffs.
     /// </summary>
     public class BuffPool
     {
+        /// <summary>
+        /// A buff that makes its holder invincible for time seconds.
+        /// </summary>
         public BaseBuff GetInvincibleBuff(int time)
         {
-            throw new NotImplementedException();
+            return new BaseBuff { Time = time, IsInvincible = true };
         }
     }
 }

@@ -15,6 +15,8 @@ namespace Assets.Scripts.UI.TitleBar
         [SerializeField]
         private Text _nameText;
         [SerializeField]
+        private Text _appellationText;
+        [SerializeField]
         private Text _hpText;
         [SerializeField]
         private Image _hpImage;
@@ -25,9 +27,17 @@ namespace Assets.Scripts.UI.TitleBar
         [SerializeField]
         private Text _dialogueText;
 
+        /// <summary>
+        /// A fresh bar: name, appellation and hp, no killing mode, no dialogue. The title is set
+        /// by UpdateTitle.
+        /// </summary>
         public void InitTitle(FightingCamp camp, string name, string hpText, string appellation, float hpPercent, int level, int titleId)
         {
-            throw new NotImplementedException();
+            _nameText.text = name;
+            _appellationText.text = appellation;
+            UpdateHp(hpText, hpPercent);
+            SetKillingMode(false);
+            HideDialogue();
         }
 
         public void UpdateHp(string hpText, float percent)

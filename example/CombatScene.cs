@@ -1,0 +1,122 @@
+using System.Reflection;
+using Assets.Scripts.Core.Manager;
+using Assets.Scripts.Core.Player;
+using Assets.Scripts.UI.TitleBar;
+using LitJson;
+using PathologicalGames;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+    /// <summary>
+    /// The combat scene's prefabs: the "Player" pool with a player per occupation (root with the
+    /// player class and PlayerStatus, children "TitleBarHub" and "Model" with PlayerModel and
+    /// PlayerAnimEvent; also registered as Resources "Player/&lt;occupation&gt;") and the "TitleBar"
+    /// pool with the player title bar "PTB".
+    /// </summary>
+    public static class CombatScene
+    {
+        /// <summary>
+        /// Occupations with a level table; Crusader is the one player class in the game's files,
+        /// so every prefab carries it.
+        /// </summary>
+        public static readonly Occupation[] Occupations = { Occupation.Warrior, Occupation.Wizard, Occupation.WitchHunter, Occupation.Crusader };
+
+        public static void Build()
+        {
+            SpawnPool players = SpawnPool.Create(PlayerFactory.PoolName);
+            foreach (Occupation occupation in Occupations)
+            {
+                players.AddPrefab(occupation.ToString(), BuildPlayer(occupation).transform);
+            }
+            SpawnPool.Create("TitleBar").AddPrefab("PTB", BuildTitleBar().transform);
+        }
+
+        /// <summary>
+        /// Settings, the player data (the default player or the file given), the tip and the
+        /// combat prefabs, as the battle scene has them when it starts.
+        /// </summary>
+        public static DataManager Load(string playerPath)
+        {
+            return Load(PlayerDataJob.ReadPlayer(playerPath));
+        }
+
+        public static DataManager Load(JsonData player)
+        {
+            DataManager manager = PlayerDataJob.Load(player);
+            TipScene.Build();
+            Build();
+            return manager;
+        }
+
+        public static GameObject PlayerPrefab(Occupation occupation)
+        {
+            return Resources.Load<GameObject>("Player/" + occupation);
+        }
+
+        private static GameObject BuildPlayer(Occupation occupation)
+        {
+            GameObject root = Asset("Player/" + occupation);
+            Transform hub = Child(root, "TitleBarHub").transform;
+            hub.localPosition = new Vector3(0f, 2f, 0f);
+            hub.gameObject.AddComponent<TitleBarHub>();
+            GameObject model = Child(root, "Model");
+            model.AddComponent<PlayerModel>();
+            model.AddComponent<PlayerAnimEvent>();
+            root.AddComponent<Crusader>();
+            root.AddComponent<PlayerStatus>().TitleBarHubTransform = hub;
+            return root;
+        }
+
+        private static GameObject BuildTitleBar()
+        {
+            GameObject root = Asset("PTB");
+            PlayerTitleBar bar = root.AddComponent<PlayerTitleBar>();
+            Set(bar, "_nameText", Child(root, "Name").AddComponent<Text>());
+            Set(bar, "_appellationText", Child(root, "Appellation").AddComponent<Text>());
+            Set(bar, "_hpText", Child(root, "Hp").AddComponent<Text>());
+            Set(bar, "_hpImage", Child(root, "HpBar").AddComponent<Image>());
+            Set(bar, "_killingMode", Child(root, "KillingMode"));
+            GameObject dialogue = Child(root, "Dialogue");
+            Set(bar, "_dialogue", dialogue);
+            Set(bar, "_dialogueText", Child(dialogue, "DialogueText").AddComponent<Text>());
+            return root;
+        }
+
+        /// <summary>
+        /// What a player's title bar shows: name, appellation, hp text and fill, killing mode and
+        /// dialogue.
+        /// </summary>
+        public static string TitleBar(BasePlayer player)
+        {
+            Transform bar = player.MainPlayerStatus.GetPlayerTitleBar().transform;
+            GameObject dialogue = bar.Find("Dialogue").gameObject;
+            return string.Format("[{0}|{1}|hp {2} {3:0.###}{4}{5}]", bar.Find("Name").GetComponent<Text>().text, bar.Find("Appellation").GetComponent<Text>().text,
+                bar.Find("Hp").GetComponent<Text>().text, bar.Find("HpBar").GetComponent<Image>().fillAmount,
+                bar.Find("KillingMode").gameObject.activeSelf ? "|killing" : string.Empty, dialogue.activeSelf ? "|says " + dialogue.transform.Find("DialogueText").GetComponent<Text>().text : string.Empty);
+        }
+
+        /// <summary>
+        /// A prefab object: registered as an asset before any component is added, so no message runs.
+        /// </summary>
+        private static GameObject Asset(string path)
+        {
+            GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+            Resources.Register(path, go);
+            return go;
+        }
+
+        private static GameObject Child(GameObject parent, string name)
+        {
+            GameObject child = new GameObject(name);
+            child.transform.SetParent(parent.transform, false);
+            return child;
+        }
+
+        public static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
+        }
+    }
+}

@@ -25,6 +25,7 @@ namespace Example
         /// </summary>
         public static BasePlayer[] Build(string playerPath)
         {
+            EngineLoop.Reset();
             DataManager manager = CombatScene.Load(playerPath);
             DamageTextScene.Build();
             Random.InitState(Seed);

@@ -36,7 +36,8 @@ namespace Example
 
         /// <summary>
         /// The prefabs: the main form, the shop with its pet model, the item access popup with its
-        /// item icon, and the confirmation popup with its help panel (open in the prefab).
+        /// item icon and the icon pool, and the confirmation popup with its help panel (open in the
+        /// prefab).
         /// </summary>
         public static void BuildForms()
         {
@@ -45,6 +46,8 @@ namespace Example
             shop.DynamicGameObjects = new[] { FormScene.Child(shop, "PetModel") };
             UIItemAccessForm access = FormScene.Build<UIItemAccessForm>(UIFormId.UIItemAccessForm, UIFormType.PopUp, false);
             FormScene.Set(access, "_itemIcon", FormScene.Child(access, "ItemIcon").AddComponent<Assets.Scripts.UI.Customs.PureItemIcon>());
+            access.ItemText = FormScene.Child(access, "ItemText").AddComponent<UnityEngine.UI.Text>();
+            WidgetsJob.BuildIconPool();
             UIBetaPlayerConfirm confirm = FormScene.Build<UIBetaPlayerConfirm>(UIFormId.UIBetaPlayerConfirm, UIFormType.PopUp, false);
             FormScene.Button(confirm, "Help");
             confirm.HelpGameObject = FormScene.Child(confirm, "HelpPanel");

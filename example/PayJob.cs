@@ -62,7 +62,7 @@ namespace Example
         {
             int calls = AndroidHost.Calls.Count;
             int orders = server.State["server"]["orders"].Count;
-            long diamonds = InventoryManager.Instance.GetTokenAmount(9002);
+            ulong diamonds = InventoryManager.Instance.GetTokenAmount(9002);
             LoginScene.Pay(type, level, name);
             BaseForm form = MonoBehaviourSingleton<UIManager>.Instance.GetTopPopUpForm();
             output.WriteLine("  pay {0} level {1}: form {2}, CANCLICK {3}", type, level, form == null ? "none" : form.FormId.ToString(), PayControl.CANCLICK);

@@ -17,6 +17,7 @@ public class BubbleCheck : MonoBehaviour
         CDTime = bubbleConfig.Cooldown;
         // HideBubble runs for every bubble click and filters on type itself.
         Assets.Scripts.General.MonoBehaviourSingleton<BubbleTipControl>.Instance.ClickBubbleAction += HideBubble;
+        ShowBubble();
     }
 
     public void HideBubble(BubbleTipType type)

@@ -3,4 +3,5 @@
 /// </summary>
 public class SkillAdaptConfig : ConfigTable<SkillAdaptConfig>
 {
+    public string Desc;
 }

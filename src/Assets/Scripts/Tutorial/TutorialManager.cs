@@ -14,9 +14,12 @@ namespace Assets.Scripts.Tutorial
 
         private readonly List<TutorialSection> _completedSections = new List<TutorialSection>();
 
+        /// <summary>
+        /// A section is still to do until it is completed.
+        /// </summary>
         public bool HasTutorial(TutorialSection section)
         {
-            throw new NotImplementedException();
+            return !_completedSections.Contains(section);
         }
 
         /// <summary>

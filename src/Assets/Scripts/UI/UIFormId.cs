@@ -13,6 +13,12 @@ namespace Assets.Scripts.UI
         UIPetShopForm,
         UISetForm,
         PayForWhiteAcocunt,
-        UIBetaPlayerConfirm
+        UIBetaPlayerConfirm,
+        UIPetForm,
+        UISkillForm,
+        UISkillEvolutionForm,
+        UIBuffListForm,
+        UIChangeEquipForm,
+        UIDecomposeForm
     }
 }

@@ -1,7 +1,7 @@
-using System;
 using Assets.Scripts.Core.Manager;
 using Assets.Scripts.Core.Player;
 using Assets.Scripts.General;
+using Assets.Scripts.UI;
 using UnityEngine;
 
 namespace Assets.Scripts.Core.Items
@@ -23,6 +23,22 @@ namespace Assets.Scripts.Core.Items
         public ItemQuality Quality;
         public int ItemIconId;
         public string ItemName;
+        public int Amount;
+
+        private Occupation _occupation;
+
+        /// <summary>
+        /// Takes name, quality and class from the id's ItemConfig row; the icon is named by the id.
+        /// </summary>
+        public virtual void Init(int id, int amount)
+        {
+            ItemConfig config = ItemConfig.Get(id);
+            ItemIconId = id;
+            Amount = amount;
+            ItemName = config.Name;
+            Quality = (ItemQuality)config.Quality;
+            _occupation = (Occupation)config.Class;
+        }
 
         public string GetItemName()
         {
@@ -36,7 +52,7 @@ namespace Assets.Scripts.Core.Items
 
         public string GetAmountText()
         {
-            throw new NotImplementedException();
+            return Amount.ToString();
         }
 
         public Sprite GetQualitySprite()
@@ -46,27 +62,42 @@ namespace Assets.Scripts.Core.Items
 
         public Occupation GetOccupation()
         {
-            throw new NotImplementedException();
+            return _occupation;
         }
 
+        /// <summary>
+        /// Opens the item form on this item; Display is the only way to show it.
+        /// </summary>
         public void ShowOnForm(ShowType showType, bool hideEquipAttribute)
         {
-            throw new NotImplementedException();
+            MonoBehaviourSingleton<UIManager>.Instance.ShowForm(UIFormId.UIItemAccessForm, this, hideEquipAttribute);
         }
 
+        /// <summary>
+        /// Gives the item back to ItemTransformer for reuse.
+        /// </summary>
         public virtual void Recycle()
         {
-            throw new NotImplementedException();
+            ItemTransformer.Recycle(this);
         }
 
+        /// <summary>
+        /// Recycles the item unless it already is.
+        /// </summary>
         public void TryRecycle()
         {
-            throw new NotImplementedException();
+            if (!ItemTransformer.IsRecycled(this))
+            {
+                Recycle();
+            }
         }
 
-        public bool IsRedDotActive()
+        /// <summary>
+        /// Only equipment better than the worn one shows a red dot.
+        /// </summary>
+        public virtual bool IsRedDotActive()
         {
-            throw new NotImplementedException();
+            return false;
         }
     }
 }

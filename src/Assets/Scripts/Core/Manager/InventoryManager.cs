@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Text;
 using Assets.Scripts.Core.Items;
 using Assets.Scripts.General;
+using Assets.Scripts.UI.Tips;
 using LitJson;
 
 namespace Assets.Scripts.Core.Manager
@@ -15,6 +17,8 @@ namespace Assets.Scripts.Core.Manager
         /// Raised with the token id whenever a token amount changes.
         /// </summary>
         public event Action<int> OnTokenChange;
+
+        private const string StringGot = "获得";
 
         private readonly Dictionary<int, ulong> _tokens = new Dictionary<int, ulong>();
 
@@ -46,34 +50,103 @@ namespace Assets.Scripts.Core.Manager
             return amount;
         }
 
+        /// <summary>
+        /// The token as an item (type 1, as config rows give tokens) of the amount held.
+        /// </summary>
         public BaseItem GetTokenItem(int tokenId)
         {
-            throw new NotImplementedException();
+            return ItemTransformer.TransformItem(1, tokenId, (int)GetTokenAmount(tokenId));
         }
 
+        /// <summary>
+        /// Token 9003 is the pet soul (精魄) that the pet shop takes; GameConfig 4101 is the price of
+        /// its cheapest exchange.
+        /// </summary>
         public bool PetExchangeReddot()
         {
-            throw new NotImplementedException();
+            return IsTokenEnough(9003, (ulong)GameConfigConfig.Get(4101).Value);
         }
 
+        /// <summary>
+        /// Held pet items: count by PetConfig id.
+        /// </summary>
         public Dictionary<int, int> GetPetDecomposeItems()
         {
-            throw new NotImplementedException();
+            return GetHeld(PetConfig.GetValues(), row => row.Item);
         }
 
         public Dictionary<int, int> GetTrumpDecomposeItems()
         {
-            throw new NotImplementedException();
+            return GetHeld(TrumpConfig.GetValues(), row => row.Item);
         }
 
+        private Dictionary<int, int> GetHeld<T>(IEnumerable<T> rows, Func<T, int> item) where T : ConfigTable<T>
+        {
+            Dictionary<int, int> items = MonoBehaviourSingleton<DataManager>.Instance.PlayerData.Items;
+            Dictionary<int, int> held = new Dictionary<int, int>();
+            foreach (T row in rows)
+            {
+                int amount;
+                if (items.TryGetValue(item(row), out amount))
+                {
+                    held[row.Id] = amount;
+                }
+            }
+            return held;
+        }
+
+        /// <summary>
+        /// Adds the [type, id, amount] rows: to a token the player has, else to the held items;
+        /// show tips what was got.
+        /// </summary>
         public void AddItemByJson(JsonData itemJson, bool show)
         {
-            throw new NotImplementedException();
+            StringBuilder tip = new StringBuilder(StringGot);
+            for (int i = 0; i < itemJson.Count; i++)
+            {
+                int id = (int)itemJson[i][1];
+                int amount = (int)itemJson[i][2];
+                if (_tokens.ContainsKey(id))
+                {
+                    _tokens[id] += (ulong)amount;
+                    if (OnTokenChange != null)
+                    {
+                        OnTokenChange(id);
+                    }
+                }
+                else
+                {
+                    AddConsumableItem(id, amount);
+                }
+                if (show)
+                {
+                    BaseItem item = ItemTransformer.TransformItem((int)itemJson[i][0], id, amount);
+                    tip.Append(' ').Append(item.ItemName).Append('×').Append(amount);
+                    item.Recycle();
+                }
+            }
+            if (show)
+            {
+                MonoBehaviourSingleton<TipControl>.Instance.Tip_One(tip.ToString(), true);
+            }
         }
 
+        /// <summary>
+        /// Changes the held amount of the player data's item; none left removes it.
+        /// </summary>
         public void AddConsumableItem(int itemId, int amount)
         {
-            throw new NotImplementedException();
+            Dictionary<int, int> items = MonoBehaviourSingleton<DataManager>.Instance.PlayerData.Items;
+            int held;
+            items.TryGetValue(itemId, out held);
+            if (held + amount > 0)
+            {
+                items[itemId] = held + amount;
+            }
+            else
+            {
+                items.Remove(itemId);
+            }
         }
     }
 }

@@ -46,6 +46,15 @@ namespace Assets.Scripts.Core.Manager
         }
 
         /// <summary>
+        /// All of the player's characters, captain first; made on first need.
+        /// </summary>
+        public List<BasePlayer> GetPlayers()
+        {
+            CreatePlayers();
+            return _players;
+        }
+
+        /// <summary>
         /// One character per role of the player data, on the player's side, sharing the pets.
         /// </summary>
         private void CreatePlayers()

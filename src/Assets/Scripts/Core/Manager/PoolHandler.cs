@@ -1,4 +1,3 @@
-using System;
 using Assets.Scripts.General;
 using Assets.Scripts.UI.Customs;
 using PathologicalGames;
@@ -19,14 +18,24 @@ namespace Assets.Scripts.Core.Manager
             return PoolManager.Pools["TitleBar"];
         }
 
+        /// <summary>
+        /// An icon from the scene's "ItemIcon" pool of "DisplayRewardItemIcon" prefabs, put under
+        /// the parent.
+        /// </summary>
         public DisplayRewardItemIcon GetDisplayItemIcon(Transform parent)
         {
-            throw new NotImplementedException();
+            Transform icon = PoolManager.Pools["ItemIcon"].Spawn("DisplayRewardItemIcon");
+            icon.SetParent(parent, false);
+            return icon.GetComponent<DisplayRewardItemIcon>();
         }
 
+        /// <summary>
+        /// Hides the icon's red dot and gives it back to the pool.
+        /// </summary>
         public void RecycleItemIcon(DisplayRewardItemIcon icon)
         {
-            throw new NotImplementedException();
+            icon.HideRedDot();
+            PoolManager.Pools["ItemIcon"].Despawn(icon.CacheTransform);
         }
     }
 }

@@ -24,6 +24,7 @@ namespace Assets.Scripts.Core.Manager
         public GodSuitConfig[] GodSuitConfig;
         public GodWeaponConfig[] GodWeaponConfig;
         public GuildSkillConfig[] GuildSkillConfig;
+        public ItemConfig[] ItemConfig;
         public ItemTitleConfig[] ItemTitleConfig;
         public PetConfig[] PetConfig;
         public PetSkillConfig[] PetSkillConfig;

@@ -1,4 +1,3 @@
-using System;
 using Assets.Scripts.Core.Items;
 using Assets.Scripts.Core.Player;
 using Assets.Scripts.General;
@@ -8,56 +7,62 @@ using UnityEngine;
 namespace Assets.Scripts.Core.Manager
 {
     /// <summary>
-    /// Gives the sprites of icons, qualities, ranks and cards.
+    /// Gives the sprites of icons, qualities, ranks and cards: blank placeholders from Resources
+    /// "&lt;kind&gt;/&lt;key&gt;".
     /// </summary>
     public class SpriteManager : MonoBehaviourSingleton<SpriteManager>
     {
-        /// <summary>
-        /// The icon sprite of the id, from Resources "Icon/&lt;id&gt;".
-        /// </summary>
         public Sprite GetSprite(int iconId)
         {
-            return Resources.Load<Sprite>("Icon/" + iconId);
+            return Load("Icon", iconId);
         }
 
         public Sprite GetArenaBgSprite(int rank)
         {
-            throw new NotImplementedException();
+            return Load("ArenaBg", rank);
         }
 
         public Sprite GetRankBgSprite(int rank)
         {
-            throw new NotImplementedException();
+            return Load("RankBg", rank);
         }
 
         public Sprite GetMonthCardSprite(int monthType)
         {
-            throw new NotImplementedException();
+            return Load("MonthCard", monthType);
         }
 
         public Sprite GetRankMonthCardSprite(MonthCardType type)
         {
-            throw new NotImplementedException();
+            return Load("RankMonthCard", type);
         }
 
         public Sprite GetQualitySprite(ItemQuality quality)
         {
-            throw new NotImplementedException();
+            return Load("Quality", quality);
         }
 
         public Sprite GetOccuptionSprite(Occupation occupation)
         {
-            throw new NotImplementedException();
+            return Load("Occupation", occupation);
         }
 
+        /// <summary>
+        /// The assassin's skin icon.
+        /// </summary>
         public Sprite GetRoleIcon()
         {
-            throw new NotImplementedException();
+            return Load("RoleIcon", Occupation.Assassin);
         }
 
         public Sprite GetKingWeaponLvSprite(int index)
         {
-            throw new NotImplementedException();
+            return Load("KingWeaponLv", index);
+        }
+
+        private static Sprite Load(string kind, object key)
+        {
+            return Resources.Load<Sprite>(kind + "/" + key);
         }
     }
 }

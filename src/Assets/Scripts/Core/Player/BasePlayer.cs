@@ -383,9 +383,12 @@ namespace Assets.Scripts.Core.Player
             return CacheTransform.position + MainPlayerStatus.TitleBarHubTransform.localPosition;
         }
 
+        /// <summary>
+        /// The id of the role's skill at the 1-based index; the three basic attacks come first.
+        /// </summary>
         public int GetSkillId(int index)
         {
-            throw new NotImplementedException();
+            return (int)RoleOccupation * 100 + 3 + index;
         }
     }
 }

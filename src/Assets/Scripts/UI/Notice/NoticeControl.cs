@@ -1,4 +1,4 @@
-using System;
+using Assets.Scripts.Core.Manager;
 using Assets.Scripts.General;
 
 namespace Assets.Scripts.UI.Notice
@@ -13,9 +13,12 @@ namespace Assets.Scripts.UI.Notice
         /// </summary>
         public float MoveSpeed;
 
+        /// <summary>
+        /// The banner shows in a normal level only, as bubble tips do; a PvP fight keeps it hidden.
+        /// </summary>
         public bool IsCanShowList
         {
-            get { throw new NotImplementedException(); }
+            get { return GameManager.Instance.IsInGameMode(GameMode.LevelNormal); }
         }
     }
 }

@@ -1,0 +1,83 @@
+using System.Linq;
+using Assets.Scripts.UI.PopUp.Pet;
+using Example;
+using LitJson;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class PetTests
+    {
+        private static JsonData Player()
+        {
+            return PlayerDataJob.ReadPlayer(Data.Path("pet.json"));
+        }
+
+        [Fact]
+        public void JobPagesThePetsHidesTheirModelsUnderTheShopAndWritesSkillTexts()
+        {
+            string[] steps = Jobs.Run("pet", null).Split("== ");
+
+            Assert.Contains("page 1/3, pets 4/13, pet shop dot on", steps[1]);
+            Assert.Contains("slot 0: 小火龙 3级 red dot, bg UI/Stencil, model 3001", steps[1]);
+            Assert.Contains("slot 2: 青鸟 locked red dot, bg UI/GrayStencil, model 3003", steps[1]);
+            Assert.Contains("slot 1: 金蟾 5级, bg UI/Stencil, model 3008 hidden", steps[5]);
+            Assert.Contains("slot 1: 金蟾 5级, bg UI/Stencil, model 3008\n", steps[6].Replace("\r", ""));
+            Assert.Contains("models: none, none", steps[7]);
+            Assert.Contains("1 locked: <color=#808080>雪狐之护</color><color=#ff0000>(升至3级激活)</color> | icon Icon/4002, UI/GrayStencil", steps[8]);
+        }
+
+        [Fact]
+        public void LastPageTakesTheRemainderAndOnlyChangedSlotsReload()
+        {
+            EngineLoop.Reset();
+            UIPetForm form = PetJob.Open(Player());
+            PetJob.Click(form, "Right");
+            PetJob.Click(form, "Right");
+
+            Assert.Equal(new[] { true, false, false, false, false, false }, form.transform.Find("PetList").Cast<Transform>().Select(bar => bar.gameObject.activeSelf));
+            Assert.Equal(new[] { "3013", "3008 hidden" }, new[] { PetJob.Model(0), PetJob.Model(1) });
+
+            FormScene.Click(form, "Left");
+            Assert.Equal(new[] { "3013 hidden", "3008" }, new[] { PetJob.Model(0), PetJob.Model(1) });
+            EngineLoop.Step();
+            Assert.Equal("3007", PetJob.Model(0));
+
+            FormScene.Click(form, "Right");
+            FormScene.Click(form, "Close");
+            EngineLoop.Step();
+            Assert.Equal("none", PetJob.Model(0));
+        }
+
+        [Fact]
+        public void RightDotLooksAtEveryLaterPetAndLeftDotAtThePageBeforeOnly()
+        {
+            JsonData player = Player();
+            Assert.Equal("off on, on on, off off", Dots(player));
+            player["p"][3][1] = 4;
+            Assert.Equal("off on, on on, on off", Dots(player));
+            player["d"][4][2] = 0;
+            Assert.Equal("off on, on off, on off", Dots(player));
+        }
+
+        /// <summary>
+        /// Left and right arrow dots of each page, paging right.
+        /// </summary>
+        private static string Dots(JsonData player)
+        {
+            EngineLoop.Reset();
+            UIPetForm form = PetJob.Open(player);
+            string[] pages = new string[3];
+            for (int i = 0; i < 3; i++)
+            {
+                if (i > 0)
+                {
+                    PetJob.Click(form, "Right");
+                }
+                pages[i] = string.Join(" ", new[] { "Left", "Right" }.Select(arrow => form.transform.Find(arrow + "/RedDot").gameObject.activeSelf ? "on" : "off"));
+            }
+            return string.Join(", ", pages);
+        }
+    }
+}

@@ -1,6 +1,7 @@
 using System.Reflection;
 using Assets.Scripts.Core.Manager;
 using Assets.Scripts.Core.Player;
+using Assets.Scripts.UI.PopUp.PlayerTitle;
 using Assets.Scripts.UI.TitleBar;
 using LitJson;
 using PathologicalGames;
@@ -81,6 +82,7 @@ namespace Example
             GameObject dialogue = Child(root, "Dialogue");
             Set(bar, "_dialogue", dialogue);
             Set(bar, "_dialogueText", Child(dialogue, "DialogueText").AddComponent<Text>());
+            Set(bar, "_titleHub", Child(root, "Title").AddComponent<TitleHub>());
             return root;
         }
 

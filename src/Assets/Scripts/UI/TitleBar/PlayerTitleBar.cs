@@ -1,7 +1,7 @@
-using System;
 using Assets.Scripts.Core.Manager;
 using Assets.Scripts.Core.Player;
 using Assets.Scripts.General;
+using Assets.Scripts.UI.PopUp.PlayerTitle;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -26,10 +26,11 @@ namespace Assets.Scripts.UI.TitleBar
         private GameObject _dialogue;
         [SerializeField]
         private Text _dialogueText;
+        [SerializeField]
+        private TitleHub _titleHub;
 
         /// <summary>
-        /// A fresh bar: name, appellation and hp, no killing mode, no dialogue. The title is set
-        /// by UpdateTitle.
+        /// A fresh bar: name, appellation, hp and title, no killing mode, no dialogue.
         /// </summary>
         public void InitTitle(FightingCamp camp, string name, string hpText, string appellation, float hpPercent, int level, int titleId)
         {
@@ -38,6 +39,7 @@ namespace Assets.Scripts.UI.TitleBar
             UpdateHp(hpText, hpPercent);
             SetKillingMode(false);
             HideDialogue();
+            UpdateTitle(titleId, level);
         }
 
         public void UpdateHp(string hpText, float percent)
@@ -61,7 +63,7 @@ namespace Assets.Scripts.UI.TitleBar
 
         public void UpdateTitle(int titleId, int level)
         {
-            throw new NotImplementedException();
+            _titleHub.SetTitle(titleId, level);
         }
 
         public void UpdateNameAndLevel(string text)

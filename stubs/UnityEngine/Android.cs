@@ -82,7 +82,7 @@ public static class AndroidHost
             case "signatures": return SigningCertificate == null || SigningCertificate.Length == 0 ? new AndroidJavaObject[0] : new[] { new AndroidJavaObject(method) };
             case "toByteArray": return SigningCertificate;
             default:
-                if (method.IndexOf("pay", StringComparison.OrdinalIgnoreCase) >= 0) SendMessage(PayAnswer, first);
+                if (method.IndexOf("pay", StringComparison.OrdinalIgnoreCase) >= 0) SendMessage(PayAnswer == "payCancel" ? "payCancel" : "payFailed", first);
                 break;
         }
         return null;

@@ -1,11 +1,16 @@
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Audio;
+using Assets.Scripts.Channel;
 using Assets.Scripts.UI;
 using Assets.Scripts.UI.Base;
 using Assets.Scripts.UI.Config;
 using Assets.Scripts.UI.Forms.Main;
+using Assets.Scripts.UI.Others.BetaPlayerConfirm;
+using Assets.Scripts.UI.PopUp;
+using Assets.Scripts.UI.PopUp.Pet;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Example
 {
@@ -25,7 +30,7 @@ namespace Example
             main.OnExitMainForm += () => output.WriteLine("  main form exited");
             Step(output, "show UIMainForm", () => manager.ShowForm(UIFormId.UIMainForm));
             Step(output, "show UIPetShopForm (full-screen)", () => manager.ShowForm(UIFormId.UIPetShopForm));
-            Step(output, "show UIBetaPlayerConfirm (popup)", () => manager.ShowForm(UIFormId.UIBetaPlayerConfirm));
+            Step(output, "show UIBetaPlayerConfirm (popup)", () => manager.ShowForm(UIFormId.UIBetaPlayerConfirm, (PayType)1, 1, 30, null));
             Step(output, "click Help", () => FormScene.Click(manager.GetTopPopUpForm(), "Help"));
             Step(output, "show UIItemAccessForm (popup)", () => manager.ShowForm(UIFormId.UIItemAccessForm));
             Step(output, "close UIItemAccessForm", () => FormScene.Click(manager.GetTopPopUpForm(), "Close"));
@@ -49,6 +54,7 @@ namespace Example
             access.ItemText = FormScene.Child(access, "ItemText").AddComponent<UnityEngine.UI.Text>();
             WidgetsJob.BuildIconPool();
             UIBetaPlayerConfirm confirm = FormScene.Build<UIBetaPlayerConfirm>(UIFormId.UIBetaPlayerConfirm, UIFormType.PopUp, false);
+            confirm.Tip = FormScene.Child(confirm, "Tip").AddComponent<Text>();
             FormScene.Button(confirm, "Help");
             confirm.HelpGameObject = FormScene.Child(confirm, "HelpPanel");
         }

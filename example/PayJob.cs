@@ -5,9 +5,11 @@ using Assets.Scripts.Core.Manager;
 using Assets.Scripts.General;
 using Assets.Scripts.UI;
 using Assets.Scripts.UI.Base;
+using Assets.Scripts.UI.PopUp;
 using GameServer;
 using LitJson;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Example
 {
@@ -45,7 +47,7 @@ namespace Example
                 UseJsonData.Instance.OfficalAccount(name, (string)accounts[name][0], MonoBehaviourSingleton<UILoginForm>.Instance.CheckAccountLogin);
                 LoginScene.Run(0f);
                 Login(output, "beta pay");
-                Pay(output, server, 1, 3, "月卡", null);
+                Pay(output, server, 1, 3, "月卡", "Confirm");
             }
         }
 
@@ -68,7 +70,7 @@ namespace Example
             output.WriteLine("  pay {0} level {1}: form {2}, CANCLICK {3}", type, level, form == null ? "none" : form.FormId.ToString(), PayControl.CANCLICK);
             if (click != null)
             {
-                output.WriteLine("  form tip \"{0}\", click {1}", ((PayForWhiteAcocunt)form).Tip.text, click);
+                output.WriteLine("  form tip \"{0}\", click {1}", form.transform.Find("Tip").GetComponent<Text>().text, click);
                 FormScene.Click(form, click);
             }
             LoginScene.Run(0.1f);

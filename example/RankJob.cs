@@ -45,10 +45,10 @@ namespace Example
             mine.CheckMyMonthCard();
             output.WriteLine("mine " + Describe(mine));
 
-            // The battle that ends: the player's side in the field, the rival loaded as a player.
+            // The battle that ends: the player's side in the field, the rival as another player.
             PlayerController.Instance.GetAlivePlayers();
-            PlayerServerData rival = new PlayerServerData();
-            rival.Load(input["rival"]);
+            EnemyPlayerData rival = new EnemyPlayerData();
+            rival.Load(0, input["rival"]);
             PkManager.Instance.EnemyPlayers.Add(rival);
             PvPEndForm form = BuildPvPEndForm();
             foreach (GameMode mode in new[] { GameMode.Arena, GameMode.GuildBattle })

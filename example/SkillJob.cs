@@ -7,6 +7,7 @@ using Assets.Scripts.UI.Base;
 using Assets.Scripts.UI.Config;
 using Assets.Scripts.UI.Customs.RoleBar;
 using Assets.Scripts.UI.Forms.Skill;
+using Assets.Scripts.UI.PopUp;
 using Assets.Scripts.UI.Tips;
 using Assets.Scripts.UI.UIControl;
 using Assets.Scripts.UI.UserInFo;

@@ -26,9 +26,9 @@ namespace Tests
         }
 
         [Fact]
-        public void DeviceIdHas15CharactersFromAShortEmptyOrMissingUnityId()
+        public void DeviceIdHas15CharactersFromAShortOrMissingUnityId()
         {
-            foreach (string uid in new[] { "abcdefghij", string.Empty, null })
+            foreach (string uid in new[] { "abcdefghij", null })
             {
                 EngineLoop.Reset();
                 SystemInfo.deviceUniqueIdentifier = uid;

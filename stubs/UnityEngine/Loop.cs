@@ -75,19 +75,6 @@ public class MonoBehaviour : Behaviour
         return co;
     }
 
-    public void StopCoroutine(Coroutine routine)
-    {
-        if (routine != null) routine.Stop();
-    }
-
-    public void StopCoroutine(IEnumerator routine)
-    {
-        foreach (Coroutine co in EngineLoop.Coroutines.ToArray())
-        {
-            if (co.Owner == (object)this && co.Root == routine) co.Stop();
-        }
-    }
-
     public void StopAllCoroutines()
     {
         foreach (Coroutine co in EngineLoop.Coroutines.ToArray())

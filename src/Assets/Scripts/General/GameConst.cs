@@ -32,6 +32,7 @@ namespace Assets.Scripts.General
         public const string StringLevelAndNameModel = "{0}级 {1}";
         public const string StringOrderLv = "{0}转{1}";
         public const string StringOrder = "{0}阶";
+        public const string StringBetaPay = "内测玩家本次支付{0}元";
         public const string StringRankGuildName = "公会：{0}";
         public const string StringNoneGuild = "无";
         public const string StringSkillNotOpen = "技能未开启";

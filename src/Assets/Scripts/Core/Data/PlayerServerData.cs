@@ -12,6 +12,7 @@
 //   "b": beta pay amount;  "f": server day of the last login;  "o": overlord
 using System;
 using System.Collections.Generic;
+using Assets.Scripts.Core.Manager;
 using Assets.Scripts.Core.Player;
 using Assets.Scripts.General;
 using CodeStage.AntiCheat.ObscuredTypes;
@@ -81,6 +82,7 @@ namespace Assets.Scripts.Core.Data
             _playerWave = (int)data["l"][1];
             _betaPayAmount = (int)data["b"];
             _loginDay = (int)data["f"];
+            MonoBehaviourSingleton<InventoryManager>.Instance.RefreshServerToken(data["z"]);
         }
 
         /// <summary>

@@ -186,7 +186,6 @@ namespace Assets.Scripts.Core.Manager
 			PlayerData = new PlayerServerData();
 			PlayerData.Load(data);
 			InitShopData();
-			InventoryManager.Instance.RefreshServerToken(data["z"]);
 			RefreshMaxLevel();
 			// Each call makes a new PlayerServerData and hooks its events once, so the old
 			// object's handlers stay with the old object.

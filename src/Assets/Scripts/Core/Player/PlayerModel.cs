@@ -27,8 +27,7 @@ namespace Assets.Scripts.Core.Player
             {
                 Destroy(_weapon);
             }
-            _weapon = new GameObject("Weapon/" + occupation + "/" + weaponId);
-            _weapon.transform.SetParent(transform, false);
+            _weapon = Instantiate(Resources.Load<GameObject>("Weapon/" + occupation + "/" + weaponId), transform);
         }
 
         public void ResetAnimState()

@@ -23,7 +23,7 @@ namespace Tests
             Assert.Contains("1 request(s) pending, rank list touch off", output);
             Assert.Contains("2转35级    南山剑客 | 公会：铁血盟 | reborn 2 | title [Titles/2]", output);
             Assert.Contains("role 圣骑士 | icons Icon/2004, Icon/2002, Icon/2000 locked", output);
-            Assert.Contains("king weapon +4 KingWeaponLv/3", output);
+            Assert.Contains("king weapon +4 KingWeaponLv/3 | rings empty, Icon/2005, empty, empty", output);
             Assert.Contains("WingUI: 2阶 生命+1000 攻击+100 防御+50", output);
             Assert.Contains("SkillUI: Icon/404 15级", output);
             Assert.Contains("TrumpUI: 生命+800 攻击+60 防御+40 暴击+8 | 圣光盾 ★★ | 圣光盾·真 ★", output);

@@ -2,7 +2,8 @@
 //   "u": [level, name, vip, combat power, avatar, user id, appellation]; level = reincarnation * 10000 + level,
 //        avatar = frame * 10000 + avatar
 //   "r": roles, each {"i": database id, "o": occupation, "y": [skill levels, 0 = locked], "w": wing id,
-//        "k": king weapon level, "a": [god weapon ids], "s": [god suit ids]}
+//        "k": king weapon level, "a": [god weapon ids], "s": [god suit ids],
+//        "g": [four special ring equipment ids, 0 = empty], no "g": no rings}
 //   "c": captain occupation;  "t": [[title id, level], ...];  "h": main title id
 //   "g": [guild name, {"guild skill id": level}, guild id]; no "g" or an empty name: no guild
 //   "p": [[pet id, level], ...] active pets;  "e": equipped pet id

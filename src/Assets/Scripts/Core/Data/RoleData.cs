@@ -29,6 +29,11 @@ namespace Assets.Scripts.Core.Data
 
         public int KingWeaponLevel;
 
+        /// <summary>
+        /// Equipment ids of the four special rings, 0 = empty.
+        /// </summary>
+        public int[] SpecialRings = new int[4];
+
         private readonly BasePlayerData _playerData;
         private readonly int _wingId;
         private readonly Dictionary<int, int> _treasureStars = new Dictionary<int, int>();
@@ -55,6 +60,10 @@ namespace Assets.Scripts.Core.Data
             }
             _wingId = (int)roleJson["w"];
             KingWeaponLevel = (int)roleJson["k"];
+            for (int i = 0; roleJson.Keys.Contains("g") && i < roleJson["g"].Count; i++)
+            {
+                SpecialRings[i] = (int)roleJson["g"][i];
+            }
 
             CombatAttributePool pool = SingletonObject<CombatAttributePool>.Instance;
             ArtifactAndSuitCombatAttribute = pool.GetCombatAttribute();

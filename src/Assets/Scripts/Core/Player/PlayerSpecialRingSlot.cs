@@ -6,8 +6,7 @@ using Assets.Scripts.Core.Items;
 namespace Assets.Scripts.Core.Player
 {
     /// <summary>
-    /// A role's four special rings and the PvP attribute they add; the player data names no
-    /// rings, so the slots start empty and the attribute at zero.
+    /// A role's four special rings and the PvP attribute they add up to.
     /// </summary>
     public class PlayerSpecialRingSlot
     {
@@ -22,6 +21,16 @@ namespace Assets.Scripts.Core.Player
             {
                 PvPAttribute = new PvPAttribute();
                 Rings = new Equipment[4];
+            }
+            PvPAttribute.ResetValue(0, 0, 0, 0, 0, 0, 0);
+            for (int i = 0; i < Rings.Length; i++)
+            {
+                int id = roleData.SpecialRings[i];
+                Rings[i] = id == 0 ? null : (Equipment)ItemTransformer.TransformItem(ItemTransformer.EquipmentType, id, 1);
+                for (int j = 0; id != 0 && j + 1 < Rings[i].Config.Attr.Length; j += 2)
+                {
+                    PvPAttribute.AddEquipAttribute((AttributeType)Rings[i].Config.Attr[j], Rings[i].Config.Attr[j + 1]);
+                }
             }
         }
 

@@ -83,7 +83,7 @@ namespace Example
             main.LevelUp();
             Step(output, player, "level up to " + manager.PlayerData.GetLevelString());
             // The wing form would have raised the role's wing; the example does it in its place.
-            CombatScene.Set(player.RoleData, "_wingId", player.RoleData.GetWingId() + 1);
+            FormScene.Set(player.RoleData, "_wingId", player.RoleData.GetWingId() + 1);
             main.UpdateWing();
             Step(output, player, "wing " + player.RoleData.GetWingId());
             output.WriteLine("combat power " + controller.CombatPower);

@@ -1,4 +1,3 @@
-using System.Reflection;
 using Assets.Scripts.Core.Manager;
 using Assets.Scripts.Core.Player;
 using Assets.Scripts.UI.PopUp.PlayerTitle;
@@ -58,11 +57,11 @@ namespace Example
 
         private static GameObject BuildPlayer(Occupation occupation)
         {
-            GameObject root = Asset("Player/" + occupation);
-            Transform hub = Child(root, "TitleBarHub").transform;
+            GameObject root = DamageTextScene.Asset("Player/" + occupation);
+            Transform hub = DamageTextScene.Child(root, "TitleBarHub").transform;
             hub.localPosition = new Vector3(0f, 2f, 0f);
             hub.gameObject.AddComponent<TitleBarHub>();
-            GameObject model = Child(root, "Model");
+            GameObject model = DamageTextScene.Child(root, "Model");
             model.AddComponent<PlayerModel>();
             model.AddComponent<PlayerAnimEvent>();
             root.AddComponent<Crusader>();
@@ -72,17 +71,17 @@ namespace Example
 
         private static GameObject BuildTitleBar()
         {
-            GameObject root = Asset("PTB");
+            GameObject root = DamageTextScene.Asset("PTB");
             PlayerTitleBar bar = root.AddComponent<PlayerTitleBar>();
-            Set(bar, "_nameText", Child(root, "Name").AddComponent<Text>());
-            Set(bar, "_appellationText", Child(root, "Appellation").AddComponent<Text>());
-            Set(bar, "_hpText", Child(root, "Hp").AddComponent<Text>());
-            Set(bar, "_hpImage", Child(root, "HpBar").AddComponent<Image>());
-            Set(bar, "_killingMode", Child(root, "KillingMode"));
-            GameObject dialogue = Child(root, "Dialogue");
-            Set(bar, "_dialogue", dialogue);
-            Set(bar, "_dialogueText", Child(dialogue, "DialogueText").AddComponent<Text>());
-            Set(bar, "_titleHub", Child(root, "Title").AddComponent<TitleHub>());
+            FormScene.Set(bar, "_nameText", DamageTextScene.Child(root, "Name").AddComponent<Text>());
+            FormScene.Set(bar, "_appellationText", DamageTextScene.Child(root, "Appellation").AddComponent<Text>());
+            FormScene.Set(bar, "_hpText", DamageTextScene.Child(root, "Hp").AddComponent<Text>());
+            FormScene.Set(bar, "_hpImage", DamageTextScene.Child(root, "HpBar").AddComponent<Image>());
+            FormScene.Set(bar, "_killingMode", DamageTextScene.Child(root, "KillingMode"));
+            GameObject dialogue = DamageTextScene.Child(root, "Dialogue");
+            FormScene.Set(bar, "_dialogue", dialogue);
+            FormScene.Set(bar, "_dialogueText", DamageTextScene.Child(dialogue, "DialogueText").AddComponent<Text>());
+            FormScene.Set(bar, "_titleHub", DamageTextScene.Child(root, "Title").AddComponent<TitleHub>());
             return root;
         }
 
@@ -97,28 +96,6 @@ namespace Example
             return string.Format("[{0}|{1}|hp {2} {3:0.###}{4}{5}]", bar.Find("Name").GetComponent<Text>().text, bar.Find("Appellation").GetComponent<Text>().text,
                 bar.Find("Hp").GetComponent<Text>().text, bar.Find("HpBar").GetComponent<Image>().fillAmount,
                 bar.Find("KillingMode").gameObject.activeSelf ? "|killing" : string.Empty, dialogue.activeSelf ? "|says " + dialogue.transform.Find("DialogueText").GetComponent<Text>().text : string.Empty);
-        }
-
-        /// <summary>
-        /// A prefab object: registered as an asset before any component is added, so no message runs.
-        /// </summary>
-        private static GameObject Asset(string path)
-        {
-            GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-            Resources.Register(path, go);
-            return go;
-        }
-
-        private static GameObject Child(GameObject parent, string name)
-        {
-            GameObject child = new GameObject(name);
-            child.transform.SetParent(parent.transform, false);
-            return child;
-        }
-
-        public static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
         }
     }
 }

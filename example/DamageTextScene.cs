@@ -44,8 +44,8 @@ namespace Example
                 DamageText damageText = text.AddComponent<DamageText>();
                 Text label = Child(text, "Text").AddComponent<Text>();
                 label.text = prefab.Value;
-                CombatScene.Set(damageText, "_text", label);
-                CombatScene.Set(damageText, "_skillNameText", Child(text, "SkillName").AddComponent<Text>());
+                FormScene.Set(damageText, "_text", label);
+                FormScene.Set(damageText, "_skillNameText", Child(text, "SkillName").AddComponent<Text>());
                 pool.AddPrefab(prefab.Key, text.transform);
             }
             root.AddComponent<DamageTextManager>();

@@ -153,8 +153,7 @@ namespace Example
 
         private static GameObject Prefab(string path)
         {
-            GameObject root = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-            Resources.Register(path, root);
+            GameObject root = DamageTextScene.Asset(path);
             root.AddComponent<RectTransform>();
             return root;
         }

@@ -284,8 +284,8 @@ namespace GameServer
 
         /// <summary>
         /// One skill (skillId 1-based) or all skills, level by level while gold lasts; gold per level
-        /// from SkillUpgradeConfig, the cap from RebornConfig's TopSkill. 821 locked, 820 at the cap,
-        /// 809 short of gold.
+        /// from SkillUpgradeConfig, the cap from RebornConfig's TopSkill (and the player's level before
+        /// the first rebirth). 821 locked, 820 at the cap, 809 short of gold.
         /// </summary>
         private JsonData SkillUp(int roleId, int skillId, ref int code)
         {
@@ -302,7 +302,9 @@ namespace GameServer
                 code = 1301;
                 return null;
             }
-            int top = (int)Row("RebornConfig", (int)State["u"][0] / 10000)["TopSkill"];
+            int packed = (int)State["u"][0];
+            int top = (int)Row("RebornConfig", packed / 10000)["TopSkill"];
+            top = packed < 10000 ? Math.Min(top, packed) : top;
             long gold = long.Parse(State["z"]["9001"].ToJson());
             int raised = 0;
             int before;

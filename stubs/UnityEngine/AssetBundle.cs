@@ -25,7 +25,8 @@ public sealed class AssetBundle : Object
 
     public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
 
-    /// <summary>Builds the asset from NAME.json (name case-insensitive), filling its public fields and properties; null if absent.</summary>
+    /// <summary>Builds the asset from NAME.json (name case-insensitive), filling its public fields and properties; null if absent
+    /// or unreadable (the error logged), as Unity gives.</summary>
     public Object LoadAsset(string name, Type type)
     {
         if (!typeof(Object).IsAssignableFrom(type)) return null;
@@ -38,10 +39,18 @@ public sealed class AssetBundle : Object
         Object asset = typeof(ScriptableObject).IsAssignableFrom(type)
             ? ScriptableObject.CreateInstance(type)
             : (Object)Activator.CreateInstance(type, true);
-        using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
+        try
         {
-            if (asset is AssetBundleManifest manifest) manifest.Read(doc.RootElement);
-            else Fill(asset, doc.RootElement);
+            using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
+            {
+                if (asset is AssetBundleManifest manifest) manifest.Read(doc.RootElement);
+                else Fill(asset, doc.RootElement);
+            }
+        }
+        catch (JsonException e)
+        {
+            Debug.LogError("Asset " + name + " can't be read: " + e.Message);
+            return null;
         }
         asset.name = name;
         return asset;

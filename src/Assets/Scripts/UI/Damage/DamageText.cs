@@ -15,7 +15,7 @@ namespace Assets.Scripts.UI.Damage
 
         public void SetText(string text)
         {
-            _text.text = text;
+            SetText(text, string.Empty);
         }
 
         public void SetText(string text, string skillName)

@@ -434,15 +434,11 @@ namespace Assets.Scripts.UI.Forms.Skill
 
         private void UpdateSkillAnim()
         {
-            // Collects animations for unlocked skills only, so list positions can drift from skill
-            // indexes when a lower skill is locked.
+            // Collects one animation per skill row, so list positions match skill indexes.
             skillUpdateAnim.Clear();
             for (var i = 0; i < SkillList.childCount; i++)
             {
-                if ((short)roleData.SkillsLevel[i] > 0)
-                {
-                    skillUpdateAnim.Add(SkillItemList[i].skillAnimation);
-                }
+                skillUpdateAnim.Add(SkillItemList[i].skillAnimation);
             }
         }
 
@@ -450,7 +446,7 @@ namespace Assets.Scripts.UI.Forms.Skill
         {
             if (skillUpdateAnim.Count > 0)
             {
-                // An index past the list falls back to the first animation.
+                // A single upgrade lists only its own animation, which any index past it shows.
                 if (id >= skillUpdateAnim.Count)
                 {
                     skillUpdateAnim[0].SetActive(true);

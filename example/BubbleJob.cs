@@ -111,7 +111,7 @@ namespace Example
             BubbleCheck next = control.CurrenBubbleCheck;
             print("next check");
             Until(false);
-            print(next.name + " expired");
+            print(next == null ? "nothing shown" : next.name + " expired");
             EngineLoop.RunSeconds(spots.Max(s => s.bubbleConfig.Cooldown), Frame);
             print("cooldowns over");
         }

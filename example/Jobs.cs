@@ -45,10 +45,18 @@ namespace Example
         /// </summary>
         public static string Run(string name, string inputPath)
         {
-            EngineLoop.Reset();
             StringWriter output = new StringWriter();
-            All[name].Run(inputPath, output);
+            Run(name, inputPath, output);
             return output.ToString();
+        }
+
+        /// <summary>
+        /// The same, each line written to output as it is produced.
+        /// </summary>
+        public static void Run(string name, string inputPath, TextWriter output)
+        {
+            EngineLoop.Reset();
+            All[name].Run(inputPath, output);
         }
     }
 }

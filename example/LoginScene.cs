@@ -82,12 +82,24 @@ namespace Example
         }
 
         /// <summary>
-        /// The shop's pay button: clicks wait until billing answers; the order goes to billing.
+        /// The shop's pay button: clicks wait until billing answers; the order goes to billing. A
+        /// refused order gives clicks back and shows the server's error.
         /// </summary>
         public static void Pay(int type, int level, string name)
         {
             PayControl.CANCLICK = false;
-            PayControl.Instance.CheckPayForUseType((PayType)type, level, (code, data) => PayControl.Instance.GoToPay(data, name), "确认购买" + name + "？", 30);
+            PayControl.Instance.CheckPayForUseType((PayType)type, level, (code, data) =>
+            {
+                if (code == 0)
+                {
+                    PayControl.Instance.GoToPay(data, name);
+                }
+                else
+                {
+                    PayControl.CANCLICK = true;
+                    ErrorCode.ErrorTip(code);
+                }
+            }, "确认购买" + name + "？", 30);
         }
     }
 }

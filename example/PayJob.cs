@@ -1,3 +1,4 @@
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Channel;
@@ -6,6 +7,7 @@ using Assets.Scripts.General;
 using Assets.Scripts.UI;
 using Assets.Scripts.UI.Base;
 using Assets.Scripts.UI.PopUp;
+using Assets.Scripts.UI.Tips;
 using GameServer;
 using LitJson;
 using UnityEngine;
@@ -33,22 +35,33 @@ namespace Example
                 Login(output, "plain pay");
                 Pay(output, server, 1, 3, "月卡", null);
 
-                accounts[name][1] = (int)UserPayType.WightList;
-                UseJsonData.Instance.OfficalAccount(name, (string)accounts[name][0], MonoBehaviourSingleton<UILoginForm>.Instance.CheckAccountLogin);
-                LoginScene.Run(0f);
+                Relogin(server, name, 0);
                 Login(output, "whitelisted pay, confirmed");
                 AndroidHost.PayAnswer = "payCancel";
                 Pay(output, server, 2, 1, "钻石礼包", "Confirm");
                 Login(output, "whitelisted pay, cancelled");
                 Pay(output, server, 2, 1, "钻石礼包", "Cancel");
 
-                accounts[name][1] = (int)UserPayType.None;
-                server.State["b"] = 600;
-                UseJsonData.Instance.OfficalAccount(name, (string)accounts[name][0], MonoBehaviourSingleton<UILoginForm>.Instance.CheckAccountLogin);
-                LoginScene.Run(0f);
+                Relogin(server, name, 1);
                 Login(output, "beta pay");
                 Pay(output, server, 1, 3, "月卡", "Confirm");
             }
+        }
+
+        /// <summary>
+        /// The account logs in again; where the input has "relogins", its pay type and the beta pay
+        /// amount are first set to "relogins"[step] ([pay type, beta amount]).
+        /// </summary>
+        private static void Relogin(Server server, string name, int step)
+        {
+            JsonData account = server.State["server"]["accounts"][name];
+            if (server.State.Keys.Contains("relogins"))
+            {
+                account[1] = server.State["relogins"][step][0];
+                server.State["b"] = server.State["relogins"][step][1];
+            }
+            UseJsonData.Instance.OfficalAccount(name, (string)account[0], MonoBehaviourSingleton<UILoginForm>.Instance.CheckAccountLogin);
+            LoginScene.Run(0f);
         }
 
         private static void Login(TextWriter output, string title)
@@ -57,27 +70,35 @@ namespace Example
         }
 
         /// <summary>
-        /// Presses the shop's pay button, clicks the confirmation form's button given, and prints the
-        /// order, the billing call and its answer, CANCLICK and the player's diamonds.
+        /// Presses the shop's pay button, clicks the confirmation form's button given where one shows,
+        /// and prints the order with what the server received, the billing call and its answer,
+        /// CANCLICK, the player's diamonds and a new tip.
         /// </summary>
         private static void Pay(TextWriter output, Server server, int type, int level, string name, string click)
         {
             int calls = AndroidHost.Calls.Count;
             int orders = server.State["server"]["orders"].Count;
             ulong diamonds = InventoryManager.Instance.GetTokenAmount(9002);
+            string tip = TipControl.Instance.LastTip;
             LoginScene.Pay(type, level, name);
             BaseForm form = MonoBehaviourSingleton<UIManager>.Instance.GetTopPopUpForm();
             output.WriteLine("  pay {0} level {1}: form {2}, CANCLICK {3}", type, level, form == null ? "none" : form.FormId.ToString(), PayControl.CANCLICK);
-            if (click != null)
+            if (click != null && form != null)
             {
                 output.WriteLine("  form tip \"{0}\", click {1}", form.transform.Find("Tip").GetComponent<Text>().text, click);
                 FormScene.Click(form, click);
             }
             LoginScene.Run(0.1f);
             string[] billing = AndroidHost.Calls.Skip(calls).Where(call => call.StartsWith("pay(")).ToArray();
-            output.WriteLine("  orders made {0}, PayOrderID {1}", server.State["server"]["orders"].Count - orders, PayControl.PayOrderID);
+            JsonData made = server.State["server"]["orders"];
+            output.WriteLine("  orders made {0}, PayOrderID {1}", made.Count - orders, PayControl.PayOrderID);
+            for (int i = orders; i < made.Count; i++)
+            {
+                NameValueCollection sent = server.Orders[(string)made[i]];
+                output.WriteLine("  server received: pay type {0}, level {1}, beta pay amount {2}", sent["type"], sent["level"], sent["beta"]);
+            }
             output.WriteLine("  billing: {0}", billing.Length == 0 ? "not asked" : billing[0] + " answered " + AndroidHost.PayAnswer);
-            output.WriteLine("  CANCLICK {0}; diamonds {1} -> {2}", PayControl.CANCLICK, diamonds, InventoryManager.Instance.GetTokenAmount(9002));
+            output.WriteLine("  CANCLICK {0}; diamonds {1} -> {2}; tip {3}", PayControl.CANCLICK, diamonds, InventoryManager.Instance.GetTokenAmount(9002), TipControl.Instance.LastTip != tip ? TipControl.Instance.LastTip : "none");
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Example
                 }
                 return args.Length == 0 ? 0 : 1;
             }
-            Console.Write(Jobs.Run(args[0], args.Length > 1 ? args[1] : null));
+            Jobs.Run(args[0], args.Length > 1 ? args[1] : null, Console.Out);
             return 0;
         }
     }

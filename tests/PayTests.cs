@@ -14,10 +14,10 @@ namespace Tests
         {
             string output = Jobs.Run("pay", null).Replace("\r", string.Empty);
 
-            Assert.Contains("== plain pay: pay type None, beta pay amount 0\n  pay 1 level 3: form none, CANCLICK False\n  orders made 1, PayOrderID 10086-1\n  billing: pay(10086-1, 月卡) answered payFailed\n  CANCLICK True; diamonds 1200 -> 1200", output);
-            Assert.Contains("== whitelisted pay, confirmed: pay type WightList, beta pay amount 0\n  pay 2 level 1: form PayForWhiteAcocunt, CANCLICK False\n  form tip \"确认购买钻石礼包？\", click Confirm\n  orders made 1, PayOrderID 10086-2\n  billing: pay(10086-2, 钻石礼包) answered payCancel\n  CANCLICK True", output);
+            Assert.Contains("== plain pay: pay type None, beta pay amount 0\n  pay 1 level 3: form none, CANCLICK False\n  orders made 1, PayOrderID 10086-1\n  server received: pay type 1, level 3, beta pay amount 0\n  billing: pay(10086-1, 月卡) answered payFailed\n  CANCLICK True; diamonds 1200 -> 1200", output);
+            Assert.Contains("== whitelisted pay, confirmed: pay type WightList, beta pay amount 0\n  pay 2 level 1: form PayForWhiteAcocunt, CANCLICK False\n  form tip \"确认购买钻石礼包？\", click Confirm\n  orders made 1, PayOrderID 10086-2\n  server received: pay type 2, level 1, beta pay amount 0\n  billing: pay(10086-2, 钻石礼包) answered payCancel\n  CANCLICK True", output);
             Assert.Contains("click Cancel\n  orders made 0, PayOrderID 10086-2\n  billing: not asked\n  CANCLICK True", output);
-            Assert.Contains("== beta pay: pay type None, beta pay amount 600\n  pay 1 level 3: form UIBetaPlayerConfirm, CANCLICK False\n  form tip \"内测玩家本次支付30元\", click Confirm\n  orders made 1, PayOrderID 10086-3", output);
+            Assert.Contains("== beta pay: pay type None, beta pay amount 600\n  pay 1 level 3: form UIBetaPlayerConfirm, CANCLICK False\n  form tip \"内测玩家本次支付30元\", click Confirm\n  orders made 1, PayOrderID 10086-3\n  server received: pay type 1, level 3, beta pay amount 600", output);
         }
 
         [Fact]

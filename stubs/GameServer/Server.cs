@@ -27,6 +27,11 @@ namespace GameServer
 
         public JsonData State { get; private set; }
 
+        /// <summary>
+        /// What each pay request sent ("type", "level", "beta"), by the order made for it.
+        /// </summary>
+        public readonly Dictionary<string, NameValueCollection> Orders = new Dictionary<string, NameValueCollection>();
+
         private JsonData Keep
         {
             get { return State["server"]; }
@@ -184,6 +189,7 @@ namespace GameServer
                 case "pay":
                     string order = State["u"][5] + "-" + (Keep["orders"].Count + 1);
                     Keep["orders"].Add(order);
+                    Orders[order] = form;
                     JsonData pay = new JsonData();
                     pay["order"] = order;
                     return pay;

@@ -68,7 +68,8 @@ namespace Example
             Fire(() => anim.SkillEnd(skillId));
 
             GameManager.Instance.CurrentMode = GameMode.Arena;
-            target.MainPlayerStatus.PvPAttribute.Shield = 150;
+            target.MainPlayerStatus.Reset();
+            Print(output, "arena, target reset", crusader, target);
             for (int i = 0; i < 2; i++)
             {
                 Fire(anim.DamageFrame);

@@ -90,14 +90,15 @@ namespace Tests
             PlayerStatus attacker = players[0].MainPlayerStatus;
             ((BaseStatus)attacker).SetHp(1000);
             GameManager.Instance.CurrentMode = GameMode.Arena;
-            players[1].MainPlayerStatus.PvPAttribute.Shield = 100;
+            // The Warrior's ring 1001 gives a shield of 150, filled by Reset.
+            players[1].MainPlayerStatus.Reset();
             Rate(players[0].MainPlayerStatus, 1e6f, 0f, 0f);
 
             DamageLog hit = Hit(players[0], players[1], 0.5f);
 
             long hpDamage = long.Parse(hit.L[LogKey.PvpFireDamage]);
-            Assert.Equal("100", hit.L[LogKey.PvpShieldDamage]);
-            Assert.Equal(long.Parse(hit.L[LogKey.FinalDamage]) - 100, hpDamage);
+            Assert.Equal("150", hit.L[LogKey.PvpShieldDamage]);
+            Assert.Equal(long.Parse(hit.L[LogKey.FinalDamage]) - 150, hpDamage);
             Assert.Equal(0, players[1].MainPlayerStatus.PvPAttribute.Shield);
             Assert.Equal(1000 + hpDamage / 2, attacker.Hp);
             attacker.Record();

@@ -32,6 +32,7 @@ namespace Tests
         {
             player["u"][0] = level;
             player["r"] = JsonMapper.ToObject("[{\"i\":1,\"o\":4,\"y\":[1,0,0,0,0],\"w\":0,\"k\":0,\"a\":[],\"s\":[]}]");
+            player["p"] = JsonMapper.ToObject("[]");
             player["t"] = JsonMapper.ToObject("[]");
             player["s"] = JsonMapper.ToObject("[]");
             player["g"] = JsonMapper.ToObject("[\"\", {}, 0]");
@@ -45,14 +46,14 @@ namespace Tests
             Assert.StartsWith("Crusader 2转35级 (id 100864, lcc 3.38): power ", text);
             Assert.Contains("\nWarrior 2转35级", text);
             Assert.Contains("\nWizard 2转35级", text);
-            Assert.Contains("damage x1 taken x1, bar [|初出茅庐|hp 17968 1]", text);
-            Assert.Contains("hit 1000 -> dead False: hp 16968/17968, bar [|初出茅庐|hp 16968 0.944]", text);
-            Assert.Contains("reset: hp 17968/17968,", text);
-            Assert.Contains("  invincible skill, levels [3]\npvp hit 15272 -> dead False: hp 2696/17968 invincible", text);
-            Assert.Contains("leech 300: hp 17268/17968, bar [|初出茅庐|hp 17268 0.961]\n  text pr \"+300\"", text);
-            Assert.Contains("pvp hit 17968 -> dead False: hp 5390/17968 invincible, bar [|初出茅庐|hp 5390 0.3]\n  text par \"复活\"", text);
-            Assert.Contains("pvp hit 17968 -> dead True: hp 0/17968 dead", text);
-            Assert.Contains("level up to 2转40级: hp 9418/18836", text);
+            Assert.Contains("damage x1 taken x1, bar [|初出茅庐|hp 18413 1]", text);
+            Assert.Contains("hit 1000 -> dead False: hp 17413/18413, bar [|初出茅庐|hp 17413 0.946]", text);
+            Assert.Contains("reset: hp 18413/18413,", text);
+            Assert.Contains("  invincible skill, levels [3]\npvp hit 15651 -> dead False: hp 2762/18413 invincible", text);
+            Assert.Contains("leech 300: hp 17713/18413, bar [|初出茅庐|hp 17713 0.962]\n  text pr \"+300\"", text);
+            Assert.Contains("pvp hit 18413 -> dead False: hp 5523/18413 invincible, bar [|初出茅庐|hp 5523 0.3]\n  text par \"复活\"", text);
+            Assert.Contains("pvp hit 18413 -> dead True: hp 0/18413 dead", text);
+            Assert.Contains("level up to 2转40级: hp 9640/19282", text);
             Assert.Contains("particles: PlayerReborn", text);
         }
 
@@ -102,6 +103,19 @@ namespace Tests
 
             Assert.True(status.MainAttribute.MaxHp > oldMax);
             Assert.Equal(ratio, status.Hp / (double)status.MainAttribute.MaxHp, 3);
+        }
+
+        [Fact]
+        public void ActivePetsAddTheirConfigAttributeTimesTheirLevel()
+        {
+            PlayerStatus status = Captain(player =>
+            {
+                Bare(player, 35);
+                player["p"] = JsonMapper.ToObject("[[101, 3], [105, 2]]");
+            });
+            // Pet 101 gives attack 20 a level, pet 105 hp 200 a level.
+            Assert.Equal(5850 + 400, status.GetBaseAttribute().MaxHp);
+            Assert.Equal(405 + 60, status.GetBaseAttribute().Atk, 2);
         }
 
         [Fact]

@@ -49,7 +49,7 @@ namespace Tests
             Assert.Contains("to max level 0; server coin 206800", tutorial);
             string one = Step(output, "upgrade skill 1");
             Assert.Contains("Icon/104 13级 +1 cost 1300 * | Icon/105 10级 cost 1000 |", one);
-            Assert.Contains("coin 20.5万, diamond 1200, combat power 7218, to max level 41900 (red dot)", one);
+            Assert.Contains("coin 20.5万, diamond 1200, combat power 7472, to max level 41900 (red dot)", one);
             Assert.Contains("Icon/106 20级 cost 2000 * | Icon/107 技能未开启 locked", Step(output, "click Button_MaxLevel"));
             Assert.Contains("top popup: UIItemAccessForm 金币 ×163700", Step(output, "server coin set to 100"));
             Assert.Contains("tip: 技能已达本转最高等级; top popup: none", Step(output, "click Role_1, upgrade skill 1"));

@@ -15,4 +15,8 @@ public class PetConfig : ConfigTable<PetConfig>
     /// Pieces (held Item) to open the pet at [0], to raise it from level n at [n].
     /// </summary>
     public int[] Cost;
+    /// <summary>
+    /// Pairs of AttributeType and value, each value times the pet's level.
+    /// </summary>
+    public int[] Attr;
 }

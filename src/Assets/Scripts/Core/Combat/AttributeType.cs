@@ -11,6 +11,10 @@ namespace Assets.Scripts.Core.Combat
         CriticalDefence = 4,
         Agi = 5,
         Dex = 6,
-        Critical = 7
+        Critical = 7,
+        /// <summary>
+        /// A special ring's PvP shield (PvPAttribute.MaxShield), no stat of a CombatAttribute.
+        /// </summary>
+        Shield = 10
     }
 }

@@ -84,7 +84,10 @@ namespace Assets.Scripts.Core.Data
             InvisableLevel = new int[0];
         }
 
-        private static void AddAttribute(CombatAttribute total, int[] attr, int times)
+        /// <summary>
+        /// Adds the attribute pairs times the number given to the total.
+        /// </summary>
+        public static void AddAttribute(CombatAttribute total, int[] attr, int times)
         {
             CombatAttribute attribute = SingletonObject<CombatAttributePool>.Instance.GetCombatAttribute(attr);
             CombatAttribute product = attribute * times;

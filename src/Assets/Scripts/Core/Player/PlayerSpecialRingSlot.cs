@@ -6,7 +6,7 @@ using Assets.Scripts.Core.Items;
 namespace Assets.Scripts.Core.Player
 {
     /// <summary>
-    /// A role's four special rings and the PvP attribute they add up to.
+    /// A role's four special rings and the PvP attribute and shield they add up to.
     /// </summary>
     public class PlayerSpecialRingSlot
     {
@@ -23,13 +23,22 @@ namespace Assets.Scripts.Core.Player
                 Rings = new Equipment[4];
             }
             PvPAttribute.ResetValue(0, 0, 0, 0, 0, 0, 0);
+            PvPAttribute.MaxShield = 0;
             for (int i = 0; i < Rings.Length; i++)
             {
                 int id = roleData.SpecialRings[i];
                 Rings[i] = id == 0 ? null : (Equipment)ItemTransformer.TransformItem(ItemTransformer.EquipmentType, id, 1);
                 for (int j = 0; id != 0 && j + 1 < Rings[i].Config.Attr.Length; j += 2)
                 {
-                    PvPAttribute.AddEquipAttribute((AttributeType)Rings[i].Config.Attr[j], Rings[i].Config.Attr[j + 1]);
+                    AttributeType type = (AttributeType)Rings[i].Config.Attr[j];
+                    if (type == AttributeType.Shield)
+                    {
+                        PvPAttribute.MaxShield += Rings[i].Config.Attr[j + 1];
+                    }
+                    else
+                    {
+                        PvPAttribute.AddEquipAttribute(type, Rings[i].Config.Attr[j + 1]);
+                    }
                 }
             }
         }

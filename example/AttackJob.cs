@@ -31,10 +31,7 @@ namespace Example
             Random.InitState(Seed);
             BasePlayer crusader = PlayerController.Instance.GetAlivePlayers().First(player => player.RoleOccupation == Occupation.Crusader);
             PlayerServerData data = manager.PlayerData;
-            PetContainer pets = new PetContainer();
-            pets.Init(data);
-            BasePlayer target = PlayerFactory.CreatePlayer(Occupation.Warrior);
-            target.Init(data, data.RolesData.First(role => role.RoleOccupation == Occupation.Warrior), FightingCamp.Evils, pets);
+            BasePlayer target = CombatScene.EnemyWarrior(data);
             target.CacheTransform.position = new Vector3(3f, 0f, 0f);
             DamageManager.Instance.StartBattle();
             EngineLoop.Step();

@@ -1,4 +1,7 @@
+using System.Linq;
+using Assets.Scripts.Core.Data;
 using Assets.Scripts.Core.Manager;
+using Assets.Scripts.Core.Pet;
 using Assets.Scripts.Core.Player;
 using Assets.Scripts.UI.PopUp.PlayerTitle;
 using Assets.Scripts.UI.TitleBar;
@@ -50,6 +53,18 @@ namespace Example
             return manager;
         }
 
+        /// <summary>
+        /// An enemy copy of the player's Warrior, with the player's pets.
+        /// </summary>
+        public static BasePlayer EnemyWarrior(PlayerServerData data)
+        {
+            PetContainer pets = new PetContainer();
+            pets.Init(data);
+            BasePlayer enemy = PlayerFactory.CreatePlayer(Occupation.Warrior);
+            enemy.Init(data, data.RolesData.First(role => role.RoleOccupation == Occupation.Warrior), FightingCamp.Evils, pets);
+            return enemy;
+        }
+
         public static GameObject PlayerPrefab(Occupation occupation)
         {
             return Resources.Load<GameObject>("Player/" + occupation);
@@ -58,10 +73,10 @@ namespace Example
         private static GameObject BuildPlayer(Occupation occupation)
         {
             GameObject root = DamageTextScene.Asset("Player/" + occupation);
-            Transform hub = DamageTextScene.Child(root, "TitleBarHub").transform;
+            Transform hub = FormScene.Child(root.transform, "TitleBarHub").transform;
             hub.localPosition = new Vector3(0f, 2f, 0f);
             hub.gameObject.AddComponent<TitleBarHub>();
-            GameObject model = DamageTextScene.Child(root, "Model");
+            GameObject model = FormScene.Child(root.transform, "Model");
             model.AddComponent<PlayerModel>();
             model.AddComponent<PlayerAnimEvent>();
             root.AddComponent<Crusader>();
@@ -73,15 +88,15 @@ namespace Example
         {
             GameObject root = DamageTextScene.Asset("PTB");
             PlayerTitleBar bar = root.AddComponent<PlayerTitleBar>();
-            FormScene.Set(bar, "_nameText", DamageTextScene.Child(root, "Name").AddComponent<Text>());
-            FormScene.Set(bar, "_appellationText", DamageTextScene.Child(root, "Appellation").AddComponent<Text>());
-            FormScene.Set(bar, "_hpText", DamageTextScene.Child(root, "Hp").AddComponent<Text>());
-            FormScene.Set(bar, "_hpImage", DamageTextScene.Child(root, "HpBar").AddComponent<Image>());
-            FormScene.Set(bar, "_killingMode", DamageTextScene.Child(root, "KillingMode"));
-            GameObject dialogue = DamageTextScene.Child(root, "Dialogue");
+            FormScene.Set(bar, "_nameText", FormScene.Child(root.transform, "Name").AddComponent<Text>());
+            FormScene.Set(bar, "_appellationText", FormScene.Child(root.transform, "Appellation").AddComponent<Text>());
+            FormScene.Set(bar, "_hpText", FormScene.Child(root.transform, "Hp").AddComponent<Text>());
+            FormScene.Set(bar, "_hpImage", FormScene.Child(root.transform, "HpBar").AddComponent<Image>());
+            FormScene.Set(bar, "_killingMode", FormScene.Child(root.transform, "KillingMode"));
+            GameObject dialogue = FormScene.Child(root.transform, "Dialogue");
             FormScene.Set(bar, "_dialogue", dialogue);
-            FormScene.Set(bar, "_dialogueText", DamageTextScene.Child(dialogue, "DialogueText").AddComponent<Text>());
-            FormScene.Set(bar, "_titleHub", DamageTextScene.Child(root, "Title").AddComponent<TitleHub>());
+            FormScene.Set(bar, "_dialogueText", FormScene.Child(dialogue.transform, "DialogueText").AddComponent<Text>());
+            FormScene.Set(bar, "_titleHub", FormScene.Child(root.transform, "Title").AddComponent<TitleHub>());
             return root;
         }
 

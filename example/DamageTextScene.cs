@@ -42,10 +42,10 @@ namespace Example
             {
                 GameObject text = Asset("DamageText/" + prefab.Key);
                 DamageText damageText = text.AddComponent<DamageText>();
-                Text label = Child(text, "Text").AddComponent<Text>();
+                Text label = FormScene.Child(text.transform, "Text").AddComponent<Text>();
                 label.text = prefab.Value;
                 FormScene.Set(damageText, "_text", label);
-                FormScene.Set(damageText, "_skillNameText", Child(text, "SkillName").AddComponent<Text>());
+                FormScene.Set(damageText, "_skillNameText", FormScene.Child(text.transform, "SkillName").AddComponent<Text>());
                 pool.AddPrefab(prefab.Key, text.transform);
             }
             root.AddComponent<DamageTextManager>();
@@ -80,13 +80,6 @@ namespace Example
             GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
             Resources.Register(path, go);
             return go;
-        }
-
-        public static GameObject Child(GameObject parent, string name)
-        {
-            GameObject child = new GameObject(name);
-            child.transform.SetParent(parent.transform, false);
-            return child;
         }
     }
 }

@@ -49,6 +49,8 @@ namespace Example
         /// </summary>
         public static void Open(Server server)
         {
+            Settings.Load();
+            ServerHost.Login(server);
             JsonWriter writer = new JsonWriter();
             server.State.ToJson(writer);
             CombatScene.Load(JsonMapper.ToObject(writer.ToString()));
@@ -89,7 +91,7 @@ namespace Example
                 root.Find("PetTitle").gameObject.activeSelf ? "pet title" : string.Empty, root.Find("TrumpTitle").gameObject.activeSelf ? "trump title" : string.Empty,
                 root.Find("Tip").GetComponent<Text>().text, root.Find("Effect").gameObject.activeSelf ? "on" : "off",
                 string.Join(" | ", Enumerable.Range(0, 3).Select(i => Slot(root.Find("Slot" + i)))),
-                string.Join(" ", root.Find("Rewards").GetComponentsInChildren<DisplayRewardItemIcon>().Select(icon => Text(icon, "Name") + "×" + Text(icon, "Amount"))),
+                string.Join(" ", root.Find("Rewards").GetComponentsInChildren<DisplayRewardItemIcon>().Select(icon => FormScene.Text(icon, "Name") + "×" + FormScene.Text(icon, "Amount"))),
                 TipControl.Instance.LastTip, InventoryManager.Instance.GetTokenAmount(9001), InventoryManager.Instance.GetTokenAmount(9002),
                 string.Join(" ", DataManager.Instance.PlayerData.Items.OrderBy(item => item.Key).Select(item => item.Key + "×" + item.Value)));
         }
@@ -103,11 +105,6 @@ namespace Example
         {
             DisplayRewardItemIcon icon = slot.GetComponentInChildren<DisplayRewardItemIcon>();
             return icon != null ? icon.transform.Find("Icon").GetComponent<Image>().sprite.name : slot.Find("PetEmpty").gameObject.activeSelf ? "empty pet" : "empty trump";
-        }
-
-        private static string Text(Component parent, string path)
-        {
-            return parent.transform.Find(path).GetComponent<Text>().text;
         }
     }
 }

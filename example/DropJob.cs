@@ -32,9 +32,9 @@ namespace Example
             Random.InitState((int)input["seed"]);
             GameObject root = DamageTextScene.Asset("DropItem");
             DropItem item = root.AddComponent<DropItem>();
-            item.ItemText = DamageTextScene.Child(root, "ItemText").AddComponent<TextMesh>();
-            item.ItemIcon = DamageTextScene.Child(root, "ItemIcon").AddComponent<SpriteRenderer>();
-            item.TrailGameObject = DamageTextScene.Child(root, "Trail");
+            item.ItemText = FormScene.Child(root.transform, "ItemText").AddComponent<TextMesh>();
+            item.ItemIcon = FormScene.Child(root.transform, "ItemIcon").AddComponent<SpriteRenderer>();
+            item.TrailGameObject = FormScene.Child(root.transform, "Trail");
             item.TrailGameObject.AddComponent<TrailRenderer>();
             item.TrailGameObject.AddComponent<ParticleSystem>();
             SpawnPool pool = SpawnPool.Create(DropManager.PoolName);

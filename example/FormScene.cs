@@ -41,6 +41,24 @@ namespace Example
             return child;
         }
 
+        /// <summary>
+        /// A child at the path with a new component of T.
+        /// </summary>
+        public static T Add<T>(Component parent, string path) where T : Component
+        {
+            return Child(parent, path).AddComponent<T>();
+        }
+
+        public static string Text(Component parent, string path)
+        {
+            return parent.transform.Find(path).GetComponent<Text>().text;
+        }
+
+        public static bool Shown(Component parent, string path)
+        {
+            return parent.transform.Find(path).gameObject.activeSelf;
+        }
+
         public static Button Button(Component parent, string path)
         {
             return Child(parent, path).AddComponent<Button>();

@@ -62,6 +62,8 @@ namespace Example
         /// </summary>
         public static BaseRoleBar Open(Server server, JsonData row)
         {
+            Settings.Load();
+            ServerHost.Login(server);
             CombatScene.Load(JsonMapper.ToObject(server.State.ToJson()));
             new GameObject("ModelStage").AddComponent<ModelMaker>();
             BuildForm();
@@ -98,16 +100,16 @@ namespace Example
         {
             Transform root = form.transform;
             output.WriteLine("== {0}: canvas {1}, rank list touch {2}", title, form.FormCanvas.enabled ? "on" : "off", Touch());
-            output.WriteLine("  {0} | {1} | reborn {2} | title{3} | power {4}", Text(root, "NameLevel"), Text(root, "Faction"), On(root, "Reborn") ? Text(root, "Reborn/Lv") : "none",
-                Names(root.Find("TitleHub")), Text(root, "CombatPower"));
-            output.WriteLine("  role {0} | icons {1} | king weapon {2} | rings {3}", Text(root, "RoleSelectBar/Name"), string.Join(", ", form.GetComponentsInChildren<UseRoleIcon>().Select(icon =>
-                icon.RoleImage.sprite.name + (icon.GetComponent<Toggle>().interactable ? string.Empty : " locked"))), On(root, "GodWeapon") ? Text(root, "GodWeapon/Lv") + " " + root.Find("GodWeapon/Icon").GetComponent<Image>().sprite.name : "hidden",
-                On(root, "Rings") ? string.Join(", ", form.GetComponentsInChildren<SpecialRingIcon>().Select(ring => ring.GetComponent<Image>().enabled ? ring.GetComponent<Image>().sprite.name : "empty")) : "hidden");
-            foreach (string panel in Panels.Where(panel => On(root, panel)))
+            output.WriteLine("  {0} | {1} | reborn {2} | title{3} | power {4}", FormScene.Text(root, "NameLevel"), FormScene.Text(root, "Faction"), FormScene.Shown(root, "Reborn") ? FormScene.Text(root, "Reborn/Lv") : "none",
+                Names(root.Find("TitleHub")), FormScene.Text(root, "CombatPower"));
+            output.WriteLine("  role {0} | icons {1} | king weapon {2} | rings {3}", FormScene.Text(root, "RoleSelectBar/Name"), string.Join(", ", form.GetComponentsInChildren<UseRoleIcon>().Select(icon =>
+                icon.RoleImage.sprite.name + (icon.GetComponent<Toggle>().interactable ? string.Empty : " locked"))), FormScene.Shown(root, "GodWeapon") ? FormScene.Text(root, "GodWeapon/Lv") + " " + root.Find("GodWeapon/Icon").GetComponent<Image>().sprite.name : "hidden",
+                FormScene.Shown(root, "Rings") ? string.Join(", ", form.GetComponentsInChildren<SpecialRingIcon>().Select(ring => ring.GetComponent<Image>().enabled ? ring.GetComponent<Image>().sprite.name : "empty")) : "hidden");
+            foreach (string panel in Panels.Where(panel => FormScene.Shown(root, panel)))
             {
                 output.WriteLine("  {0}: {1}", panel, Panel(root.Find(panel)));
             }
-            output.WriteLine("  attributes: " + (On(root, "Attribute") ? Text(root, "Attribute/Text") : "closed"));
+            output.WriteLine("  attributes: " + (FormScene.Shown(root, "Attribute") ? FormScene.Text(root, "Attribute/Text") : "closed"));
             Transform stage = ModelMaker.Instance.transform;
             float angle = stage.childCount > 0 ? stage.GetChild(0).localEulerAngles.y : 0f;
             EngineLoop.Run(5);
@@ -127,16 +129,6 @@ namespace Example
             return string.Concat(parent.Cast<Transform>().Select(child => " [" + child.name.Replace("(Clone)", string.Empty) + "]"));
         }
 
-        private static string Text(Transform parent, string path)
-        {
-            return parent.Find(path).GetComponent<Text>().text;
-        }
-
-        private static bool On(Transform parent, string path)
-        {
-            return parent.Find(path).gameObject.activeSelf;
-        }
-
         /// <summary>
         /// The prefab: role bar with five icons, tabs, a panel per tab, attributes, header texts,
         /// title hub, rings and king weapon badge.
@@ -144,14 +136,14 @@ namespace Example
         private static void BuildForm()
         {
             UIUserCheckForm form = FormScene.Build<UIUserCheckForm>(UIFormId.UIUserCheckForm);
-            UserSelectBar bar = Add<UserSelectBar>(form, "RoleSelectBar");
-            FormScene.Set(bar, "_roleOccuptionText", Add<Text>(bar, "Name"));
+            UserSelectBar bar = FormScene.Add<UserSelectBar>(form, "RoleSelectBar");
+            FormScene.Set(bar, "_roleOccuptionText", FormScene.Add<Text>(bar, "Name"));
             FormScene.Set(bar, "_roleIcons", Enumerable.Range(1, 5).Select(i =>
             {
-                Add<Toggle>(bar, "Role_" + i);
+                FormScene.Add<Toggle>(bar, "Role_" + i);
                 UseRoleIcon icon = bar.transform.Find("Role_" + i).gameObject.AddComponent<UseRoleIcon>();
-                icon.RoleImage = Add<Image>(icon, "Icon");
-                FormScene.Set(icon, "_toggleBg", Add<Image>(icon, "Bg"));
+                icon.RoleImage = FormScene.Add<Image>(icon, "Icon");
+                FormScene.Set(icon, "_toggleBg", FormScene.Add<Image>(icon, "Bg"));
                 return icon;
             }).ToList());
             FormScene.Set(form, "_roleSelectBar", bar);
@@ -159,42 +151,37 @@ namespace Example
             form.ButtongToggles = new[] { "Role", "Wing", "Skill", "Trump" }.Select(tab => FormScene.Button(form, "Tabs/" + tab).gameObject.AddComponent<Toggle>()).ToArray();
             form.ButtongToggles[0].isOn = true;
 
-            form.RoleUI = Add<UserRole>(form, Panels[0]);
-            form.WingUI = Add<UserWing>(form, Panels[1]);
-            FormScene.Set(form.WingUI, "_wingText", Add<Text>(form.WingUI, "Wing"));
-            form.SkillUI = Add<UserSkill>(form, Panels[2]);
+            form.RoleUI = FormScene.Add<UserRole>(form, Panels[0]);
+            form.WingUI = FormScene.Add<UserWing>(form, Panels[1]);
+            FormScene.Set(form.WingUI, "_wingText", FormScene.Add<Text>(form.WingUI, "Wing"));
+            form.SkillUI = FormScene.Add<UserSkill>(form, Panels[2]);
             FormScene.Set(form.SkillUI, "_skillItems", Enumerable.Range(1, 5).Select(i => SkillJob.BuildRow(form.SkillUI, "Skill_" + i)).ToArray());
-            form.TrumpUI = Add<UserTrump>(form, Panels[3]);
-            FormScene.Set(form.TrumpUI, "_trumpItem", Add<Text>(form.TrumpUI, "Trump"));
-            FormScene.Set(form.TrumpUI, "_summaryText", Add<Text>(form.TrumpUI, "Summary"));
+            form.TrumpUI = FormScene.Add<UserTrump>(form, Panels[3]);
+            FormScene.Set(form.TrumpUI, "_trumpItem", FormScene.Add<Text>(form.TrumpUI, "Trump"));
+            FormScene.Set(form.TrumpUI, "_summaryText", FormScene.Add<Text>(form.TrumpUI, "Summary"));
             form.UIList = Panels.Select(panel => form.transform.Find(panel).gameObject).ToArray();
 
             form.AttributeUI = FormScene.Child(form, "Attribute");
-            form.AttributeText = Add<Text>(form, "Attribute/Text");
+            form.AttributeText = FormScene.Add<Text>(form, "Attribute/Text");
             form.AttributeUI.SetActive(false);
             FormScene.Button(form, "SA");
             FormScene.Button(form, "CloseAttribute");
-            form.CombatPowerText = Add<Text>(form, "CombatPower");
-            form.NameAndLevelText = Add<Text>(form, "NameLevel");
-            form.FactionText = Add<Text>(form, "Faction");
+            form.CombatPowerText = FormScene.Add<Text>(form, "CombatPower");
+            form.NameAndLevelText = FormScene.Add<Text>(form, "NameLevel");
+            form.FactionText = FormScene.Add<Text>(form, "Faction");
             FormScene.Set(form, "RebornLvObtain", FormScene.Child(form, "Reborn"));
-            FormScene.Set(form, "RebornLv", Add<Text>(form, "Reborn/Lv"));
-            form.titleHub = Add<TitleHub>(form, "TitleHub");
+            FormScene.Set(form, "RebornLv", FormScene.Add<Text>(form, "Reborn/Lv"));
+            form.titleHub = FormScene.Add<TitleHub>(form, "TitleHub");
             FormScene.Set(form, "_specialRinGameObject", FormScene.Child(form, "Rings"));
             FormScene.Set(form, "_specialRings", Enumerable.Range(1, 4).Select(i =>
             {
-                SpecialRingIcon ring = Add<SpecialRingIcon>(form, "Rings/Ring_" + i);
+                SpecialRingIcon ring = FormScene.Add<SpecialRingIcon>(form, "Rings/Ring_" + i);
                 FormScene.Set(ring, "_icon", ring.gameObject.AddComponent<Image>());
                 return ring;
             }).ToArray());
             FormScene.Set(form, "_godWeaponGo", FormScene.Child(form, "GodWeapon"));
-            FormScene.Set(form, "_godWeaponLvText", Add<Text>(form, "GodWeapon/Lv"));
-            FormScene.Set(form, "_godWeaponImage", Add<Image>(form, "GodWeapon/Icon"));
-        }
-
-        private static T Add<T>(Component parent, string path) where T : Component
-        {
-            return FormScene.Child(parent, path).AddComponent<T>();
+            FormScene.Set(form, "_godWeaponLvText", FormScene.Add<Text>(form, "GodWeapon/Lv"));
+            FormScene.Set(form, "_godWeaponImage", FormScene.Add<Image>(form, "GodWeapon/Icon"));
         }
     }
 }

@@ -74,10 +74,9 @@ namespace Example
             {
                 do
                 {
-                    Thread.Sleep(1);
-                    EngineLoop.Step(0f);
+                    ServerHost.Settle();
                 }
-                while (ConnectServer.Instance.Pending + UseJsonData.Instance.Pending + PayResault.Instance.Pending > 0);
+                while (PayResault.Instance.Pending > 0);
             }
         }
 

@@ -6,6 +6,7 @@ using Assets.Scripts.Core.Manager;
 using Assets.Scripts.Core.Pet;
 using Assets.Scripts.Core.Player;
 using Assets.Scripts.Tutorial;
+using GameServer;
 using LitJson;
 using UnityEngine;
 
@@ -34,8 +35,10 @@ namespace Example
         public static void Run(string inputPath, TextWriter output)
         {
             JsonData input = JsonMapper.ToObject(File.ReadAllText(inputPath ?? Data.Path("mentor.json")));
-            using (ServerHost.Start(null))
+            using (Server server = ServerHost.Start(null))
             {
+                Settings.Load();
+                ServerHost.Login(server);
                 BasePlayer mentor = Build(input);
                 MasterPlayer master = MasterPlayer.Instance;
                 PlayerServerData data = DataManager.Instance.PlayerData;
@@ -43,10 +46,7 @@ namespace Example
                 Watch(mentor, output, "transfer in", 1.5f, master.TransferIn);
                 Watch(mentor, output, "dialogues", Data.Float(input, "dialogueSeconds"), () => { });
                 Watch(mentor, output, "transfer out", 1.5f, master.TransferOut);
-                PetContainer pets = new PetContainer();
-                pets.Init(data);
-                BasePlayer enemy = PlayerFactory.CreatePlayer(Occupation.Warrior);
-                enemy.Init(data, data.RolesData.First(role => role.RoleOccupation == Occupation.Warrior), FightingCamp.Evils, pets);
+                CombatScene.EnemyWarrior(data);
                 master.Show();
                 master.StartAttack();
                 output.WriteLine("show, attack an enemy: " + Describe(mentor));

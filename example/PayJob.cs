@@ -26,11 +26,7 @@ namespace Example
             Settings.Load();
             using (Server server = ServerHost.Start(inputPath))
             {
-                JsonData accounts = server.State["server"]["accounts"];
-                string name = accounts.Keys.First();
-                LoginScene.SaveAccount(name, (string)accounts[name][0]);
-                LoginScene.Build();
-                LoginScene.Run(0.1f);
+                string name = ServerHost.Login(server);
 
                 Login(output, "plain pay");
                 Pay(output, server, 1, 3, "月卡", null);

@@ -104,14 +104,14 @@ namespace Example
         {
             output.WriteLine("== " + title);
             Transform list = form.transform.Find("PetList");
-            output.WriteLine("  page {0}, pets {1}, pet shop dot {2}", Text(form.transform, "PageNum"), Text(form.transform, "OpenPetNum"), On(form.transform, "Button_Jingpo/RedDot"));
-            output.WriteLine("  left {0} (dot {1}), right {2} (dot {3})", On(form.transform, "Left"), On(form.transform, "Left/RedDot"), On(form.transform, "Right"), On(form.transform, "Right/RedDot"));
+            output.WriteLine("  page {0}, pets {1}, pet shop dot {2}", FormScene.Text(form.transform, "PageNum"), FormScene.Text(form.transform, "OpenPetNum"), (FormScene.Shown(form.transform, "Button_Jingpo/RedDot") ? "on" : "off"));
+            output.WriteLine("  left {0} (dot {1}), right {2} (dot {3})", (FormScene.Shown(form.transform, "Left") ? "on" : "off"), (FormScene.Shown(form.transform, "Left/RedDot") ? "on" : "off"), (FormScene.Shown(form.transform, "Right") ? "on" : "off"), (FormScene.Shown(form.transform, "Right/RedDot") ? "on" : "off"));
             for (int i = 0; i < list.childCount; i++)
             {
                 Transform bar = list.GetChild(i);
                 if (bar.gameObject.activeSelf)
                 {
-                    output.WriteLine("  slot {0}: {1} {2}{3}{4}, bg {5}, model {6}", i, Text(bar, "Name"), Text(bar, "Level"), bar.Find("Lock").gameObject.activeSelf ? "locked" : string.Empty,
+                    output.WriteLine("  slot {0}: {1} {2}{3}{4}, bg {5}, model {6}", i, FormScene.Text(bar, "Name"), FormScene.Text(bar, "Level"), bar.Find("Lock").gameObject.activeSelf ? "locked" : string.Empty,
                         bar.Find("RedDot").gameObject.activeSelf ? " red dot" : string.Empty, form.transform.Find("Bgs/Bg" + i).GetComponent<Image>().material.name, Model(i));
                 }
             }
@@ -137,16 +137,6 @@ namespace Example
                     output.WriteLine("  {0} {1}: {2} | icon {3}, {4} | {5}", index, open ? "open" : "locked", name.text, icon.sprite.name, icon.material.name, describe.text);
                 }
             }
-        }
-
-        private static string Text(Transform parent, string path)
-        {
-            return parent.Find(path).GetComponent<Text>().text;
-        }
-
-        private static string On(Transform parent, string path)
-        {
-            return parent.Find(path).gameObject.activeSelf ? "on" : "off";
         }
     }
 }

@@ -79,22 +79,22 @@ namespace Example
             GameObject root = Prefab(path);
             root.AddComponent<Button>();
             T bar = root.AddComponent<T>();
-            FormScene.Set(bar, "_avatarImage", Add<AsynchronousImage>(bar, "Avatar"));
-            FormScene.Set(bar, "_playerFrameImage", Add<AsynchronousImage>(bar, "Frame"));
-            FormScene.Set(bar, "_nameAndLevelText", Add<Text>(bar, "NameLevel"));
-            FormScene.Set(bar, "_combatePowerText", Add<Text>(bar, "Power"));
+            FormScene.Set(bar, "_avatarImage", FormScene.Add<AsynchronousImage>(bar, "Avatar"));
+            FormScene.Set(bar, "_playerFrameImage", FormScene.Add<AsynchronousImage>(bar, "Frame"));
+            FormScene.Set(bar, "_nameAndLevelText", FormScene.Add<Text>(bar, "NameLevel"));
+            FormScene.Set(bar, "_combatePowerText", FormScene.Add<Text>(bar, "Power"));
             FormScene.Set(bar, "_vipGameObject", FormScene.Child(bar, "Vip"));
-            FormScene.Set(bar, "_vipText", Add<Text>(bar, "Vip/Level"));
+            FormScene.Set(bar, "_vipText", FormScene.Add<Text>(bar, "Vip/Level"));
             BaseRankBar rank = bar as BaseRankBar;
             if (rank != null)
             {
                 FormScene.Set(bar, "_noRankGameObject", FormScene.Child(bar, "NoRank"));
-                FormScene.Set(bar, "_rankBgImage", Add<Image>(bar, "RankBg"));
-                FormScene.Set(bar, "_rankFrameImage", Add<Image>(bar, "RankFrame"));
-                FormScene.Set(bar, "_rankText", Add<Text>(bar, "Rank"));
-                rank._monthImage = Add<Image>(bar, "Month");
-                FormScene.Set(bar, "_rankMonthCardImage", Add<Image>(bar, "RankMonthCard"));
-                rank._GuildNameText = Add<Text>(bar, "Guild");
+                FormScene.Set(bar, "_rankBgImage", FormScene.Add<Image>(bar, "RankBg"));
+                FormScene.Set(bar, "_rankFrameImage", FormScene.Add<Image>(bar, "RankFrame"));
+                FormScene.Set(bar, "_rankText", FormScene.Add<Text>(bar, "Rank"));
+                rank._monthImage = FormScene.Add<Image>(bar, "Month");
+                FormScene.Set(bar, "_rankMonthCardImage", FormScene.Add<Image>(bar, "RankMonthCard"));
+                rank._GuildNameText = FormScene.Add<Text>(bar, "Guild");
             }
             return bar;
         }
@@ -102,15 +102,15 @@ namespace Example
         public static string Describe(BaseRoleBar bar)
         {
             string text = string.Format("{0} | power {1} | {2} | avatar {3} frame {4}", Get<Text>(bar, "NameLevel").text, Get<Text>(bar, "Power").text,
-                Shown(bar, "Vip") ? "VIP " + Get<Text>(bar, "Vip/Level").text : "no VIP", Name(bar, "Avatar"), Name(bar, "Frame"));
+                FormScene.Shown(bar, "Vip") ? "VIP " + Get<Text>(bar, "Vip/Level").text : "no VIP", Name(bar, "Avatar"), Name(bar, "Frame"));
             if (!(bar is BaseRankBar))
             {
                 return text;
             }
             Image bg = Get<Image>(bar, "RankBg");
-            return text + string.Format(" | rank \"{0}\"{1} bg {2} frame {3} | month {4} card {5}{6} | {7}", Get<Text>(bar, "Rank").text, Shown(bar, "NoRank") ? " no-rank" : string.Empty,
-                bg.color.a == 0f ? "clear" : bg.sprite.name, Name(bar, "RankFrame"), Shown(bar, "Month") ? Name(bar, "Month") : "hidden", Name(bar, "RankMonthCard"),
-                Banner(bar), Shown(bar, "Guild") ? Get<Text>(bar, "Guild").text : "no guild");
+            return text + string.Format(" | rank \"{0}\"{1} bg {2} frame {3} | month {4} card {5}{6} | {7}", Get<Text>(bar, "Rank").text, FormScene.Shown(bar, "NoRank") ? " no-rank" : string.Empty,
+                bg.color.a == 0f ? "clear" : bg.sprite.name, Name(bar, "RankFrame"), FormScene.Shown(bar, "Month") ? Name(bar, "Month") : "hidden", Name(bar, "RankMonthCard"),
+                Banner(bar), FormScene.Shown(bar, "Guild") ? Get<Text>(bar, "Guild").text : "no guild");
         }
 
         /// <summary>
@@ -138,10 +138,10 @@ namespace Example
             foreach (string side in Sides)
             {
                 FormScene.Child(form, side);
-                FormScene.Set(form, "_" + side + "AvatarImage", Add<AsynchronousImage>(form, side + "/Avatar"));
-                FormScene.Set(form, "_" + side + "FrameImage", Add<AsynchronousImage>(form, side + "/Frame"));
-                FormScene.Set(form, "_" + side + "LevelAndNameText", Add<Text>(form, side + "/LevelName"));
-                FormScene.Set(form, "_" + side + "CombatePowerText", Add<Text>(form, side + "/Power"));
+                FormScene.Set(form, "_" + side + "AvatarImage", FormScene.Add<AsynchronousImage>(form, side + "/Avatar"));
+                FormScene.Set(form, "_" + side + "FrameImage", FormScene.Add<AsynchronousImage>(form, side + "/Frame"));
+                FormScene.Set(form, "_" + side + "LevelAndNameText", FormScene.Add<Text>(form, side + "/LevelName"));
+                FormScene.Set(form, "_" + side + "CombatePowerText", FormScene.Add<Text>(form, side + "/Power"));
             }
             return Object.Instantiate(form);
         }
@@ -158,19 +158,9 @@ namespace Example
             return root;
         }
 
-        private static T Add<T>(Component parent, string path) where T : Component
-        {
-            return FormScene.Child(parent, path).AddComponent<T>();
-        }
-
         private static T Get<T>(Component parent, string path) where T : Component
         {
             return parent.transform.Find(path).GetComponent<T>();
-        }
-
-        private static bool Shown(Component parent, string path)
-        {
-            return parent.transform.Find(path).gameObject.activeSelf;
         }
 
         private static string Name(Component parent, string path)

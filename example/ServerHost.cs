@@ -1,26 +1,27 @@
 using System;
+using System.Linq;
 using System.Threading;
 using Assets.Scripts.Core.Manager;
 using GameServer;
+using LitJson;
 using UnityEngine;
 
 namespace Example
 {
     /// <summary>
-    /// Starts the game server stand-in and points the game at it; runs frames while its replies
-    /// are on their way.
+    /// Starts the game server stand-in and tells the game its address; logs in through the game;
+    /// runs frames while its replies are on their way.
     /// </summary>
     public static class ServerHost
     {
         /// <summary>
         /// A server on the state file given (null: the default player state); UrlData reads the
-        /// GAME_SERVER_URL environment variable, and urlRoot is set as PayControl.CheckUrlRoot does.
+        /// GAME_SERVER_URL environment variable.
         /// </summary>
         public static Server Start(string statePath)
         {
             Server server = Server.Start(statePath);
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-            UrlData.urlRoot = UrlData.UrlWarrior;
             return server;
         }
 
@@ -38,16 +39,18 @@ namespace Example
         }
 
         /// <summary>
-        /// Logs in with the state's first account and loads the player data of the reply.
+        /// The game's login with the state's first account, saved on the device: the boot objects
+        /// (PayControl, UILoginForm) start and log in, the settings loaded before; returns the
+        /// account's name.
         /// </summary>
-        public static void Login(Server server)
+        public static string Login(Server server)
         {
-            foreach (string name in server.State["server"]["accounts"].Keys)
-            {
-                UseJsonData.Instance.OfficalAccount(name, (string)server.State["server"]["accounts"][name][0], (code, data) => DataManager.Instance.LoadData(data["player"]));
-                Settle();
-                return;
-            }
+            JsonData accounts = server.State["server"]["accounts"];
+            string name = accounts.Keys.First();
+            LoginScene.SaveAccount(name, (string)accounts[name][0]);
+            LoginScene.Build();
+            LoginScene.Run(0f);
+            return name;
         }
     }
 }

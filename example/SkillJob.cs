@@ -29,18 +29,21 @@ namespace Example
         {
             using (Server server = ServerHost.Start(inputPath))
             {
+                // The coin the server holds before the tutorial's request, which may reach it while the
+                // form opens.
+                string coin = server.State["z"]["9001"].ToJson();
                 UISkillForm form = Open(server);
                 System.Action<string, System.Action> step = (title, action) =>
                 {
                     action();
                     output.WriteLine("== {0}: {1} request(s) pending", title, ConnectServer.Instance.Pending);
                     ServerHost.Settle();
-                    Print(output, form, server);
+                    Print(output, form, server.State["z"]["9001"].ToJson());
                     EngineLoop.RunSeconds(1.1f);
                 };
                 System.Action upgrade = () => EngineLoop.Click(form.SkillList.Find("Skill_1/Button_Upgrade").gameObject);
                 output.WriteLine("== open UISkillForm: the UpgradeSkill tutorial upgrades all");
-                Print(output, form, server);
+                Print(output, form, coin);
                 step("the tutorial's reply", () => { });
                 step("click Role_2", () => FormScene.Click(Bar(), "Bar/Role_2"));
                 step("upgrade skill 1", upgrade);
@@ -62,7 +65,7 @@ namespace Example
                     output.WriteLine("  skill: " + Row(evolution.transform.Find("Skill")));
                     foreach (SkillEvolutionBar bar in evolution.GetComponentsInChildren<SkillEvolutionBar>(true))
                     {
-                        output.WriteLine("  {0}: {1} {2}", bar.gameObject.activeSelf ? "shown" : "hidden", Text(bar, "Stage"), Text(bar, "Desc"));
+                        output.WriteLine("  {0}: {1} {2}", bar.gameObject.activeSelf ? "shown" : "hidden", FormScene.Text(bar, "Stage"), FormScene.Text(bar, "Desc"));
                     }
                     FormScene.Click(evolution, "Close");
                 }
@@ -71,7 +74,7 @@ namespace Example
                 UIBuffListForm buffs = (UIBuffListForm)UIManager.Instance.GetForm(UIFormId.UIBuffListForm);
                 Transform list = buffs.transform.Find("BuffInfo");
                 System.Action<string> buffList = title => output.WriteLine("== {0}\n  list {1}: {2}", title, list.gameObject.activeSelf ? "shown" : "hidden", string.Join(" | ",
-                    list.Cast<Transform>().Skip(1).Select(bar => bar.Find("Icon").GetComponent<Image>().sprite.name + " " + Text(bar, "Time") + " " + Text(bar, "Name") + (bar.gameObject.activeSelf ? " shown" : " hidden"))));
+                    list.Cast<Transform>().Skip(1).Select(bar => bar.Find("Icon").GetComponent<Image>().sprite.name + " " + FormScene.Text(bar, "Time") + " " + FormScene.Text(bar, "Name") + (bar.gameObject.activeSelf ? " shown" : " hidden"))));
                 buffs.PlayerBuffUpdate(5002, 12, "雷霆一击");
                 buffs.PlayerBuffUpdate(5001, 28, "神圣祝福");
                 buffList("show UIBuffListForm (5001, 30, 神圣祝福), add 5002, refresh 5001");
@@ -97,6 +100,8 @@ namespace Example
         /// </summary>
         public static UISkillForm Open(Server server)
         {
+            Settings.Load();
+            ServerHost.Login(server);
             JsonWriter writer = new JsonWriter();
             server.State.ToJson(writer);
             CombatScene.Load(JsonMapper.ToObject(writer.ToString()));
@@ -109,7 +114,7 @@ namespace Example
 
         public static string Row(Transform row)
         {
-            return row.Find("Icon").GetComponent<Image>().sprite.name + " " + Text(row, "Level") + (row.Find("Lock").gameObject.activeSelf ? " locked" : " cost " + Text(row, "Cost"))
+            return row.Find("Icon").GetComponent<Image>().sprite.name + " " + FormScene.Text(row, "Level") + (row.Find("Lock").gameObject.activeSelf ? " locked" : " cost " + FormScene.Text(row, "Cost"))
                 + (row.Find("UpgradeEffect").gameObject.activeSelf ? " *" : string.Empty);
         }
 
@@ -118,22 +123,17 @@ namespace Example
             return (UIRoleSelectBar)UIManager.Instance.GetForm(UIFormId.UIRoleSelectBar);
         }
 
-        private static void Print(TextWriter output, UISkillForm form, Server server)
+        private static void Print(TextWriter output, UISkillForm form, string serverCoin)
         {
             RoleSelectBar bar = Bar().SelectBar;
             BaseForm top = UIManager.Instance.GetTopPopUpForm();
             output.WriteLine("  role {0}, touch {1}\n  skills: {2}", bar.CurrentPlayer.RoleOccupation, form.FormRaycaster.enabled ? "on" : "off",
                 string.Join(" | ", form.SkillList.Cast<Transform>().Select(Row)));
             output.WriteLine("  coin {0}, diamond {1}, combat power {2}, to max level {3}{4}; server coin {5}", form.Coin.text, form.Diamond.text, form.AttackNum.text,
-                form.MaxLevelCoin.text, form.MaxLevelRedTip.activeSelf ? " (red dot)" : string.Empty, server.State["z"]["9001"].ToJson());
+                form.MaxLevelCoin.text, form.MaxLevelRedTip.activeSelf ? " (red dot)" : string.Empty, serverCoin);
             output.WriteLine("  role dots: {0}\n  tip: {1}; top popup: {2}", string.Join(", ", PlayerController.Instance.GetPlayers().Select((player, i) =>
                 player.RoleOccupation + (bar.transform.Find("Role_" + (i + 1) + "/RedDot").gameObject.activeSelf ? " on" : " off"))),
                 (TipControl.Instance.LastTip ?? "none").TrimEnd(), top == null ? "none" : top.FormId + " " + ((UIItemAccessForm)top).ItemText.text);
-        }
-
-        private static string Text(Component parent, string path)
-        {
-            return parent.transform.Find(path).GetComponent<Text>().text;
         }
 
         /// <summary>
@@ -156,26 +156,26 @@ namespace Example
             skill.SkillList = FormScene.Child(skill, "SkillList").transform;
             skill.skillItem = BuildRow(skill, "SkillList/Skill_1");
             FormScene.Button(skill.skillItem, "Button_Upgrade").onClick.AddListener(skill.skillItem.UpgradeOnClick);
-            skill.Coin = AddText(skill, "Coin");
-            skill.Diamond = AddText(skill, "Diamond");
-            skill.AttackNum = AddText(skill, "AttackNum");
-            skill.MaxLevelCoin = AddText(skill, "MaxLevelCoin");
+            skill.Coin = FormScene.Add<Text>(skill, "Coin");
+            skill.Diamond = FormScene.Add<Text>(skill, "Diamond");
+            skill.AttackNum = FormScene.Add<Text>(skill, "AttackNum");
+            skill.MaxLevelCoin = FormScene.Add<Text>(skill, "MaxLevelCoin");
             skill.MaxLevelRedTip = FormScene.Child(FormScene.Button(skill, "Button_MaxLevel"), "RedDot");
 
             UISkillEvolutionForm evolution = FormScene.Build<UISkillEvolutionForm>(UIFormId.UISkillEvolutionForm);
             FormScene.Set(evolution, "_skillItem", BuildRow(evolution, "Skill"));
             FormScene.Child(evolution, "Bars");
             SkillEvolutionBar stage = FormScene.Child(evolution, "Bars/Bar").AddComponent<SkillEvolutionBar>();
-            FormScene.Set(stage, "_stageText", AddText(stage, "Stage"));
-            FormScene.Set(stage, "_descText", AddText(stage, "Desc"));
+            FormScene.Set(stage, "_stageText", FormScene.Add<Text>(stage, "Stage"));
+            FormScene.Set(stage, "_descText", FormScene.Add<Text>(stage, "Desc"));
             FormScene.Set(evolution, "_evolutionBar", stage);
 
             UIBuffListForm buffs = FormScene.Build<UIBuffListForm>(UIFormId.UIBuffListForm, UIFormType.Normal, false);
             PlayerBuffInfo info = FormScene.Child(buffs, "BuffInfo").AddComponent<PlayerBuffInfo>();
             GameObject buff = FormScene.Child(info, "Buff");
             FormScene.Child(buff.transform, "Icon").AddComponent<Image>();
-            AddText(buff.transform, "Time");
-            AddText(buff.transform, "Name");
+            FormScene.Add<Text>(buff.transform, "Time");
+            FormScene.Add<Text>(buff.transform, "Name");
             buff.SetActive(false);
             FormScene.Set(info, "_buffBar", buff.transform);
             FormScene.Set(buffs, "_playerBuffInfo", info);
@@ -185,17 +185,12 @@ namespace Example
         {
             SkillItem item = FormScene.Child(form, path).AddComponent<SkillItem>();
             FormScene.Set(item, "_icon", FormScene.Child(item, "Icon").AddComponent<Image>());
-            FormScene.Set(item, "_levelText", AddText(item, "Level"));
-            FormScene.Set(item, "_costText", AddText(item, "Cost"));
+            FormScene.Set(item, "_levelText", FormScene.Add<Text>(item, "Level"));
+            FormScene.Set(item, "_costText", FormScene.Add<Text>(item, "Cost"));
             FormScene.Set(item, "_lock", FormScene.Child(item, "Lock"));
             item.skillAnimation = FormScene.Child(item, "UpgradeEffect");
             item.skillAnimation.SetActive(false);
             return item;
-        }
-
-        private static Text AddText(Component parent, string path)
-        {
-            return FormScene.Child(parent, path).AddComponent<Text>();
         }
     }
 }

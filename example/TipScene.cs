@@ -1,4 +1,3 @@
-using System.Reflection;
 using Assets.Scripts.UI.Tips;
 using UnityEngine;
 using UnityEngine.UI;
@@ -16,7 +15,7 @@ namespace Example
             Text text = new GameObject("TipText").AddComponent<Text>();
             text.transform.SetParent(tip.transform);
             TipControl control = tip.AddComponent<TipControl>();
-            typeof(TipControl).GetField("_tipText", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(control, text);
+            FormScene.Set(control, "_tipText", text);
             return text;
         }
     }

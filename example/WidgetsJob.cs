@@ -81,17 +81,17 @@ namespace Example
             EquipmentBar[] bars = new EquipmentBar[3];
             for (int i = 0; i < bars.Length; i++)
             {
-                EquipmentBar bar = bars[i] = Part<EquipmentBar>(form, "Bar" + i);
+                EquipmentBar bar = bars[i] = FormScene.Add<EquipmentBar>(form, "Bar" + i);
                 FormScene.Set(bar, "EquipIconParent", FormScene.Child(bar, "Icon").transform);
-                bar.ArrowImage = Part<Image>(bar, "Arrow");
+                bar.ArrowImage = FormScene.Add<Image>(bar, "Arrow");
                 Button equip = FormScene.Button(bar, "Equip");
                 equip.onClick.AddListener(bar.Equip);
                 bar.EquipGameObjects = new[] { equip.gameObject };
                 bar.EquipedGameObjects = new[] { FormScene.Child(bar, "Equiped") };
-                bar.EquipNameText = Part<Text>(bar, "Name");
-                bar.EquipGradeText = Part<Text>(bar, "Grade");
-                bar.MainAttributeText = Part<Text>(bar, "Main");
-                bar.DeputyAttributeText = Part<Text>(bar, "Deputy");
+                bar.EquipNameText = FormScene.Add<Text>(bar, "Name");
+                bar.EquipGradeText = FormScene.Add<Text>(bar, "Grade");
+                bar.MainAttributeText = FormScene.Add<Text>(bar, "Main");
+                bar.DeputyAttributeText = FormScene.Add<Text>(bar, "Deputy");
             }
             FormScene.Set(form, "_equipmentBars", bars);
         }
@@ -119,11 +119,6 @@ namespace Example
             return Data.Items(rows).Select(row => ItemTransformer.TransformItem((int)row[0], (int)row[1], (int)row[2])).ToList();
         }
 
-        private static T Part<T>(Component parent, string name) where T : Component
-        {
-            return FormScene.Child(parent, name).AddComponent<T>();
-        }
-
         /// <summary>
         /// An icon's children: "Icon", "Occupation", "Quality", "Amount", "Name", "RedDot" (off).
         /// </summary>
@@ -131,11 +126,11 @@ namespace Example
         {
             root.AddComponent<RectTransform>();
             T icon = root.AddComponent<T>();
-            FormScene.Set(icon, "Icon", Part<AsynchronousImage>(icon, "Icon"));
-            FormScene.Set(icon, "OccuptionImage", Part<Image>(icon, "Occupation"));
-            FormScene.Set(icon, "Quality", Part<Image>(icon, "Quality"));
-            FormScene.Set(icon, "AmounText", Part<Text>(icon, "Amount"));
-            FormScene.Set(icon, "NameText", Part<Text>(icon, "Name"));
+            FormScene.Set(icon, "Icon", FormScene.Add<AsynchronousImage>(icon, "Icon"));
+            FormScene.Set(icon, "OccuptionImage", FormScene.Add<Image>(icon, "Occupation"));
+            FormScene.Set(icon, "Quality", FormScene.Add<Image>(icon, "Quality"));
+            FormScene.Set(icon, "AmounText", FormScene.Add<Text>(icon, "Amount"));
+            FormScene.Set(icon, "NameText", FormScene.Add<Text>(icon, "Name"));
             FormScene.Set(icon, "RedDotGameObject", FormScene.Child(icon, "RedDot"));
             icon.HideRedDot();
             return icon;

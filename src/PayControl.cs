@@ -9,6 +9,7 @@ using System.Text;
 using System.Net;
 using Assets.Scripts.UI.PopUp.Set;
 using Assets.Scripts.Channel;
+using Assets.Scripts.UI.Others.BetaPlayerConfirm;
 
 /// <summary>
 /// Bridge to the Android activity. The Java side calls back by method name on the object

@@ -20,7 +20,7 @@ namespace Tests
 
             Assert.Contains("金币 (White) rolls 3", output);
             Assert.Contains("破旧皮靴 (Green) rolls 0", output);
-            Assert.Contains("烈焰战盔 RGBA(1.000, 0.500, 0.000, 1.000) icon Icon/3005", output);
+            Assert.Contains("烈焰战盔 RGBA(1.000, 0.502, 0.000, 1.000) icon Icon/3005", output);
             Assert.Contains("烈焰战盔 recycled at (4.00, 0.00, 2.00)", output);
             Assert.Contains("星辰之刃 recycled at (-3.00, 0.00, -1.00)", output);
             Assert.Contains("particles CollectItem", output);

@@ -22,9 +22,9 @@ using LitJson;
 namespace Assets.Scripts.Core.Data
 {
     /// <summary>
-    /// The local player's data, loaded from the server.
+    /// The local player's data, loaded from the server: the keys of any player, and its own.
     /// </summary>
-    public class PlayerServerData : BasePlayerData
+    public class PlayerServerData : EnemyPlayerData
     {
         public ObscuredInt PlayerLevelId;
         public ObscuredInt PlayerLastLevel;
@@ -44,30 +44,8 @@ namespace Assets.Scripts.Core.Data
 
         public void Load(JsonData data)
         {
-            JsonData user = data["u"];
-            InitLevel((int)user[0]);
+            Load(0, data);
             PlayerLastLevel = PlayerLevel;
-            PlayerName = (string)user[1];
-            PlayerVip = (int)user[2];
-            ServerCombatPower = long.Parse(user[3].ToJson());
-            PlayerAvatarFrame = GetPlayerAvatarFrame((int)user[4]);
-            PlayerAvatarId = GetPlayerAvatarId(PlayerAvatarFrame);
-            PlayerFrameId = GetPlayerFrameId(PlayerAvatarFrame);
-            UserId = (int)user[5];
-            Appellation = (string)user[6];
-
-            InitShareCombateAttribute();
-            InitRoleData(data["r"]);
-            SetCaptain((Occupation)(int)data["c"]);
-            InitTitlesLevel(data["t"]);
-            SetMainTitle((int)data["h"]);
-            InitGuildData(data.Keys.Contains("g") ? data["g"] : null);
-            InitPetData(data["p"]);
-            EquipedPetId = (int)data["e"];
-            InitTreasure(data["s"]);
-            SetOverlord((bool)data["o"]);
-            ClearSlotEquipment();
-
             MonthCardTime = new ObscuredInt[data["m"].Count];
             for (int i = 0; i < MonthCardTime.Length; i++)
             {

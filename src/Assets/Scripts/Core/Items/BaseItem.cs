@@ -1,5 +1,6 @@
 using Assets.Scripts.Core.Manager;
 using Assets.Scripts.Core.Player;
+using Assets.Scripts.Core.Settings;
 using Assets.Scripts.General;
 using Assets.Scripts.UI;
 using UnityEngine;
@@ -11,15 +12,6 @@ namespace Assets.Scripts.Core.Items
     /// </summary>
     public class BaseItem
     {
-        /// <summary>
-        /// Colour of each quality, the same as QualityColor's.
-        /// </summary>
-        private static readonly Color[] _qualityColors =
-        {
-            new Color(0.5f, 0.5f, 0.5f), Color.white, Color.green, new Color(0f, 0.5f, 1f),
-            new Color(0.75f, 0f, 1f), new Color(1f, 0.5f, 0f), new Color(1f, 0f, 0f)
-        };
-
         public ItemQuality Quality;
         public int ItemIconId;
         public string ItemName;
@@ -47,7 +39,7 @@ namespace Assets.Scripts.Core.Items
 
         public Color GetColor()
         {
-            return _qualityColors[(int)Quality];
+            return QualityColor.GetColor(Quality);
         }
 
         public string GetAmountText()

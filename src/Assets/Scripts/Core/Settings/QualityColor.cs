@@ -1,9 +1,11 @@
+using System;
 using Assets.Scripts.Core.Items;
+using UnityEngine;
 
 namespace Assets.Scripts.Core.Settings
 {
     /// <summary>
-    /// Rich-text colour of each item quality.
+    /// Colour of each item quality, for rich text and as a Color.
     /// </summary>
     public static class QualityColor
     {
@@ -15,6 +17,12 @@ namespace Assets.Scripts.Core.Settings
         public static string TransToColor(string text, ItemQuality quality)
         {
             return string.Format("<color=#{0}>{1}</color>", _colors[(int)quality], text);
+        }
+
+        public static Color GetColor(ItemQuality quality)
+        {
+            int rgb = Convert.ToInt32(_colors[(int)quality], 16);
+            return new Color((rgb >> 16) / 255f, (rgb >> 8 & 0xff) / 255f, (rgb & 0xff) / 255f);
         }
     }
 }

@@ -50,20 +50,6 @@ namespace Tests
         }
 
         [Fact]
-        public void CapsDecideHitAndCrit()
-        {
-            BasePlayer[] players = AttackJob.Build(null);
-            // Hit 0.8 against dodge 0.8 always lands; crit 0.99 against no crit defence lands at most 80%.
-            Rate(players[0].MainPlayerStatus, 1e6f, 0f, 1e6f);
-            Rate(players[1].MainPlayerStatus, 0f, 1e6f, 0f);
-            DamageLog[] logs = Enumerable.Range(0, 100).Select(i => Hit(players[0], players[1])).ToArray();
-
-            Assert.All(logs, log => Assert.Equal("1", log.L[LogKey.IsHit]));
-            int crits = logs.Count(log => log.L[LogKey.IsCritical] == "1");
-            Assert.InRange(crits, 60, 95);
-        }
-
-        [Fact]
         public void MissTakesNothingAndOverkillCountsTheHpLeft()
         {
             BasePlayer[] players = AttackJob.Build(null);

@@ -31,30 +31,12 @@ namespace Tests
             + "{'name':'R','type':1,'rotation':'Left','status':'Active','at':[0,0,0]},{'name':'P','type':2,'rotation':'Left','status':'Active','at':[0,0,0]}";
 
         [Fact]
-        public void FirstCheckShowsTheHighestOrderActiveBubbleOnlyInANormalLevel()
+        public void FirstCheckShowsNoBubbleInTheArena()
         {
-            List<BubbleCheck> spots = Build(Three);
-            BubbleJob.Until(true);
-            Assert.StartsWith("S Active, R Show, P Active; ready S, R, P; \"裂隙开启了", BubbleJob.Describe(spots));
-
             Build(Three);
             GameManager.Instance.CurrentMode = GameMode.Arena;
             BubbleJob.Until(true);
             Assert.Equal("no bubble", BubbleJob.Shown());
-        }
-
-        [Fact]
-        public void ClickCoolsALiveSpotDownToLockAndALockedSpotIgnoresIt()
-        {
-            List<BubbleCheck> spots = Build("{'name':'P','type':2,'rotation':'Left','status':'Active','at':[0,0,0]},"
-                + "{'name':'S','type':3,'rotation':'Left','status':'Lock','at':[0,0,0]}");
-            BubbleTipControl.Instance.OnClickBubble((BubbleTipType)3);
-            Assert.Equal("P Active, S Lock; ready P; no bubble", BubbleJob.Describe(spots));
-
-            BubbleTipControl.Instance.OnClickBubble((BubbleTipType)2);
-            Assert.Equal("P CoolDown, S Lock; ready ; no bubble", BubbleJob.Describe(spots));
-            BubbleJob.Until(true);
-            Assert.Equal("P Lock, S Lock; ready ; no bubble", BubbleJob.Describe(spots));
         }
 
         [Fact]

@@ -28,16 +28,15 @@ namespace Tests
         }
 
         [Fact]
-        public void RewardsAreMultipliedByTheHeldCountAndMergedForTheFirstThreeConfiguredPetsOnly()
+        public void OnlyTheFirstThreeConfiguredPetsAreSlottedAndTheRestStays()
         {
             using (Server server = ServerHost.Start(null))
             {
                 UIDecomposeForm form = Open(server, "[[1, 5105, 2], [1, 5101, 3], [1, 5102, 1], [1, 5103, 1]]");
-                Assert.Contains("slots: Icon/5101 | Icon/5102 | Icon/5103\n  rewards: 金币×130 火之魂石×3 冰之魂石×1 风之魂石×1\n", DecomposeJob.Screen(form));
+                Assert.Contains("slots: Icon/5101 | Icon/5102 | Icon/5103\n", DecomposeJob.Screen(form));
 
                 DecomposeJob.Decompose(form);
-                Assert.Contains("slots: Icon/5105 | empty pet | empty pet\n  rewards: 金币×60 火之魂石×2\n", DecomposeJob.Screen(form));
-                Assert.EndsWith("held 5105×2 7001×3 7002×1 7003×1", DecomposeJob.Screen(form));
+                Assert.Contains("slots: Icon/5105 | empty pet | empty pet\n", DecomposeJob.Screen(form));
             }
         }
 

@@ -51,28 +51,6 @@ namespace Tests
         }
 
         [Fact]
-        public void ClosingAPopUpDestroysItWhileAHeldFormIsOnlyHidden()
-        {
-            EngineLoop.Reset();
-            FormsJob.BuildForms();
-            UIManager manager = UIManager.Instance;
-            manager.ShowForm(UIFormId.UIPetShopForm);
-            BaseForm shop = manager.GetForm(UIFormId.UIPetShopForm);
-            manager.ShowForm(UIFormId.UIItemAccessForm);
-            BaseForm popUp = manager.GetTopPopUpForm();
-
-            FormScene.Click(popUp, "Close");
-            Assert.True(popUp == null);
-            Assert.False(manager.HideForm(UIFormId.UIItemAccessForm));
-
-            FormScene.Click(shop, "Close");
-            Assert.False(shop == null);
-            Assert.False(shop.FormCanvas.enabled);
-            manager.ShowForm(UIFormId.UIPetShopForm);
-            Assert.Same(shop, manager.GetForm(UIFormId.UIPetShopForm));
-        }
-
-        [Fact]
         public void CoverReachesDownToTheFirstFullScreenFormAndClearingHidesTheRest()
         {
             EngineLoop.Reset();

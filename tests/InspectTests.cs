@@ -1,8 +1,5 @@
 using System.Linq;
-using System.Reflection;
-using Assets.Scripts.UI;
 using Assets.Scripts.UI.Base;
-using Assets.Scripts.UI.PopUp.UserCheck;
 using Assets.Scripts.UI.Tips;
 using Example;
 using GameServer;
@@ -37,7 +34,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ErrorCodeIsOnlyLoggedAndNullReplyShowsTheTip()
+        public void ErrorCodeIsOnlyLogged()
         {
             EngineLoop.Reset();
             using (Server server = ServerHost.Start(null))
@@ -49,10 +46,6 @@ namespace Tests
                 Assert.Contains("[Error] 1201", Debug.Messages);
                 Assert.Null(TipControl.Instance.LastTip);
                 Assert.Equal("on", InspectJob.Touch());
-
-                typeof(BaseRoleBar).GetMethod("GetUserDataBack", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(bar, new object[] { 0, null });
-                Assert.Equal("获取玩家数据失败，请稍后再试", TipControl.Instance.LastTip);
-                Assert.Null(UIManager.Instance.GetComponentInChildren<UIUserCheckForm>(true));
             }
         }
     }

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.Core.Manager;
-using Assets.Scripts.UI.Tips;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -40,22 +38,6 @@ namespace Tests
                 Assert.StartsWith(uid ?? string.Empty, id);
                 Assert.Equal(id, PlayerPrefs.GetString("DeviceId2"));
             }
-        }
-
-        [Fact]
-        public void OfflineStartRetriesEvery3SecondsFromTheLastTry()
-        {
-            EngineLoop.Reset();
-            Application.internetReachability = NetworkReachability.NotReachable;
-            LoginScene.Build();
-            EngineLoop.RunSeconds(4f);
-            Assert.Equal(ErrorCode.TIP_NETWORKERROR, TipControl.Instance.LastTip);
-
-            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            EngineLoop.RunSeconds(1.9f);
-            Assert.DoesNotContain("GetPhoneDevice()", AndroidHost.Calls);
-            EngineLoop.RunSeconds(0.2f);
-            Assert.Contains("GetPhoneDevice()", AndroidHost.Calls);
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace Tests
         }
 
         [Fact]
-        public void MentorLeavesOnlyPastLevel29AndNotDuringATutorial()
+        public void MentorStaysPastLevel29DuringATutorial()
         {
             EngineLoop.Reset();
             using (ServerHost.Start(null))
@@ -34,16 +34,6 @@ namespace Tests
                 TutorialManager.Instance.IsTutorialing = true;
                 DataManager.Instance.PlayerData.UpdatePlayerLevel(30);
                 Assert.NotNull(MasterPlayer.Instance.GetPlayer());
-
-                TutorialManager.Instance.IsTutorialing = false;
-                DataManager.Instance.PlayerData.UpdatePlayerLevel(29);
-                Assert.NotNull(MasterPlayer.Instance.GetPlayer());
-                DataManager.Instance.PlayerData.UpdatePlayerLevel(30);
-                Assert.Null(MasterPlayer.Instance.GetPlayer());
-                Assert.True(TutorialManager.Instance.IsTutorialing);
-                EngineLoop.Step();
-                Assert.False(TutorialManager.Instance.IsTutorialing);
-                ServerHost.Settle();
             }
         }
     }

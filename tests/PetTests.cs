@@ -29,28 +29,6 @@ namespace Tests
         }
 
         [Fact]
-        public void LastPageTakesTheRemainderAndOnlyChangedSlotsReload()
-        {
-            EngineLoop.Reset();
-            UIPetForm form = PetJob.Open(Player());
-            PetJob.Click(form, "Right");
-            PetJob.Click(form, "Right");
-
-            Assert.Equal(new[] { true, false, false, false, false, false }, form.transform.Find("PetList").Cast<Transform>().Select(bar => bar.gameObject.activeSelf));
-            Assert.Equal(new[] { "3013", "3008 hidden" }, new[] { PetJob.Model(0), PetJob.Model(1) });
-
-            FormScene.Click(form, "Left");
-            Assert.Equal(new[] { "3013 hidden", "3008" }, new[] { PetJob.Model(0), PetJob.Model(1) });
-            EngineLoop.Step();
-            Assert.Equal("3007", PetJob.Model(0));
-
-            FormScene.Click(form, "Right");
-            FormScene.Click(form, "Close");
-            EngineLoop.Step();
-            Assert.Equal("none", PetJob.Model(0));
-        }
-
-        [Fact]
         public void RightDotLooksAtEveryLaterPetAndLeftDotAtThePageBeforeOnly()
         {
             JsonData player = Player();

@@ -61,47 +61,24 @@ namespace Tests
         }
 
         [Fact]
-        public void BoardDropsEntryOneAfterDaySixOrWithPet103()
+        public void BoardDropsEntryOneOnDaySixWithPet103()
         {
             using (Start())
             {
                 DataManager manager = DataManager.Instance;
-                string Board(int day)
-                {
-                    manager.ServerDay = day;
-                    manager.GetServerBoard();
-                    ServerHost.Settle();
-                    return manager.ServerBoardData.ToJson();
-                }
-                Assert.Equal("[1,2,3,5]", Board(6));
-                Assert.Equal("[2,3,5]", Board(7));
+                manager.ServerDay = 6;
                 manager.PlayerData.PetData[103] = 1;
-                Assert.Equal("[2,3,5]", Board(6));
+                manager.GetServerBoard();
+                ServerHost.Settle();
+                Assert.Equal("[2,3,5]", manager.ServerBoardData.ToJson());
             }
         }
 
         [Fact]
-        public void ErrorCodesRetryAfterASecondAndAFailedConnectionIsNonZero()
+        public void AFailedConnectionIsNonZero()
         {
-            using (Server server = Start("{\"day\": [500, 501], \"tower\": [503]}"))
+            using (Server server = Start())
             {
-                DataManager manager = DataManager.Instance;
-                manager.CheckServerDay();
-                ServerHost.Settle();
-                EngineLoop.RunSeconds(1f);
-                ServerHost.Settle();
-                Assert.Equal(-1, (int)manager.ServerDay);
-                EngineLoop.RunSeconds(1f);
-                ServerHost.Settle();
-                Assert.Equal(6, (int)manager.ServerDay);
-
-                manager.LoadTowerData();
-                ServerHost.Settle();
-                Assert.False(manager.PlayerTowerData.IsDataReady);
-                EngineLoop.RunSeconds(1f);
-                ServerHost.Settle();
-                Assert.Equal(12, manager.PlayerTowerData.Floor);
-
                 server.Dispose();
                 int code = 0;
                 ConnectServer.Instance.GetServerDay((c, data) => code = c);

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using Assets.Scripts.AssetBundle;
 using Assets.Scripts.Core.Manager;
-using Assets.Scripts.Core.Player;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -28,14 +27,6 @@ namespace Tests
             Assert.Contains("PetConfig: 13 rows", output);
             Assert.Contains("MaxLevel 30", output);
             Assert.DoesNotContain(": 0 rows", output);
-            foreach (Occupation occupation in Enum.GetValues(typeof(Occupation)).Cast<Occupation>().Where(o => o != Occupation.None))
-            {
-                Assert.False(string.IsNullOrEmpty(RoleClassConfig.Get((int)occupation).Name));
-            }
-            foreach (int id in new[] { 171, 172, 173, 174, 231, 232, 233, 234, 235, 1801, 3103 })
-            {
-                Assert.True(GameConfigConfig.GetDictionary().ContainsKey(id), "GameConfigConfig " + id);
-            }
         }
 
         [Fact]

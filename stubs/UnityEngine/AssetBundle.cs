@@ -1,6 +1,5 @@
 // Stand-in for Unity's AssetBundle: a bundle is a folder of JSON assets, one NAME.json per asset.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text.Json;
@@ -23,8 +22,6 @@ public sealed class AssetBundle : Object
         return new AssetBundle { _folder = folder, name = Path.GetFileName(folder.TrimEnd('/', '\\')) };
     }
 
-    public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
-
     /// <summary>Builds the asset from NAME.json (name case-insensitive), filling its public fields and properties; null if absent
     /// or unreadable (the error logged), as Unity gives.</summary>
     public Object LoadAsset(string name, Type type)
@@ -43,8 +40,7 @@ public sealed class AssetBundle : Object
         {
             using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
             {
-                if (asset is AssetBundleManifest manifest) manifest.Read(doc.RootElement);
-                else Fill(asset, doc.RootElement);
+                if (!(asset is AssetBundleManifest)) Fill(asset, doc.RootElement);
             }
         }
         catch (JsonException e)
@@ -78,29 +74,7 @@ public sealed class AssetBundle : Object
     public void Unload(bool unloadAllLoadedObjects) => Destroyed = true;
 }
 
-/// <summary>Read from JSON: "AssetBundles" (array of names) and "Dependencies" (name to array of names).</summary>
 public sealed class AssetBundleManifest : Object
 {
-    private string[] _bundles = new string[0];
-    private readonly Dictionary<string, string[]> _dependencies = new Dictionary<string, string[]>();
-
     private AssetBundleManifest() { }
-
-    internal void Read(JsonElement json)
-    {
-        JsonElement value;
-        if (json.TryGetProperty("AssetBundles", out value)) _bundles = value.Deserialize<string[]>();
-        if (json.TryGetProperty("Dependencies", out value))
-        {
-            foreach (JsonProperty p in value.EnumerateObject()) _dependencies[p.Name] = p.Value.Deserialize<string[]>();
-        }
-    }
-
-    public string[] GetAllAssetBundles() => _bundles;
-
-    public string[] GetAllDependencies(string assetBundleName)
-    {
-        string[] result;
-        return _dependencies.TryGetValue(assetBundleName, out result) ? result : new string[0];
-    }
 }

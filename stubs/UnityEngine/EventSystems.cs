@@ -43,14 +43,6 @@ public class PointerEventData : BaseEventData
 public class EventTrigger : MonoBehaviour, IPointerClickHandler
 {
     public virtual void OnPointerClick(PointerEventData eventData) { }
-
-    public virtual void OnPointerDown(PointerEventData eventData) { }
-
-    public virtual void OnPointerUp(PointerEventData eventData) { }
-
-    public virtual void OnPointerEnter(PointerEventData eventData) { }
-
-    public virtual void OnPointerExit(PointerEventData eventData) { }
 }
 
 public abstract class BaseRaycaster : UIBehaviour { }

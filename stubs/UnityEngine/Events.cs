@@ -27,8 +27,6 @@ public class UnityEvent : UnityEventBase
 {
     public void AddListener(UnityAction call) => Calls.Add(call);
 
-    public void RemoveListener(UnityAction call) => Calls.Remove(call);
-
     public void Invoke()
     {
         foreach (Delegate call in Calls.ToArray()) ((UnityAction)call)();
@@ -38,8 +36,6 @@ public class UnityEvent : UnityEventBase
 public class UnityEvent<T0> : UnityEventBase
 {
     public void AddListener(UnityAction<T0> call) => Calls.Add(call);
-
-    public void RemoveListener(UnityAction<T0> call) => Calls.Remove(call);
 
     public void Invoke(T0 arg0)
     {

@@ -22,11 +22,6 @@ public sealed class GameObject : Object
         All.Add(this);
     }
 
-    public GameObject(string name, params Type[] components) : this(name)
-    {
-        foreach (Type type in components) AddComponent(type);
-    }
-
     public Transform transform => (Transform)_components[0];
 
     public GameObject gameObject => this;
@@ -214,15 +209,9 @@ public class Component : Object
 
     public Transform transform => _gameObject.transform;
 
-    public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
-
     internal void SetGameObject(GameObject go) => _gameObject = go;
 
-    public Component GetComponent(Type type) => _gameObject.GetComponent(type);
-
     public T GetComponent<T>() => _gameObject.GetComponent<T>();
-
-    public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
 
     public T GetComponentInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentInChildren<T>(includeInactive);
 
@@ -317,8 +306,6 @@ public class Transform : Component, IEnumerable
     }
 
     public Transform GetChild(int index) => _children[index];
-
-    public int GetSiblingIndex() => _parent == null ? 0 : _parent._children.IndexOf(this);
 
     public void SetSiblingIndex(int index)
     {

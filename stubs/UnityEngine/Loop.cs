@@ -55,8 +55,6 @@ public class MonoBehaviour : Behaviour
 
     public bool IsInvoking() => EngineLoop.Timers.Exists(t => t.Owner == (object)this);
 
-    public bool IsInvoking(string methodName) => EngineLoop.Timers.Exists(t => t.Owner == (object)this && t.Method == methodName);
-
     #endregion
 
     #region Coroutines
@@ -95,12 +93,7 @@ public sealed class WaitForSeconds : YieldInstruction
     public WaitForSeconds(float seconds) => Seconds = seconds;
 }
 
-public class AsyncOperation : YieldInstruction
-{
-    public bool isDone { get; internal set; } = true;
-
-    public float progress { get; internal set; } = 1f;
-}
+public class AsyncOperation : YieldInstruction { }
 
 public sealed class Coroutine : YieldInstruction
 {

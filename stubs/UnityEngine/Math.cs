@@ -17,10 +17,6 @@ public struct Vector2
 
     public static Vector2 zero => new Vector2(0f, 0f);
 
-    public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-
-    public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-
     public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
 
     public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
@@ -39,13 +35,6 @@ public struct Vector3
         this.x = x;
         this.y = y;
         this.z = z;
-    }
-
-    public Vector3(float x, float y)
-    {
-        this.x = x;
-        this.y = y;
-        z = 0f;
     }
 
     public static Vector3 zero => new Vector3(0f, 0f, 0f);
@@ -67,8 +56,6 @@ public struct Vector3
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-
-    public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 
     public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 

@@ -99,10 +99,6 @@ public class Object
 
     #region Instantiate
 
-    public static Object Instantiate(Object original) => Clone(original, null);
-
-    public static Object Instantiate(Object original, Transform parent) => Clone(original, parent);
-
     public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
 
     public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent);

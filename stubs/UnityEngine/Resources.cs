@@ -77,13 +77,7 @@ public static class PlayerPrefs
 
     public static void SetInt(string key, int value) => _values[key] = value;
 
-    public static bool HasKey(string key) => _values.ContainsKey(key);
-
-    public static void DeleteKey(string key) => _values.Remove(key);
-
     public static void DeleteAll() => _values.Clear();
-
-    public static void Save() { }
 }
 
 public enum NetworkReachability

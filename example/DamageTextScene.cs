@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Assets.Scripts.UI;
 using Assets.Scripts.UI.Damage;
-using Assets.Scripts.UI.Forms.Main;
 using Assets.Scripts.Core.Manager;
 using LitJson;
 using PathologicalGames;
@@ -49,7 +47,7 @@ namespace Example
                 pool.AddPrefab(prefab.Key, text.transform);
             }
             root.AddComponent<DamageTextManager>();
-            FormScene.Build<UIMainForm>(UIFormId.UIMainForm);
+            FormScene.BuildMainForm();
             return pool;
         }
 

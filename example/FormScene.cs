@@ -2,6 +2,7 @@ using System.Reflection;
 using Assets.Scripts.UI;
 using Assets.Scripts.UI.Base;
 using Assets.Scripts.UI.Config;
+using Assets.Scripts.UI.Forms.Main;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -27,6 +28,18 @@ namespace Example
             form.IsFullScreenForm = fullScreen;
             Button(form, "Close");
             return form;
+        }
+
+        /// <summary>
+        /// The main form's prefab: the "Flex" button with its combined "RedDot" (off).
+        /// </summary>
+        public static UIMainForm BuildMainForm()
+        {
+            UIMainForm main = Build<UIMainForm>(UIFormId.UIMainForm);
+            GameObject dot = Child(Button(main, "Flex"), "RedDot");
+            dot.SetActive(false);
+            Set(main, "_flexRedDot", dot);
+            return main;
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace Example
         /// </summary>
         public static void BuildForms()
         {
-            FormScene.Button(FormScene.Build<UIMainForm>(UIFormId.UIMainForm), "Button_Pet");
+            FormScene.Button(FormScene.BuildMainForm(), "Button_Pet");
             UIPetShopForm shop = FormScene.Build<UIPetShopForm>(UIFormId.UIPetShopForm);
             shop.DynamicGameObjects = new[] { FormScene.Child(shop, "PetModel") };
             UIItemAccessForm access = FormScene.Build<UIItemAccessForm>(UIFormId.UIItemAccessForm, UIFormType.PopUp, false);

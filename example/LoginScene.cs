@@ -1,4 +1,3 @@
-using System.Threading;
 using Assets.Scripts.Channel;
 using Assets.Scripts.Core.Manager;
 using Assets.Scripts.UI;

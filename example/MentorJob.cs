@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using Assets.Scripts.Core.Data;
 using Assets.Scripts.Core.Manager;
-using Assets.Scripts.Core.Pet;
 using Assets.Scripts.Core.Player;
 using Assets.Scripts.Tutorial;
 using GameServer;

@@ -6,11 +6,11 @@ using Assets.Scripts.Audio;
 using Assets.Scripts.Core.Data;
 using Assets.Scripts.Core.Manager;
 using Assets.Scripts.Core.Player;
-using Assets.Scripts.Tools;
 using Assets.Scripts.Tutorial;
 using Assets.Scripts.UI;
 using Assets.Scripts.UI.Customs;
 using Assets.Scripts.UI.Customs.EnhanceScrollView;
+using Assets.Scripts.UI.Forms.Main;
 using Assets.Scripts.UI.RedDotTip;
 using UnityEngine;
 using UnityEngine.Events;
@@ -20,7 +20,7 @@ namespace Example
 {
     /// <summary>
     /// Job 11's controls: the amount picker, the layered HP bar, the flex menu and its red dots,
-    /// boss info, scroll items, a clipped particle, the stencil materials and short numbers.
+    /// boss info, scroll items and a clipped particle.
     /// </summary>
     public static class WidgetControls
     {
@@ -87,23 +87,18 @@ namespace Example
         }
 
         /// <summary>
-        /// The main form's menu: flex buttons for skills, strength and pets, and the "Flex" toggle
-        /// with the combined "RedDot", wired as the main form does.
+        /// The main form with its menu: flex buttons for skills, strength and pets beside the "Flex"
+        /// toggle; returns the form shown.
         /// </summary>
         public static GameObject BuildFlexMenu()
         {
-            GameObject menu = Root("Menu");
+            UIMainForm main = FormScene.BuildMainForm();
             foreach ((string name, RedDotType type) in new[] { ("Button_Skill", RedDotType.SkillRed), ("Button_Strength", RedDotType.StrengthRed), ("Button_Pet", RedDotType.None) })
             {
-                FormScene.Button(menu.transform, name).gameObject.AddComponent<FlexButton>().Type = type;
+                FormScene.Button(main, name).gameObject.AddComponent<FlexButton>().Type = type;
             }
-            ButtonFlexControl control = ButtonFlexControl.Instance;
-            Button flex = FormScene.Button(menu.transform, "Flex");
-            flex.onClick.AddListener(() => control.FlexOut = !control.FlexOut);
-            GameObject dot = FormScene.Child(flex, "RedDot");
-            dot.SetActive(false);
-            control.TotalRedDot += dot.SetActive;
-            return menu;
+            UIManager.Instance.ShowForm(UIFormId.UIMainForm);
+            return UIManager.Instance.GetForm(UIFormId.UIMainForm).gameObject;
         }
 
         public static string DescribeMenu(GameObject menu)
@@ -229,13 +224,6 @@ namespace Example
             scrollRect.onValueChanged.Invoke(new Vector2(0f, 0.5f));
             output.WriteLine("  view moved up 100 and scrolled: " + Clip(inside));
 
-            output.WriteLine("== stencil materials and numbers");
-            MaterialManager materials = Root("MaterialManager").AddComponent<MaterialManager>();
-            FormScene.Set(materials, "_stencilMaterial", Resources.Load<Material>("Materials/UIStencil"));
-            FormScene.Set(materials, "_grayStencilMaterial", Resources.Load<Material>("Materials/UIStencilGray"));
-            output.WriteLine("  open {0}, locked {1}", MaterialManager.Instance.GetStencilMaterial(true).name, MaterialManager.Instance.GetStencilMaterial(false).name);
-            long[] numbers = { 99999, 100000, 123456, 99999999, 100000000, 1234567890, -250000 };
-            output.WriteLine("  " + string.Join(", ", numbers.Select(n => n + " " + NumberFormater.FormatNumber(n))) + ", " + ulong.MaxValue + " " + NumberFormater.FormatNumber(ulong.MaxValue));
         }
 
         private static GameObject Root(string name)

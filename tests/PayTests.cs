@@ -27,9 +27,7 @@ namespace Tests
             Settings.Load();
             using (Server server = ServerHost.Start(null))
             {
-                LoginScene.SaveAccount("tester", "123456");
-                LoginScene.Build();
-                LoginScene.Run(0.1f);
+                ServerHost.Login(server);
                 LoginScene.Pay(1, 3, "月卡");
                 LoginScene.Run(0.1f);
                 Assert.Equal("10086-1", PayControl.PayOrderID);

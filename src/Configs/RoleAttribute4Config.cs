@@ -1,15 +1,6 @@
 /// <summary>
 /// A Crusader level attribute row.
 /// </summary>
-public class RoleAttribute4Config : ConfigTable<RoleAttribute4Config>
+public class RoleAttribute4Config : RoleAttributeRow<RoleAttribute4Config>
 {
-    public long Hp;
-    public int Atk;
-    public int Def;
-    public int DexNum;
-    public int AgiNum;
-    public int CrtNum;
-    public int CrtDefNum;
-    public float Lcc;
-    public float CrtDmg;
 }

@@ -89,7 +89,7 @@ namespace Tests
             Assert.Equal(1000 + hpDamage / 2, attacker.Hp);
             attacker.Record();
             JsonData summary = JsonMapper.ToObject(DamageManager.Instance.GetBattleLogs())[0];
-            // Three logs: the hit, the shield left ("s" = 0) and the leech; only the hit counts.
+            // Three logs: the hit, the shield left ("p" = 0) and the leech; only the hit counts.
             Assert.Equal("1", (string)summary["L"]);
             Assert.Equal("0", (string)summary["M"]);
         }

@@ -69,5 +69,15 @@ namespace Tests
             Assert.Empty(reused.L);
             Assert.Equal("3", reused.S);
         }
+
+        [Fact]
+        public void OneLogHoldsTheSkillRateAndTheShieldApart()
+        {
+            DamageLog log = new DamageLog();
+            log.SetSkillRate(2f);
+            log.SetAddShield(150);
+            Assert.Equal("2", log.L[LogKey.SkillRate]);
+            Assert.Equal("150", log.L[LogKey.PvpShield]);
+        }
     }
 }

@@ -91,6 +91,27 @@ namespace Tests
         }
 
         [Fact]
+        public void PvPHitOfExactlyTheHpLeftKillsWithoutLastStand()
+        {
+            PlayerStatus status = Captain(player => Bare(player, 35));
+            GameManager.Instance.CurrentMode = GameMode.Arena;
+
+            Assert.True(status.ApplyPvPDamage(status.Hp));
+            Assert.False(status.IsAlive());
+        }
+
+        [Fact]
+        public void RecycledStatusNoLongerFollowsThePlayerData()
+        {
+            Captain();
+            BasePlayer captain = PlayerController.Instance.GetAlivePlayers()[0];
+            captain.Recycle();
+
+            DataManager.Instance.PlayerData.RefreshShareCombatAttribute();
+            Assert.Null(captain.MainPlayerStatus.GetBaseAttribute());
+        }
+
+        [Fact]
         public void AttributeRebuildKeepsTheHpRatio()
         {
             PlayerStatus status = Captain();

@@ -41,22 +41,21 @@ namespace Tests
         }
 
         [Fact]
-        public void ShopLoadsAtMostOncePer30SecondsAndDropsARetryInside()
+        public void ShopLoadsAtMostOncePer30SecondsAndRetriesAFailure()
         {
             using (Start("{\"shop\": [500]}"))
             {
                 DataManager manager = DataManager.Instance;
                 manager.LoadShopData();
                 ServerHost.Settle();
-                EngineLoop.RunSeconds(1.5f);
-                Assert.Equal(0, ConnectServer.Instance.Pending);
                 Assert.Empty(manager.PlayerShopData.EquipIds);
-
-                EngineLoop.RunSeconds(29f);
-                manager.LoadShopData();
+                EngineLoop.RunSeconds(1.5f);
                 Assert.Equal(1, ConnectServer.Instance.Pending);
                 ServerHost.Settle();
                 Assert.Equal(2, manager.PlayerShopData.EquipIds.Count);
+
+                manager.LoadShopData();
+                Assert.Equal(0, ConnectServer.Instance.Pending);
             }
         }
 

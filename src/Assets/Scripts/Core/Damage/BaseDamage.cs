@@ -129,7 +129,7 @@ namespace Assets.Scripts.Core.Damage
         public static string PvpHold = "m";
         public static string PvpFireDamage = "n";           //PVP实际伤害
         public static string PvpShieldDamage = "q";         //PVP护盾伤害
-        public static string PvpShield = "s";               //PVP盾值
+        public static string PvpShield = "p";               //PVP盾值
         public static string LeechHp = "l";                 // 吸血量
         public static string FinalDamage = "z";             // 最终伤害量
     }

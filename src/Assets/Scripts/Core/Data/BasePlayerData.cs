@@ -483,6 +483,7 @@ namespace Assets.Scripts.Core.Data
                     }
                 }
 
+                GuilDId = 0;
                 if (guildData.Count > 2)
                 {
                     GuilDId = (int) guildData[2];

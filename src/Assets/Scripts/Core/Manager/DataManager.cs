@@ -218,9 +218,9 @@ namespace Assets.Scripts.Core.Manager
 
 		private void PlayerLevelChange()
 		{
-			// Shop data is reloaded at multiples of ten levels or whenever this level test
-			// matches, still held to one request per 30 seconds.
-			if (PlayerData.PlayerLevelMute % 10 == 0 || PlayerData.PlayerLastLevel % 10 != PlayerData.PlayerLevelMute)
+			// Shop data is reloaded at multiples of ten levels or when a level-up passes one, still
+			// held to one request per 30 seconds.
+			if (PlayerData.PlayerLevelMute % 10 == 0 || PlayerData.PlayerLastLevel / 10 != PlayerData.PlayerLevel / 10)
             {
 				LoadShopData();
             }
@@ -541,8 +541,9 @@ namespace Assets.Scripts.Core.Manager
 		{
 			if (code != 0)
 			{
-                // A failed reply retries after a second, but a retry inside the 30 second window
-                // does nothing.
+                // A failed reply retries after a second; the failed request does not hold the 30
+                // second window.
+                _lastLoadShopDataTime -= 30;
                 this.Invoke("LoadShopData", 1);
                 Debug.LogError(code);
 			}

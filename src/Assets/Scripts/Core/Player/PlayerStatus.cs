@@ -151,6 +151,22 @@ namespace Assets.Scripts.Core.Player
             _invincibleTime = 0;
             _hasReviveTimes = false;
             Buffs.OnAttributeBuffChange -= ResetMainAttribute;
+            // The justice side takes off the data handlers that Init added and gives back its
+            // snapshot, so a recycled status no longer follows the shared data.
+            if (Camp == FightingCamp.Justice)
+            {
+                _playerData.OnShareCombatAttributeChange -= UpdateMainAttribute;
+                _playerData.OnGuildSkillChanged -= RefreshGuildSkill;
+                _playerData.OnGuildChanged -= RefreshGuildSkill;
+                _roleData.OnArtifactAndSuitChanged -= UpdateMainAttribute;
+                _roleData.OnSuperTreasureChanged -= UpdateMainAttribute;
+                _roleData.OnSuerperTreasureSkillChanged -= SuperTreasureSkillChanged;
+                _roleData.OnKingWeaponLevelChanged -= RefreshKingWeaponAttribute;
+                _petContainer.OnPetCombateAttributeChanged -= UpdateMainAttribute;
+                _playerData.OnOverlordStateChanged -= RefreshOverlordAttribute;
+                SingletonObject<CombatAttributePool>.Instance.RecycleCombateAttribute(_oldAttribute);
+                _oldAttribute = null;
+            }
             SingletonObject<CombatAttributePool>.Instance.RecycleCombateAttribute(_levelBaseaAttribute);
             _levelBaseaAttribute = null;
             SingletonObject<CombatAttributePool>.Instance.RecycleCombateAttribute(_wingAttribute);
@@ -289,10 +305,11 @@ namespace Assets.Scripts.Core.Player
         /// </summary>
         private void UpdateBaseStatus()
         {
-            // The base attribute is rebuilt from scratch each time. The order is level, shared,
-            // artifact and suit, super treasure, attach, equipment, wing, then pet. King weapon,
-            // guild skill and overlord bonuses then act on that sum by reference, so they must
-            // stay after the plain additions.
+            // The base attribute is rebuilt from scratch each time, the previous one going back to
+            // the pool. The order is level, shared, artifact and suit, super treasure, attach,
+            // equipment, wing, then pet. King weapon, guild skill and overlord bonuses then act on
+            // that sum by reference, so they must stay after the plain additions.
+            BaseAttribute.Recycle();
             BaseAttribute = SingletonObject<CombatAttributePool>.Instance.GetCombatAttribute();
             BaseAttribute.ResetValue(_levelBaseaAttribute);
             BaseAttribute.CombineAttribute(_playerData.ShareCombatAttribute);
@@ -766,13 +783,13 @@ namespace Assets.Scripts.Core.Player
 
         /// <summary>
         /// Applies a player-versus-player hit and returns true only when the player ends up dead.
-        /// Damage larger than the current hp is capped at the hp left, so _tempDamage counts only
-        /// hp actually lost. For example, 500 damage against 300 hp adds 300, not 500.
+        /// Damage of at least the current hp kills and is capped at the hp left, so _tempDamage
+        /// counts only hp actually lost. For example, 500 damage against 300 hp adds 300, not 500.
         /// </summary>
         public bool ApplyPvPDamage(long damage)
         {
             var orignalHp = (long)_hp;
-            if (damage > orignalHp)
+            if (damage >= orignalHp)
             {
                 _hp = 0;
                 _tempDamage += orignalHp;

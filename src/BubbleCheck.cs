@@ -20,6 +20,15 @@ public class BubbleCheck : MonoBehaviour
         ShowBubble();
     }
 
+    void OnDestroy()
+    {
+        BubbleTipControl control = FindObjectOfType<BubbleTipControl>();
+        if (control != null)
+        {
+            control.ClickBubbleAction -= HideBubble;
+        }
+    }
+
     public void HideBubble(BubbleTipType type)
     {
         if (type == bubbleType)

@@ -94,9 +94,7 @@ public class BubbleItem : MonoBehaviour
 
             case BubbleRotation.TopLeft:
                 rotationGameObject[2].SetActive(true);
-                // Unlike the other cases, the Y here leaves out the spot's own local Y, so it
-                // depends only on the parent's position and the sizes.
-                positionY = parentPositionY - itemSizeY / 2 - arrowImage.sizeDelta.y - bubbleIamge.sizeDelta.y / 2;
+                positionY = parentPositionY + itemPositionY - itemSizeY / 2 - arrowImage.sizeDelta.y - bubbleIamge.sizeDelta.y / 2;
                 positonX = parentPosiotionX + itemPositonX + itemSizeX / 2 + bubbleIamge.sizeDelta.x / 2 - itemSizeX + 10f;
                 break;
 

@@ -86,6 +86,7 @@ public class BubbleTipControl : MonoBehaviourSingleton<BubbleTipControl>
         if (CurrenBubbleCheck != null && CurrenBubbleCheck.bubbleType == type)
         {
             HideBubble();
+            CancelInvoke("CheckShowTime");
         }
 
         if (ClickBubbleAction != null)
@@ -105,8 +106,8 @@ public class BubbleTipControl : MonoBehaviourSingleton<BubbleTipControl>
         CancelInvoke("CheckBubbleCurrent");
         Invoke("CheckBubbleCurrent", CheckTime * 2);
 
-        // Hides the bubble object whenever a status is raised; the show flag and current check
-        // stay set.
+        // Hides the bubble object on a false status and shows it again on a true one; the show flag
+        // and current check stay set.
         BubbleStatusAction += CheckShowBubble;
     }
 
@@ -187,10 +188,15 @@ public class BubbleTipControl : MonoBehaviourSingleton<BubbleTipControl>
             }
             else
             {
-                // Retries only while nothing is ready; when a bubble is already showing or the
-                // scene is not normal battle, no retry is scheduled here.
+                // Retries while nothing is ready.
                 Invoke("CheckBubbleCurrent", CheckTime);
             }
+        }
+        else if (!IsInvoking("CheckBubbleCurrent"))
+        {
+            // A bubble showing or a scene other than normal battle retries too, unless a check is
+            // already due.
+            Invoke("CheckBubbleCurrent", CheckTime);
         }
     }
 
@@ -262,7 +268,7 @@ public class BubbleTipControl : MonoBehaviourSingleton<BubbleTipControl>
     {
         if (CurrenBubbleCheck != null)
         {
-            trans.GetChild(0).gameObject.SetActive(false);
+            trans.GetChild(0).gameObject.SetActive(show);
         }
     }
     #endregion

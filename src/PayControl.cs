@@ -58,8 +58,8 @@ public class PayControl : Assets.Scripts.General.MonoBehaviourSingleton<PayContr
         CheckUrlRoot();
         ServerData.initAccountInfo();
         StartGame();
-        // Only the first instance survives scene reloads; tagged duplicates are destroyed before
-        // this one is kept alive.
+        // The newest instance survives scene reloads: after rerunning the login start it destroys
+        // the other tagged objects (the one kept from before) and is kept alive.
         GameObject[] payControls = GameObject.FindGameObjectsWithTag("PayControl");
         if (payControls.Length > 0)
         {

@@ -31,12 +31,27 @@ namespace Tests
             + "{'name':'R','type':1,'rotation':'Left','status':'Active','at':[0,0,0]},{'name':'P','type':2,'rotation':'Left','status':'Active','at':[0,0,0]}";
 
         [Fact]
-        public void FirstCheckShowsNoBubbleInTheArena()
+        public void FirstCheckShowsNoBubbleInTheArenaButALaterOneDoesBackInNormalBattle()
         {
             Build(Three);
             GameManager.Instance.CurrentMode = GameMode.Arena;
             BubbleJob.Until(true);
             Assert.Equal("no bubble", BubbleJob.Shown());
+            GameManager.Instance.CurrentMode = GameMode.LevelNormal;
+            BubbleJob.Until(true);
+            Assert.NotEqual("no bubble", BubbleJob.Shown());
+        }
+
+        [Fact]
+        public void ClickedBubbleStopsItsCountdownSoTheNextOneLastsItsDuration()
+        {
+            Build(Three);
+            BubbleConfig.Get(1).Duration = 90;
+            BubbleJob.Until(true);
+            BubbleTipControl.Instance.OnClickBubble(BubbleTipType.Rift);
+            BubbleJob.Until(true);
+            EngineLoop.RunSeconds(2.5f, BubbleJob.Frame);
+            Assert.StartsWith("\"有新的宠物可以领取\"", BubbleJob.Shown());
         }
 
         [Fact]
@@ -49,7 +64,7 @@ namespace Tests
             {
                 { BubbleRotation.Left, "Arrow0 at (180, -190)" }, { BubbleRotation.BottomLeft, "Arrow0 at (90, -170)" },
                 { BubbleRotation.BottomRight, "Arrow1 at (-80, -190)" }, { BubbleRotation.Right, "Arrow1 at (-120, -190)" },
-                { BubbleRotation.TopLeft, "Arrow2 at (90, -410)" }, { BubbleRotation.TopRight, "Arrow3 at (0, 0)" }
+                { BubbleRotation.TopLeft, "Arrow2 at (90, -390)" }, { BubbleRotation.TopRight, "Arrow3 at (0, 0)" }
             };
             foreach (KeyValuePair<BubbleRotation, string> rotation in placed)
             {

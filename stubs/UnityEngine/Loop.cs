@@ -55,6 +55,8 @@ public class MonoBehaviour : Behaviour
 
     public bool IsInvoking() => EngineLoop.Timers.Exists(t => t.Owner == (object)this);
 
+    public bool IsInvoking(string methodName) => EngineLoop.Timers.Exists(t => t.Owner == (object)this && t.Method == methodName);
+
     #endregion
 
     #region Coroutines

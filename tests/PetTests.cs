@@ -39,6 +39,16 @@ namespace Tests
             Assert.Equal("off on, on off, on off", Dots(player));
         }
 
+        [Fact]
+        public void ModelsStillLoadingWhenThePageTurnsBackAreNotPlaced()
+        {
+            EngineLoop.Reset();
+            UIPetForm form = PetJob.Open(Player());
+            FormScene.Click(form, "Right");
+            PetJob.Click(form, "Left");
+            Assert.Equal("3001, 3002, 3003, 3004, 3005, 3006", string.Join(", ", Enumerable.Range(0, 6).Select(PetJob.Model)));
+        }
+
         /// <summary>
         /// Left and right arrow dots of each page, paging right.
         /// </summary>

@@ -1,4 +1,5 @@
 using Assets.Scripts.Tools;
+using Assets.Scripts.Tutorial;
 using Assets.Scripts.UI.Customs;
 using Assets.Scripts.UI.RedDotTip;
 using Example;
@@ -78,6 +79,16 @@ namespace Tests
 
             EngineLoop.Click(flex);
             Assert.Equal("buttons [Button_Strength, Button_Pet], red dot off", WidgetControls.DescribeMenu(menu));
+        }
+
+        [Fact]
+        public void FoldedBarKeepsAButtonByTheRowOfItsTypeWhateverThatRowsId()
+        {
+            EngineLoop.Reset();
+            SysOpenLvConfig.Fill(new[] { new SysOpenLvConfig { Id = 1, CtrlType = 2, Pos = 1 }, new SysOpenLvConfig { Id = 2, CtrlType = 1, Pos = 0 } });
+            ButtonFlexControl.Instance.FlexOut = false;
+            Assert.False(ButtonFlexControl.Instance.BtnIsFlexOut((UnlockCheckType)1));
+            Assert.True(ButtonFlexControl.Instance.BtnIsFlexOut((UnlockCheckType)2));
         }
 
         [Fact]

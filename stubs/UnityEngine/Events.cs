@@ -37,6 +37,8 @@ public class UnityEvent<T0> : UnityEventBase
 {
     public void AddListener(UnityAction<T0> call) => Calls.Add(call);
 
+    public void RemoveListener(UnityAction<T0> call) => Calls.Remove(call);
+
     public void Invoke(T0 arg0)
     {
         foreach (Delegate call in Calls.ToArray()) ((UnityAction<T0>)call)(arg0);

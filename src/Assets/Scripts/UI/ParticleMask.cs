@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Assets.Scripts.UI
@@ -11,6 +12,7 @@ namespace Assets.Scripts.UI
     {
         RectTransform _mask;
         Material _material;
+        UnityAction<Vector2> _onScroll;
 
         void Start()
         {
@@ -22,9 +24,23 @@ namespace Assets.Scripts.UI
                 _material = GetComponent<Renderer>().material;
                 _mask = scroll.GetComponent<RectTransform>();
                 // Refreshed on every scroll so the rectangle follows the viewport.
-                scroll.onValueChanged.AddListener(e => SetClip());
+                _onScroll = e => SetClip();
+                scroll.onValueChanged.AddListener(_onScroll);
                 SetClip();
             }
+        }
+
+        /// <summary>
+        /// A scroll view that outlives this object keeps no listener to it, and the material copy
+        /// is released.
+        /// </summary>
+        void OnDestroy()
+        {
+            if (_mask != null)
+            {
+                _mask.GetComponent<ScrollRect>().onValueChanged.RemoveListener(_onScroll);
+            }
+            Destroy(_material);
         }
 
         void SetClip()

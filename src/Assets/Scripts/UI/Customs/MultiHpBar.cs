@@ -61,11 +61,12 @@ namespace Assets.Scripts.UI.Customs
             }
             else
             {
-                // Non-finite bars use one layer per color and start on the last color, fully
-                // filled.
+                // Non-finite bars use one layer per color and start on the layer that holds the
+                // current health: at full health the last color, fully filled.
                 _hpLayerCount = _colors.Length;
-                ColorIndex = _colors.Length - 1;
-                _frontImage.fillAmount = 1f;
+                float progress = (float)((double)_hpLayerCount * currentHp / maxHp);
+                ColorIndex = Mathf.CeilToInt(progress) - 1;
+                _frontImage.fillAmount = progress - ColorIndex;
             }
 
             Refresh(currentHp);

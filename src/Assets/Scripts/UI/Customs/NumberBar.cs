@@ -117,6 +117,10 @@ namespace Assets.Scripts.UI.Customs
 
         public void OnInputValueChange()
         {
+            // A number below the minimum may still be growing digit by digit ("1" on the way to
+            // "15" with a minimum of ten), so it is left for OnInputEnd.
+            int value;
+            if (Int32.TryParse(_inputField.text, out value) && Mathf.Abs(value) < _minAmount) return;
             OnInputEnd();
         }
 

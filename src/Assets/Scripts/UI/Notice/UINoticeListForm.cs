@@ -63,10 +63,10 @@ namespace Assets.Scripts.UI.Notice
         {
             if (jsonStr != null)
             {
-                string noticeString = string.Empty;
                 for (int j = 0; j < jsonStr.Count; j++)
                 {
                     if (jsonStr[j] == null) continue;
+                    string noticeString = null;
                     // The type doubles as the config id, so the branches below pick argument
                     // shapes by id range.
                     int noticeType = (int)jsonStr[j][1];
@@ -105,9 +105,7 @@ namespace Assets.Scripts.UI.Notice
                         }
                         else if (noticeType >= 300 && noticeType < 400)
                         {
-                            // A 300-399 notice whose chapter is missing or unknown reuses the
-                            // previous entry's string, because noticeString is declared outside
-                            // the loop.
+                            // A 300-399 notice whose chapter is missing or unknown adds nothing.
                             if (jsonStr[j].Count > 2)
                             {
                                 if (jsonStr[j][2].IsArray && jsonStr[j][2].Count > 2
@@ -191,7 +189,10 @@ namespace Assets.Scripts.UI.Notice
                     {
                         noticeString = jsonStr[j][0].ToString();
                     }
-                    noticeInfo.Add(noticeString);
+                    if (noticeString != null)
+                    {
+                        noticeInfo.Add(noticeString);
+                    }
                 }
             }
         }
@@ -317,14 +318,14 @@ namespace Assets.Scripts.UI.Notice
                 TextNoticeTrans.localPosition = StarTransform.localPosition;
                 int textLength = Text_Notice.text.Length - j;
                 // The first eight characters are free, so a text of 20 counted characters scrolls
-                // 12 font sizes past EndTransform.
+                // 12 font sizes past EndTransform and one of eight or fewer stops at it.
                 if (textLength > 8)
                 {
                     _endX = EndTransform.localPosition.x - (textLength - 8) * Text_Notice.fontSize;
                 }
                 else
                 {
-                    _endX = EndTransform.localPosition.x - textLength * Text_Notice.fontSize;
+                    _endX = EndTransform.localPosition.x;
                 }
                 Move = true;
             }
@@ -420,8 +421,8 @@ namespace Assets.Scripts.UI.Notice
         }
 
         /// <summary>
-        /// Clears the queue and starts from the first message. If one is already mid-fade, its
-        /// pending Invoke still fires and advances the counter.
+        /// Clears the queue and starts from the first message. One still showing or fading is cut
+        /// off with its pending hide and show.
         /// </summary>
         public void ShowNoticePlayer(JsonData jsonStr)
         {
@@ -430,6 +431,7 @@ namespace Assets.Scripts.UI.Notice
             _noticePlayerCount = 0;
             if (NoticePlayer.Count > 0)
             {
+                CancelInvoke();
                 SetNoticePlayer();
             }
         }

@@ -47,7 +47,7 @@ namespace Assets.Scripts.UI.RedDotTip
                     // Only the first config entry with a matching CtrlType is used. Buttons whose
                     // Pos is not zero stay visible even when the bar is folded, and types with no
                     // matching entry count as visible.
-                    return _flexOut || SysOpenLvConfig.Get((int) type).Pos != 0;
+                    return _flexOut || item.Value.Pos != 0;
                 }
             }
             return true;
@@ -94,12 +94,15 @@ namespace Assets.Scripts.UI.RedDotTip
         }
 
         /// <summary>
-        /// Drops the type completely, so it no longer counts toward the combined dot.
+        /// Drops the type completely, so it no longer counts toward the combined dot, which is
+        /// recomputed while the bar is folded.
         /// </summary>
         public void SetReddotTypeStateDirty(RedDotType type)
         {
             if (ContainRedDotType(type))
                 _redDotStates.Remove(type);
+            if (!_flexOut)
+                SetTotalRetDot(GetTotalRedDot());
         }
 
         public bool ContainRedDotType(RedDotType type)

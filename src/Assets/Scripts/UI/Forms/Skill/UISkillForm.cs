@@ -134,7 +134,7 @@ namespace Assets.Scripts.UI.Forms.Skill
         protected override void CloseForm()
         {
             base.CloseForm();
-            skillUpdateAnim.Clear();
+            HideSkillAnim();
         }
 
         public override void OnFormHide()
@@ -213,12 +213,12 @@ namespace Assets.Scripts.UI.Forms.Skill
             var topSkill = RebornConfig.Get((int)playerData.ReincarnationLevel).TopSkill;
             var inventory = MonoBehaviourSingleton<InventoryManager>.Instance;
             // Locked or capped skills have a cost of 0 in skillCoinList, so the coin check always
-            // passes for them and the level check decides.
+            // passes for them and they count as at the top.
             for (var i = 0; i < skillCoinList.Length; i++)
             {
                 if (inventory.IsTokenEnough(9001, skillCoinList[i]))
                 {
-                    if ((short)roleData.SkillsLevel[i] < topSkill)
+                    if ((short)roleData.SkillsLevel[i] < topSkill && skillCoinList[i] > 0)
                     {
                         // This check repeats the outer one and is always true here.
                         if (inventory.IsTokenEnough(9001, skillCoinList[i]))

@@ -287,8 +287,9 @@ namespace Assets.Scripts.UI.PopUp.Pet
                 if (!MonoBehaviourSingleton<ModelMaker>.Instance.IsListPetLoaded(ids[index], index))
                 {
                     MonoBehaviourSingleton<ResourcesManager>.Instance.PreloadPetModel(ids[i], (modelid) => {
-                        // Loads can finish after the form has closed; the model is then not shown.
-                        if (FormCanvas.isActiveAndEnabled) {
+                        // Loads can finish after the form has closed or the page has turned; the
+                        // model is then not shown.
+                        if (FormCanvas.isActiveAndEnabled && index < _tempPets.Count && _tempPets[index].Config.Model == modelid) {
                             MonoBehaviourSingleton<ModelMaker>.Instance.ShowPetListModels(modelid, index, _tempPetPrs[index]);
                         }
                     });

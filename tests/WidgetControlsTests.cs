@@ -89,6 +89,7 @@ namespace Tests
             ButtonFlexControl.Instance.FlexOut = false;
             Assert.False(ButtonFlexControl.Instance.BtnIsFlexOut((UnlockCheckType)1));
             Assert.True(ButtonFlexControl.Instance.BtnIsFlexOut((UnlockCheckType)2));
+            Settings.Load();
         }
 
         [Fact]

@@ -230,24 +230,24 @@ namespace Assets.Scripts.Core.Damage
             L.Add(LogKey.SkillRate, damageRate.ToString(CultureInfo.InvariantCulture));
         }
 
-        public void SetBuffAdd(float tempFloat)
+        public void SetBuffAdd(float buffAdd)
         {
-            L.Add(LogKey.BuffAdd, tempFloat.ToString(CultureInfo.InvariantCulture));
+            L.Add(LogKey.BuffAdd, buffAdd.ToString(CultureInfo.InvariantCulture));
         }
 
-        public void SetAggAdd(float tempFloat)
+        public void SetAggAdd(float damageAddition)
         {
-            L.Add(LogKey.DamageAddition, tempFloat.ToString(CultureInfo.InvariantCulture));
+            L.Add(LogKey.DamageAddition, damageAddition.ToString(CultureInfo.InvariantCulture));
         }
 
-        public void SetAggRed(float tempFloat)
+        public void SetAggRed(float damageReduction)
         {
-            L.Add(LogKey.DamageReduction, tempFloat.ToString(CultureInfo.InvariantCulture));
+            L.Add(LogKey.DamageReduction, damageReduction.ToString(CultureInfo.InvariantCulture));
         }
 
-        public void SetHpRate(float tempFloat)
+        public void SetHpRate(float hpRate)
         {
-            L.Add(LogKey.HpRate, tempFloat.ToString(CultureInfo.InvariantCulture));
+            L.Add(LogKey.HpRate, hpRate.ToString(CultureInfo.InvariantCulture));
         }
 
         public void SetCrt(bool isCritical)
@@ -255,19 +255,19 @@ namespace Assets.Scripts.Core.Damage
             L.Add(LogKey.IsCritical, isCritical ? "1" : "0");
         }
 
-        public void SetPvpAdd(float tempFloat)
+        public void SetPvpAdd(float pvpAddition)
         {
-            L.Add(LogKey.PvpAddition, tempFloat.ToString(CultureInfo.InvariantCulture));
+            L.Add(LogKey.PvpAddition, pvpAddition.ToString(CultureInfo.InvariantCulture));
         }
 
-        public void SetOffset(float tempFloat)
+        public void SetOffset(float offset)
         {
-            L.Add(LogKey.PvpOffse, tempFloat.ToString(CultureInfo.InvariantCulture));
+            L.Add(LogKey.PvpOffse, offset.ToString(CultureInfo.InvariantCulture));
         }
 
-        public void SetHold(float tempFloat)
+        public void SetHold(float hold)
         {
-            L.Add(LogKey.PvpHold, tempFloat.ToString(CultureInfo.InvariantCulture));
+            L.Add(LogKey.PvpHold, hold.ToString(CultureInfo.InvariantCulture));
         }
 
         public void SetFireDamage( long fireDamage)

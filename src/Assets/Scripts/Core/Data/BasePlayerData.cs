@@ -353,9 +353,9 @@ namespace Assets.Scripts.Core.Data
             {
                 if (RolesData[i].RoleOccupation == captainOccupation)
                 {
-                    RoleData roleMates = RolesData[i];
+                    RoleData captainRole = RolesData[i];
                     RolesData.RemoveAt(i);
-                    RolesData.Insert(0, roleMates);
+                    RolesData.Insert(0, captainRole);
 
                     break;
                 }
@@ -479,7 +479,7 @@ namespace Assets.Scripts.Core.Data
                     {
                         // Skill keys come in as strings in JSON and are parsed to the enum. A
                         // non-numeric key throws.
-                        GuildSkillData.Add((GuildSkillType) int.Parse(key), (ObscuredInt) ((int) guildData[1][key]));
+                        GuildSkillData.Add((GuildSkillType) int.Parse(key), (int) guildData[1][key]);
                     }
                 }
 

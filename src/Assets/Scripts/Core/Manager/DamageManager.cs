@@ -131,17 +131,17 @@ namespace Assets.Scripts.Core.Manager
         }
 
         //  添加总伤害
-        public void AddData(int id, long cp, long d)
+        public void AddData(int id, long combatPower, long totalDamage)
         {
             if (_battleData.ContainsKey(id))
             {
-                _battleData[id][0] = cp;
-                _battleData[id][1] = d;
+                _battleData[id][0] = combatPower;
+                _battleData[id][1] = totalDamage;
                 return;
             }
             else
             {
-                _battleData.Add(id, new long[]{cp,d});
+                _battleData.Add(id, new long[]{combatPower,totalDamage});
             }
         }
 
@@ -193,10 +193,10 @@ namespace Assets.Scripts.Core.Manager
                 DamageLog maxLog = null;
                 long maxF = 0;
                 // Stays -1 when the unit has no logs, so L reads "-1" rather than "0".
-                int li = -1;
+                int logCount = -1;
                 if (logs != null)
                 {
-                    li = logs.Count;
+                    logCount = logs.Count;
                     for (int i = 0; i < logs.Count; i++)
                     {
                         DamageLog damageLog = logs[i];
@@ -230,33 +230,30 @@ namespace Assets.Scripts.Core.Manager
                             // Leech and shield logs are not attacks, so they are taken off the
                             // count. For example, 10 logs including 2 leech and 1 shield give L =
                             // "7".
-                            li--;
+                            logCount--;
                         }
                         else if (dics.ContainsKey(LogKey.PvpShield))
                         {
-                            li--;
+                            logCount--;
                         }
                     }
-                    // T is left null when logs is non-null but empty and is "0" only when the list
-                    // has exactly... never: an empty list yields "0", a null list leaves T null.
+                    // T is the last log's time, "0" for an empty list; a null list leaves T null.
                     T = logs.Count > 0 ? logs[logs.Count - 1].T : "0";
                 }
                 M = miss.ToString();
                 A = maxLog;
-                L = li.ToString();
+                L = logCount.ToString();
             }
 
             public override string ToString()
             {
-                string str = JsonMapper.ToJson(this);
-                return str.ToString();
+                return JsonMapper.ToJson(this);
             }
         }
 
         public bool IsPassClient()
         {
-            bool result = true;
-            return result;
+            return true;
         }
 
         public string GetBattleLogs()
@@ -297,8 +294,7 @@ namespace Assets.Scripts.Core.Manager
                     throw;
                 }
             }
-            string str = JsonMapper.ToJson(serverLogs);
-            return str;
+            return JsonMapper.ToJson(serverLogs);
         }
     }
 }

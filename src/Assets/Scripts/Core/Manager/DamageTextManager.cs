@@ -78,12 +78,11 @@ namespace Assets.Scripts.Core.Manager
         /// </summary>
         public void BindingMainFormEvent()
         {
-            Assets.Scripts.UI.Base.BaseForm uIForm = UIManager.Instance.GetForm(UIFormId.UIMainForm);
             // The cast yields null if the form is not a UIMainForm, and the next line then throws.
-            UIMainForm uiMainForm = uIForm as UIMainForm;
+            UIMainForm uiMainForm = UIManager.Instance.GetForm(UIFormId.UIMainForm) as UIMainForm;
 
-            uiMainForm.OnEnterMainForm += new System.Action(EnableShowText);
-            uiMainForm.OnExitMainForm += new System.Action(DisableShowText);
+            uiMainForm.OnEnterMainForm += EnableShowText;
+            uiMainForm.OnExitMainForm += DisableShowText;
         }
 
         public void EnableShowText()
@@ -181,11 +180,11 @@ namespace Assets.Scripts.Core.Manager
         /// <summary>
         /// 世界坐标转换UI坐标
         /// </summary>
-        public Vector2 WorldToUiPoint(Vector3 worldGo)
+        public Vector2 WorldToUiPoint(Vector3 worldPos)
         {
             Vector2 result;
             RectTransformUtility.ScreenPointToLocalPointInRectangle(TextRooTransform as RectTransform,
-                _mainCamera.WorldToScreenPoint(worldGo), _uiCamera, out result);
+                _mainCamera.WorldToScreenPoint(worldPos), _uiCamera, out result);
             return result;
         }
 

@@ -390,25 +390,25 @@ namespace Assets.Scripts.Core.Manager
 			{
 				// json[0] holds suit progress and json[1] weapon progress, each keyed by numeric
 				// id strings.
-				JsonData templateProgress = json[0];
+				JsonData suitProgress = json[0];
 				JsonData equimentProgress = json[1];
-				if (templateProgress != null)
+				if (suitProgress != null)
 				{
 
-					string[] iarray = new string[templateProgress.Count];
-					templateProgress.Keys.CopyTo(iarray,0);
-					for (int i = 0; i < iarray.Length; i++)
+					string[] keys = new string[suitProgress.Count];
+					suitProgress.Keys.CopyTo(keys,0);
+					for (int i = 0; i < keys.Length; i++)
 					{
-						PlayerArtifactData.RefresSuitData(int.Parse(iarray[i]),templateProgress[iarray[i]]);
+						PlayerArtifactData.RefresSuitData(int.Parse(keys[i]),suitProgress[keys[i]]);
 					}
 				}
 				if (equimentProgress != null)
 				{
-					string[] iarray = new string[equimentProgress.Count];
-					equimentProgress.Keys.CopyTo(iarray, 0);
-					for (int i = 0; i < iarray.Length; i++)
+					string[] keys = new string[equimentProgress.Count];
+					equimentProgress.Keys.CopyTo(keys, 0);
+					for (int i = 0; i < keys.Length; i++)
 					{
-						PlayerArtifactData.RefresWeaponData(int.Parse(iarray[i]), equimentProgress[iarray[i]]);
+						PlayerArtifactData.RefresWeaponData(int.Parse(keys[i]), equimentProgress[keys[i]]);
 					}
 				}
 			}
@@ -456,11 +456,11 @@ namespace Assets.Scripts.Core.Manager
 		/// </summary>
 		public void CheckGuildChange(int guildChanged)
 		{
-			if (guildChanged == 1)
+			if (guildChanged == GuildJoin)
 			{
 				this.RequestGuildInfo();
 			}
-			else if (guildChanged == 2)
+			else if (guildChanged == GuildQuit)
 			{
 				this.RequestGuildList();
 			}

@@ -334,14 +334,14 @@ namespace Assets.Scripts.Core.Player
         }
 
         /// <summary>
-        /// Starts the fight over at full status with skills reset; attacks at once when value.
+        /// Starts the fight over at full status with skills reset; attacks at once when attack is true.
         /// </summary>
-        public void StartOver(bool value)
+        public void StartOver(bool attack)
         {
             StopAction();
             MainPlayerStatus.Reset();
             PlayerSkill.ResetSkill();
-            if (value)
+            if (attack)
             {
                 StartAttack();
             }

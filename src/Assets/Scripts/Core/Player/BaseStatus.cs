@@ -506,7 +506,7 @@ namespace Assets.Scripts.Core.Player
 			{
 				// On overheal only the missing health is counted as healing. Example: MaxHp 100,
 				// _hp 90, cure 30 adds 10.
-				_tempCureHp += (long)MainAttribute.MaxHp - _hp;
+				_tempCureHp += MainAttribute.MaxHp - _hp;
 				_hp = MainAttribute.MaxHp;
 			}
 			else

@@ -50,13 +50,13 @@ namespace Assets.Scripts.Core.Player
 		{
 			// Must remove exactly the handlers added in BindingAnimEvent, or a reused model keeps
 			// calling into this player.
-			PlayerAnimEvent player = CurrentModel.GetComponent<PlayerAnimEvent>();
-			player.OnShowSkillParticle -= AnimEventShowSkillParticle;
-			player.OnHideSkillParticle -= AnimEventHideSkillParticle;
-			player.OnSkillEnd -= AnimEventOnSkillEnd;
-			player.OnSkillDamageFrame -= AnimEventOnSkillDamageFrame;
-			player.OnAttackEnd -= AnimEventOnAttackEnd;
-			player.OnDamageFrame -= DamageFrame;
+			PlayerAnimEvent animEvent = CurrentModel.GetComponent<PlayerAnimEvent>();
+			animEvent.OnShowSkillParticle -= AnimEventShowSkillParticle;
+			animEvent.OnHideSkillParticle -= AnimEventHideSkillParticle;
+			animEvent.OnSkillEnd -= AnimEventOnSkillEnd;
+			animEvent.OnSkillDamageFrame -= AnimEventOnSkillDamageFrame;
+			animEvent.OnAttackEnd -= AnimEventOnAttackEnd;
+			animEvent.OnDamageFrame -= DamageFrame;
 		}
 
 		public override void UpdateSkill(PlayerSkillType skillType)

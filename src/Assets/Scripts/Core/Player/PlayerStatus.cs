@@ -285,7 +285,7 @@ namespace Assets.Scripts.Core.Player
             // The current hp ratio is kept across the rebuild, so changing a buff or equipment
             // does not heal or hurt. For example, 600 of 1000 hp becomes 1200 of 2000 hp. This
             // divides by MaxHp before the rebuild, so it relies on MaxHp being above zero.
-            double percent = (double)Hp / (long)MainAttribute.MaxHp;
+            double percent = (double)Hp / MainAttribute.MaxHp;
             MainAttribute.ResetValue(BaseAttribute);
             if (MonoBehaviourSingleton<GameManager>.Instance.IsInPvP())
             {
@@ -996,9 +996,8 @@ namespace Assets.Scripts.Core.Player
 
         public override float GetHpPercent()
         {
-            // Both values are cast to long, so only whole hp counts. A max hp of zero gives
-            // infinity or NaN here.
-            return (long)_hp / (float)(long)MainAttribute.MaxHp;
+            // Both values are whole hp. A max hp of zero gives infinity or NaN here.
+            return (long)_hp / (float)MainAttribute.MaxHp;
         }
 
     }

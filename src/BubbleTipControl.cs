@@ -213,7 +213,7 @@ public class BubbleTipControl : MonoBehaviourSingleton<BubbleTipControl>
         }
         else
         {
-            currenBubbleItem = Instantiate(_bubbleItem, trans).GetComponent<BubbleItem>();
+            currenBubbleItem = Instantiate(_bubbleItem, trans);
             currenBubbleItem.transform.localPosition = GameConst.Vector3Zero;
             currenBubbleItem.transform.localScale = GameConst.Vector3One;
         }

@@ -316,7 +316,7 @@ public class PayControl : Assets.Scripts.General.MonoBehaviourSingleton<PayContr
     }
 
     /// <summary>
-    /// Throws if any of the five keys is missing, leaving the previous params cleared and the flag
+    /// Throws if any of the five keys is missing, leaving the previous params and the flag
     /// unchanged.
     /// </summary>
     public void TencentParams(string loginData)
@@ -380,12 +380,12 @@ public class PayControl : Assets.Scripts.General.MonoBehaviourSingleton<PayContr
     {
         try
         {
-            JsonData b = JsonMapper.ToObject(str);
-            string login_params = b["ret"].ToString();
+            JsonData response = JsonMapper.ToObject(str);
+            string login_params = response["ret"].ToString();
             jaro.Call("SamSungBeginLogin", login_params);
-            if (b.Keys.Contains("err"))
+            if (response.Keys.Contains("err"))
             {
-                int err = (int)b["err"];
+                int err = (int)response["err"];
                 Debug.LogError(" OnSamSungLoginBack Error: " + err);
             }
         }

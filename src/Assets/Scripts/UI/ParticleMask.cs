@@ -50,8 +50,7 @@ namespace Assets.Scripts.UI
                 var conners = new Vector3[4];
                 _mask.GetWorldCorners(conners);
                 // Corners 0 and 2 are bottom-left and top-right, giving (minX, minY, maxX, maxY).
-                Vector4 v = new Vector4(conners[0].x, conners[0].y, conners[2].x, conners[2].y);
-                _material.SetVector("_ClipRect", v);
+                _material.SetVector("_ClipRect", new Vector4(conners[0].x, conners[0].y, conners[2].x, conners[2].y));
                 _material.SetFloat("_UseClipRect", 1);
             }
         }

@@ -199,8 +199,7 @@ namespace Assets.Scripts.UI.Base
         {
             // A false result means the manager did not hold this form, so it is taken as a popup
             // and destroyed instead of hidden.
-            bool isExist = MonoBehaviourSingleton<UIManager>.Instance.HideForm(FormId);
-            if (isExist == false)
+            if (MonoBehaviourSingleton<UIManager>.Instance.HideForm(FormId) == false)
             {
                 //界面不存在，代表出栈中，说明是弹窗，直接弹出
                 MonoBehaviourSingleton<UIManager>.Instance.ClearPopUpForm();

@@ -120,7 +120,7 @@ namespace Assets.Scripts.UI.Customs
             // Occupation 0 is treated as no class; the marker is made transparent rather than
             // disabled.
             Occupation occuption = _item.GetOccupation();
-            if (occuption == 0)
+            if (occuption == Occupation.None)
             {
                 OccuptionImage.color = Color.clear;
             }

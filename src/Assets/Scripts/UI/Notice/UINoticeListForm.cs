@@ -251,9 +251,9 @@ namespace Assets.Scripts.UI.Notice
             int eqpId = (int)jsonData[1] % 1000000;
             var eqpConfig = EquipmentConfig.Get(eqpId);
             int forgeLv = 0;
-            if ((int)eqpConfig.EqpLevel >= GameConfigConfig.Get(3103).Value)
+            if (eqpConfig.EqpLevel >= GameConfigConfig.Get(3103).Value)
             {
-                forgeLv = ((int)eqpConfig.EqpLevel - GameConfigConfig.Get(3103).Value) / 10;
+                forgeLv = (eqpConfig.EqpLevel - GameConfigConfig.Get(3103).Value) / 10;
             }
             string eqpLevel = forgeLv > 0 ? string.Format(GameConst.StringOrder, forgeLv) : eqpConfig.EqpLevel + GameConst.StringLevel;
             return string.Format(_noticeConfig.Content, jsonData[0], eqpLevel, eqpConfig.EqpName);
@@ -305,18 +305,18 @@ namespace Assets.Scripts.UI.Notice
                 // the raw character count. For example, one colored span splits into 3 pieces, so
                 // 1*11 + 2*7 = 25 characters are removed.
                 string[] colorString = Text_Notice.text.Split(new string[] { "color" }, System.StringSplitOptions.RemoveEmptyEntries);
-                int j = 0;
+                int markupLength = 0;
                 if (colorString.Length > 0)
                 {
-                    j = colorString.Length / 2 * 11 + (colorString.Length - 1) * 7;
+                    markupLength = colorString.Length / 2 * 11 + (colorString.Length - 1) * 7;
                 }
                 colorString = Text_Notice.text.Split(new string[] { " " }, System.StringSplitOptions.RemoveEmptyEntries);
                 if (colorString.Length > 0)
                 {
-                    j += colorString.Length;
+                    markupLength += colorString.Length;
                 }
                 TextNoticeTrans.localPosition = StarTransform.localPosition;
-                int textLength = Text_Notice.text.Length - j;
+                int textLength = Text_Notice.text.Length - markupLength;
                 // The first eight characters are free, so a text of 20 counted characters scrolls
                 // 12 font sizes past EndTransform and one of eight or fewer stops at it.
                 if (textLength > 8)

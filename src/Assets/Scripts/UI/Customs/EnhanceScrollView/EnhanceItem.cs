@@ -59,8 +59,7 @@ namespace Assets.Scripts.UI.Customs.EnhanceScrollView
         /// </summary>
         protected void SetItemDepth(float depthCurveValue, int depthFactor, float itemCount)
         {
-            var value = (int)(depthCurveValue * itemCount);
-            _cacheTransform.SetSiblingIndex(value);
+            _cacheTransform.SetSiblingIndex((int)(depthCurveValue * itemCount));
         }
 
         public void SetColor(Color topColor, Color bottomColor = new Color())

@@ -71,8 +71,7 @@ namespace Assets.Scripts.UI.Forms.Skill
             // passed to the bar as its last argument.
             for (var i = 0; i < adaptConfig.Count; i++)
             {
-                var data = SkillAdaptConfig.Get((int)adaptConfig[i][0]);
-                _evolutionBars[i].Init(i, playerLevel, data, skillConfig, (int)adaptConfig[i][1]);
+                _evolutionBars[i].Init(i, playerLevel, SkillAdaptConfig.Get((int)adaptConfig[i][0]), skillConfig, (int)adaptConfig[i][1]);
             }
         }
 

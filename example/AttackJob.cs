@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using Assets.Scripts.Core.Data;
 using Assets.Scripts.Core.Manager;
 using Assets.Scripts.Core.Player;
 using Assets.Scripts.Core.Skill;
@@ -10,7 +9,7 @@ using UnityEngine;
 namespace Example
 {
     /// <summary>
-    /// Job 3: the player's Crusader attacks an enemy through the animation events its model
+    /// The player's Crusader attacks an enemy through the animation events its model
     /// receives; prints the target's hp, the particles and the battle logs.
     /// </summary>
     public static class AttackJob
@@ -29,8 +28,7 @@ namespace Example
             DamageTextScene.Build();
             Random.InitState(Seed);
             BasePlayer crusader = PlayerController.Instance.GetAlivePlayers().First(player => player.RoleOccupation == Occupation.Crusader);
-            PlayerServerData data = manager.PlayerData;
-            BasePlayer target = CombatScene.EnemyWarrior(data);
+            BasePlayer target = CombatScene.EnemyWarrior(manager.PlayerData);
             target.CacheTransform.position = new Vector3(3f, 0f, 0f);
             DamageManager.Instance.StartBattle();
             EngineLoop.Step();

@@ -9,7 +9,7 @@ using UnityEngine;
 namespace Example
 {
     /// <summary>
-    /// Job 1: records the hits an input describes through DamageManager's pooled damage records
+    /// Records the hits an input describes through DamageManager's pooled damage records
     /// and logs, as the combat code does, then prints the battle summary for the server.
     /// </summary>
     public static class BattleLogJob

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 namespace Example
 {
     /// <summary>
-    /// Job 18: bubble tips. The first check shows the highest-order ready bubble, which is
+    /// Bubble tips. The first check shows the highest-order ready bubble, which is
     /// clicked; the next check shows another, which expires; cooldowns end in Lock.
     /// </summary>
     public static class BubbleJob

@@ -11,7 +11,7 @@ using UnityEngine;
 namespace Example
 {
     /// <summary>
-    /// Job 2: creates the player's characters through PlayerController and prints their
+    /// Creates the player's characters through PlayerController and prints their
     /// attributes, combat power, hit and crit rates; then hits, heals, a PvP series with
     /// invincibility and revive, SetHp, a level-up and a wing update on the captain.
     /// </summary>

@@ -12,7 +12,7 @@ using UnityEngine;
 namespace Example
 {
     /// <summary>
-    /// Job 4: floating damage text. Shows the texts the input lists (DamageTextManager's Show*
+    /// Floating damage text. Shows the texts the input lists (DamageTextManager's Show*
     /// methods by name) while the main form is entered, again after it is left, recycles them and
     /// shows the first again once the form is back.
     /// </summary>

@@ -14,7 +14,7 @@ using UnityEngine.UI;
 namespace Example
 {
     /// <summary>
-    /// Job 12: the decompose form against the server stand-in, pets then trumps, each decomposed
+    /// The decompose form against the server stand-in, pets then trumps, each decomposed
     /// and then tried again with nothing left.
     /// </summary>
     public static class DecomposeJob

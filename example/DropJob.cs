@@ -12,7 +12,7 @@ using UnityEngine;
 namespace Example
 {
     /// <summary>
-    /// Job 5: drops. Rolls each drop of the input, spawns its items from the "DropItem" pool and
+    /// Drops. Rolls each drop of the input, spawns its items from the "DropItem" pool and
     /// runs frames while they bounce, settle and fly to the main player (in 5v5, to the guild
     /// battle captain) until recycled.
     /// </summary>

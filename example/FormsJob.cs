@@ -15,7 +15,7 @@ using UnityEngine.UI;
 namespace Example
 {
     /// <summary>
-    /// Job 10: forms through UIManager: the main form, a full-screen shop over it, two popups
+    /// Forms through UIManager: the main form, a full-screen shop over it, two popups
     /// over that, a button click, each closed again; after each step every form's state and the
     /// sounds played.
     /// </summary>

@@ -24,7 +24,7 @@ namespace Example
     }
 
     /// <summary>
-    /// Job 15: a click on another player's role bar in the rank list opens the inspect form on
+    /// A click on another player's role bar in the rank list opens the inspect form on
     /// the server's answer; switches role and every tab, opens and closes the attributes, closes.
     /// </summary>
     public static class InspectJob

@@ -12,7 +12,7 @@ using UnityEngine.UI;
 namespace Example
 {
     /// <summary>
-    /// Job 19, login: the boot objects run PayControl's chain against the game server stand-in for
+    /// Login: the boot objects run PayControl's chain against the game server stand-in for
     /// a first start, a second start, an offline start, a wrong password and channel builds; then
     /// the activity's other callbacks.
     /// </summary>

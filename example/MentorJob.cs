@@ -12,7 +12,7 @@ using UnityEngine;
 namespace Example
 {
     /// <summary>
-    /// Job 6: the mentor. Creates it for a player below level 30, transfers it in, lets its
+    /// The mentor. Creates it for a player below level 30, transfers it in, lets its
     /// dialogue cycle run, transfers it out, shows, starts over and hides it, then raises the
     /// player's level as the input lists until the mentor leaves.
     /// </summary>

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 namespace Example
 {
     /// <summary>
-    /// Job 17: server notices scroll right to left one after another on the notice banner, then
+    /// Server notices scroll right to left one after another on the notice banner, then
     /// player messages fade in, hold and fade out on it.
     /// </summary>
     public static class NoticesJob

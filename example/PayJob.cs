@@ -16,7 +16,7 @@ using UnityEngine.UI;
 namespace Example
 {
     /// <summary>
-    /// Job 19, pay: a plain pay, a whitelisted one (confirmed and cancelled) and a beta one, each
+    /// Pay: a plain pay, a whitelisted one (confirmed and cancelled) and a beta one, each
     /// from the shop's pay button through PayControl to the billing stand-in, which never pays.
     /// </summary>
     public static class PayJob
@@ -28,18 +28,18 @@ namespace Example
             {
                 string name = ServerHost.Login(server);
 
-                Login(output, "plain pay");
+                Heading(output, "plain pay");
                 Pay(output, server, 1, 3, "月卡", null);
 
                 Relogin(server, name, 0);
-                Login(output, "whitelisted pay, confirmed");
+                Heading(output, "whitelisted pay, confirmed");
                 AndroidHost.PayAnswer = "payCancel";
                 Pay(output, server, 2, 1, "钻石礼包", "Confirm");
-                Login(output, "whitelisted pay, cancelled");
+                Heading(output, "whitelisted pay, cancelled");
                 Pay(output, server, 2, 1, "钻石礼包", "Cancel");
 
                 Relogin(server, name, 1);
-                Login(output, "beta pay");
+                Heading(output, "beta pay");
                 Pay(output, server, 1, 3, "月卡", "Confirm");
             }
         }
@@ -60,7 +60,7 @@ namespace Example
             LoginScene.Run(0f);
         }
 
-        private static void Login(TextWriter output, string title)
+        private static void Heading(TextWriter output, string title)
         {
             output.WriteLine("== {0}: pay type {1}, beta pay amount {2}", title, PayControl.UserType, DataManager.Instance.PlayerData.CheckBetaPayAmount());
         }

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 namespace Example
 {
     /// <summary>
-    /// Job 14: the pet form on a player with pets for three pages: paged right and left, covered by
+    /// The pet form on a player with pets for three pages: paged right and left, covered by
     /// the pet shop and discovered, closed; then one pet's skill texts, open and locked.
     /// </summary>
     public static class PetJob

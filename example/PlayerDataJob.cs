@@ -8,7 +8,7 @@ using LitJson;
 namespace Example
 {
     /// <summary>
-    /// Job 8: loads the player data through DataManager.LoadData, raises the level, and prints
+    /// Loads the player data through DataManager.LoadData, raises the level, and prints
     /// the roles, titles, guild, pets, treasures, month cards and what follows from them.
     /// </summary>
     public static class PlayerDataJob

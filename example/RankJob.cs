@@ -17,7 +17,7 @@ namespace Example
     }
 
     /// <summary>
-    /// Job 16: role and rank bars inited from their rows, their month cards, and the PvP end
+    /// Role and rank bars inited from their rows, their month cards, and the PvP end
     /// form's header with PkManager's rival.
     /// </summary>
     public static class RankJob

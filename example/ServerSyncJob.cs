@@ -11,7 +11,7 @@ using UnityEngine;
 namespace Example
 {
     /// <summary>
-    /// Job 9: DataManager's server sync against the game server stand-in: server day, board,
+    /// DataManager's server sync against the game server stand-in: server day, board,
     /// artifact progress, tower, guild and shop, across a day change and the errors the state
     /// queues.
     /// </summary>

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 namespace Example
 {
     /// <summary>
-    /// Job 7: downloads the settings through DataManager.DownloadSetting and prints each config
+    /// Downloads the settings through DataManager.DownloadSetting and prints each config
     /// table's rows, or the tip and the scene reload when the download fails.
     /// </summary>
     public static class SettingsJob

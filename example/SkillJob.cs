@@ -20,7 +20,7 @@ using UnityEngine.UI;
 namespace Example
 {
     /// <summary>
-    /// Job 13: the skill form against the server stand-in, then the evolution form, a buff list and
+    /// The skill form against the server stand-in, then the evolution form, a buff list and
     /// the agreement panel.
     /// </summary>
     public static class SkillJob

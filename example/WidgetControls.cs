@@ -19,7 +19,7 @@ using UnityEngine.UI;
 namespace Example
 {
     /// <summary>
-    /// Job 11's controls: the amount picker, the layered HP bar, the flex menu and its red dots,
+    /// The widgets job's controls: the amount picker, the layered HP bar, the flex menu and its red dots,
     /// boss info, scroll items and a clipped particle.
     /// </summary>
     public static class WidgetControls

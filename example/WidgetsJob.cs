@@ -20,7 +20,7 @@ using UnityEngine.UI;
 namespace Example
 {
     /// <summary>
-    /// Job 11's item icons: a reward list re-inited shorter and longer, an icon clicked open, the
+    /// The widgets job's item icons: a reward list re-inited shorter and longer, an icon clicked open, the
     /// presets, a quality override, the items collected and an equipment put on from a bar; then
     /// the controls.
     /// </summary>

@@ -29,10 +29,10 @@ namespace Tests
             EngineLoop.Reset();
             server.State["u"][0] = level;
             server.State["z"]["9001"] = coin;
-            JsonData crusader = server.State["r"][2]["y"];
+            JsonData skillLevels = server.State["r"][2]["y"];
             for (int i = 0; i < skills.Length; i++)
             {
-                crusader[i] = skills[i];
+                skillLevels[i] = skills[i];
             }
             TutorialManager.Instance.CompleteSection(TutorialSection.UpgradeSkill, 0f);
             return SkillJob.Open(server);

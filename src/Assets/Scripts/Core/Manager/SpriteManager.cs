@@ -7,7 +7,7 @@ using UnityEngine;
 namespace Assets.Scripts.Core.Manager
 {
     /// <summary>
-    /// Gives the sprites of icons, qualities, ranks and cards: blank placeholders from Resources
+    /// Gives the sprites of icons, qualities, ranks and cards, loaded from Resources
     /// "&lt;kind&gt;/&lt;key&gt;".
     /// </summary>
     public class SpriteManager : MonoBehaviourSingleton<SpriteManager>

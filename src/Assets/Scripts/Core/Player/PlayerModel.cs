@@ -19,7 +19,7 @@ namespace Assets.Scripts.Core.Player
         public bool IsPlaying { get; private set; }
 
         /// <summary>
-        /// Swaps the weapon for a placeholder named after its path.
+        /// Swaps the weapon for the one loaded from Resources "Weapon/&lt;occupation&gt;/&lt;id&gt;".
         /// </summary>
         public void SetWeapon(Occupation occupation, int weaponId)
         {

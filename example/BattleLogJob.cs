@@ -43,7 +43,7 @@ namespace Example
         /// </summary>
         private static void RecordHit(DamageManager manager, int id, JsonData hit, bool pvp)
         {
-            BaseDamage damage = pvp ? (BaseDamage)manager.GetFreePvPDamage(null) : manager.GetFreeDamage();
+            BaseDamage damage = pvp ? manager.GetFreePvPDamage(null) : manager.GetFreeDamage();
             damage.Reset(null, null, 0, null, Data.Float(hit, "rate", 1f));
             DamageLog log = manager.GetFreeLog(id, (int)hit["enemy"], damage.Index);
             damage.Log = log;

@@ -50,7 +50,7 @@ public static class Resources
         {
             GameObject go = new GameObject(path);
             go.IsRegisteredAsset = true;
-            return type == typeof(Object) || type == typeof(GameObject) ? (Object)go : go.AddComponent(type);
+            return type == typeof(Object) || type == typeof(GameObject) ? go : go.AddComponent(type);
         }
         Object placeholder = (Object)Activator.CreateInstance(type, true);
         placeholder.name = path;

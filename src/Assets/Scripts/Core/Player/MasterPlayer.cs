@@ -1,15 +1,11 @@
 #region
 
-#region
-
 using Assets.Scripts.Core.Damage;
 using Assets.Scripts.Core.Data;
 using Assets.Scripts.Core.Manager;
 using Assets.Scripts.General;
 using Assets.Scripts.Tutorial;
 using UnityEngine;
-
-#endregion
 
 #endregion
 

@@ -321,12 +321,12 @@ public class PayControl : Assets.Scripts.General.MonoBehaviourSingleton<PayContr
     /// </summary>
     public void TencentParams(string loginData)
     {
-        JsonData b = JsonMapper.ToObject(loginData);
-        string platform = b["platform"].ToString();
-        string openid = b["openid"].ToString();
-        string openkey = b["openkey"].ToString();
-        string pf = b["pf"].ToString();
-        string pfkey = b["pfkey"].ToString();
+        JsonData loginParams = JsonMapper.ToObject(loginData);
+        string platform = loginParams["platform"].ToString();
+        string openid = loginParams["openid"].ToString();
+        string openkey = loginParams["openkey"].ToString();
+        string pf = loginParams["pf"].ToString();
+        string pfkey = loginParams["pfkey"].ToString();
         TencentLoginParams.Clear();
         TencentLoginParams.Add("platform", platform);
         TencentLoginParams.Add("openid", openid);
